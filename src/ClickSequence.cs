@@ -1,0 +1,38 @@
+using UnityEngine;
+using SoldeNix;
+
+public class ClickSequence : SequenceableAction
+{
+    public StationCursor.StationButtonType RequiredCursor;
+    public GameObject ClickPosition;
+    public float ColliderRadius = .4f;
+
+    public override void OnStartAction()
+    {
+        Singleton<StationController>.Instance.StationCursor.EnableCollider(false);
+        CircleCollider2D col = ClickPosition.AddComponent<CircleCollider2D>();
+        col.radius = ColliderRadius;
+        col.isTrigger = true;
+        ManagerLocator.Overlay.Cursor.StationCursorDownEvent += OnClick;
+    }
+
+    public override void OnEndAction()
+    {
+        Singleton<StationController>.Instance.StationCursor.EnableCollider(true);
+    }
+
+    protected virtual void OnClick(Vector2 mousePosition)
+    {
+        if (Singleton<StationController>.Instance.StationCursor.CurrentCursorType == RequiredCursor &&
+            null != Physics2D.OverlapPoint(Singleton<StationController>.Instance.Camera.ScreenToWorldPoint(mousePosition)))
+        {
+            ManagerLocator.Overlay.Cursor.StationCursorDownEvent -= OnClick;
+            ActionComplete();
+        }
+    }
+
+    void OnDrawGizmosSelected()
+    {
+        Gizmos.DrawSphere(ClickPosition.transform.position, ColliderRadius);
+    }
+}

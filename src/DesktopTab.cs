@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DesktopTab : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+
+    private void Update()
+    {
+    }
+}

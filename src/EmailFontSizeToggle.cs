@@ -1,0 +1,25 @@
+using SoldeNix;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class EmailFontSizeToggle : MonoBehaviour
+{
+    public GameOptions.FontSize Size;
+
+    private void OnEnable()
+    {
+        if (GameOptions.GetEmailFontSize() == Size)
+        {
+            GetComponentInParent<ToggleGroup>().SetAllTogglesOff();
+            this.GetComponent<Toggle>().isOn = true;
+        }
+    }
+
+    public void SetEmailFontSize(bool isOn)
+    {
+        if (isOn)
+        {
+            GameOptions.SetEmailFontSize(this.Size);
+        }
+    }
+}

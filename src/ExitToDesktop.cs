@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ExitToDesktop : MonoBehaviour
+{
+    public void Quit()
+    {
+        Application.Quit();
+    }
+}

@@ -1,0 +1,4 @@
+public static class Game
+{
+    public static string Name = "ResolutionControllerTest";
+}

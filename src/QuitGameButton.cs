@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class QuitGameButton : MonoBehaviour
+{
+    public void ExitGame()
+    {
+        Application.Quit();
+    }
+}

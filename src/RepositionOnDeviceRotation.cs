@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class RepositionOnDeviceRotation : MonoBehaviour
+{
+    public Transform Portrait;
+    public Transform Landscape;
+
+    public void RepositionForRotation(DeviceRotation rotation)
+    {
+        switch (rotation)
+        {
+            case DeviceRotation.PortraitUpsideUp:
+            case DeviceRotation.PortraitUpsideDown:
+            case DeviceRotation.Portrait:
+                TranformExtensions.CopyTo(Portrait, transform);
+                break;
+
+            case DeviceRotation.LandscapeLeft:
+            case DeviceRotation.LandscapeRight:
+            case DeviceRotation.Landscape:
+                TranformExtensions.CopyTo(Landscape, transform);
+                break;
+            default:
+                break;
+        }
+    }
+}

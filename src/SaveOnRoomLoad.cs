@@ -1,0 +1,10 @@
+using UnityEngine;
+using SoldeNix;
+
+public class SaveOnRoomLoad : MonoBehaviour
+{
+	public void TrySaveProgress()
+	{
+		ManagerLocator.Save.SaveGame();
+	}
+}

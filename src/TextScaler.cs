@@ -1,0 +1,45 @@
+using SoldeNix;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TextScaler : MonoBehaviour
+{
+    public TextScalerSettings.TextType TextType;
+    private Text Text { get { return GetComponent<Text>(); } }
+    private static TextScalerSettings sm_scalerSettings;
+
+    void OnEnable()
+    {
+        if (sm_scalerSettings == null)
+        {
+            ReinstantiateTextSettings();
+        }
+
+        sm_refershTextFontSizeEvent += refreshSize;
+        refreshSize();
+    }
+
+    void OnDisable()
+    {
+        sm_refershTextFontSizeEvent -= refreshSize;
+    }
+
+    private void refreshSize()
+    {
+       Text.fontSize = Mathf.RoundToInt(
+            sm_scalerSettings.GetFontSizeForText(TextType, Text.fontSize)
+            * (TextScalerSettings.ShouldApplyFontScaling(TextType) ? GameOptions.GetFontSizeMultiplier() : 1));
+    }
+
+    static private void ReinstantiateTextSettings()
+    {
+        sm_scalerSettings = Instantiate(Resources.Load<TextScalerSettings>("TextSettings"));
+    }
+
+    static private event System.Action sm_refershTextFontSizeEvent;
+    static public void RefreshAllTextScalers()
+    {
+        ReinstantiateTextSettings();
+        sm_refershTextFontSizeEvent();
+    }
+}
