@@ -129,7 +129,7 @@ public class DesktopViewController : Singleton<DesktopViewController>, ISceneVie
 	public void SetDayAndPartAndExitToScene( EmailThread thread, string scene )
 	{
 		ManagerLocator.Analytics.EndDesktop(GameState.Day, GameState.Part);
-		GameState.SetDayAndPart( thread.NextDay, thread.NextPart );
+		GameState.SetDayAndPart( thread.NextDay, thread.NextPart, false );
 		ManagerLocator.Analytics.StartSceneTimer("Station");
 		ManagerLocator.SceneManager.LoadSceneAdditiveAsync( Scenes.GetSceneNameFromEnum( Scenes.Scene.Loading ), LoadingViewController.CreateLoadingData(scene, null, Color.white, Color.white, new RoomController.RoomControllerData() { Outfit = thread.Outfit } ) );
 	}
@@ -137,7 +137,7 @@ public class DesktopViewController : Singleton<DesktopViewController>, ISceneVie
 	public void SetDayAndPartAndExitToScene(EmailThread thread, string scene, int partOverride)
 	{
 		ManagerLocator.Analytics.EndDesktop(GameState.Day, GameState.Part);
-		GameState.SetDayAndPart(thread.NextDay, partOverride);
+		GameState.SetDayAndPart(thread.NextDay, partOverride, false);
 		ManagerLocator.Analytics.StartSceneTimer("Station");
 		ManagerLocator.SceneManager.LoadSceneAdditiveAsync(Scenes.GetSceneNameFromEnum(Scenes.Scene.Loading), LoadingViewController.CreateLoadingData(scene, null, Color.white, Color.white, new RoomController.RoomControllerData() { Outfit = thread.Outfit }));
 	}

@@ -24,6 +24,6 @@ public class EmbalmingController : StationController
 	
 	public void EndEmbalming()
 	{
-    	ManagerLocator.SceneManager.LoadSceneAsync( Scenes.GetSceneNameFromEnum( Scenes.Scene.Loading ), LoadingViewController.CreateLoadingData( Scenes.GetSceneNameFromEnum( Scenes.Scene.Preproom ), null, Color.white, Color.white, new RoomController.RoomControllerData() { Outfit = GameState.GetFuneralOutfitForDay() } ) );
+    	ManagerLocator.SceneManager.LoadSceneAsync( Scenes.GetSceneNameFromEnum( Scenes.Scene.Loading ), LoadingViewController.CreateLoadingData( Scenes.GetSceneNameFromEnum( Scenes.Scene.Preproom ), null, Color.white, Color.white, new RoomController.RoomControllerData() { Outfit = GameState.GetFuneralOutfitForDay() } ), null );
 	}
 }

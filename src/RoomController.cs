@@ -127,7 +127,7 @@ public class RoomController : Singleton<RoomController>, ISceneViewController
             PlayerManager.LastOutfit = dataObj.Outfit;
         }
 
-        if (PlayerManager.LastOutfit == PlayerManager.PlayerOutfit.Unknown)
+        if (PlayerManager.LastOutfit == PlayerManager.PlayerOutfit.None)
         {
             if (GameState.Part == 1)
             {

@@ -1,5 +1,6 @@
 using SoldeNix;
 using UnityEngine.SceneManagement;
+using SceneManager = UnityEngine.SceneManagement.SceneManager;
 
 public class SetDayAndPartSequence : SequenceableAction
 {

@@ -1,0 +1,61 @@
+using System;
+using Xunit;
+
+/// <summary>The day, part and room rules that every scene change rests on.</summary>
+public class GameStateTests
+{
+	[Fact]
+	public void DaysAndPartsMoveTheStateAndThePlayerPosition()
+	{
+		GameState.ResetProgress();
+		Assert.Equal("1-1", GameState.GetStateIdentifier());
+		Assert.Equal(PlayerManager.PlayerOutfit.None, PlayerManager.LastOutfit);
+
+		GameState.IncrementPart();
+		Assert.Equal("1-2", GameState.GetStateIdentifier());
+		Assert.True(GameState.HasSavedPosition);
+
+		GameState.IncrementDay();
+		Assert.Equal("2-1", GameState.GetStateIdentifier());
+		Assert.False(GameState.HasSavedPosition);
+
+		GameState.SetDayAndPart(5, 3, false);
+		Assert.True(GameState.HasSavedPosition);
+		Assert.True(GameState.IsSuicideDay());
+		Assert.False(GameState.IsSuicideCadaver());
+		GameState.SetSuicide(true);
+		Assert.True(GameState.IsSuicideCadaver());
+
+		GameState.SetDayAndPart(6, 1, true);
+		Assert.False(GameState.HasSavedPosition);
+		Assert.False(GameState.IsSuicideCadaver());
+		GameState.ResetProgress();
+		Assert.False(GameState.SuicideSelected);
+	}
+
+	[Theory]
+	[InlineData(1, "PrepRoom", PlayerManager.PlayerOutfit.Normal, PlayerManager.PlayerOutfit.Funeral)]
+	[InlineData(9, "NewOffice", PlayerManager.PlayerOutfit.Green, PlayerManager.PlayerOutfit.Green)]
+	[InlineData(10, "ThankYou", PlayerManager.PlayerOutfit.Normal, PlayerManager.PlayerOutfit.Funeral)]
+	public void EachDayHasItsRoomAndOutfits(int day, string room, PlayerManager.PlayerOutfit outfit, PlayerManager.PlayerOutfit funeral)
+	{
+		GameState.SetDayAndPart(day, 1, true);
+		Assert.Equal(room, GameState.GetRoomSceneForCurrentDay());
+		Assert.Equal(outfit, GameState.GetOutfitForDay());
+		Assert.Equal(funeral, GameState.GetFuneralOutfitForDay());
+		GameState.ResetProgress();
+	}
+
+	[Fact]
+	public void SceneNamesAndEnumsMapBothWays()
+	{
+		foreach (Scenes.Scene scene in Enum.GetValues(typeof(Scenes.Scene)))
+		{
+			if (scene == Scenes.Scene.None) continue;
+			Assert.Equal(scene, Scenes.GetEnumFromSceneName(Scenes.GetSceneNameFromEnum(scene)));
+		}
+		Assert.Equal("CremationPrep", Scenes.GetSceneNameFromEnum(Scenes.Scene.Cremation));
+		Assert.Equal(Scenes.Scene.None, Scenes.GetEnumFromSceneName("PrepRoom_1-1"));
+		Assert.Equal(string.Empty, Scenes.GetSceneNameFromEnum(Scenes.Scene.None));
+	}
+}
