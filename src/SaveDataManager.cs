@@ -87,6 +87,8 @@ public class SaveDataManager : MonoBehaviour, SoldeNix.IManager
 			SaveOptionsData().Join();
 		}
 
+		m_currentSaveSlot = Options.SaveSlot;
+
 		var cloudJson = CloudSave.RequestStringFromCloud(CLOUDSAVE_KEY);
 
 		if (File.Exists(GetGameSavePath()))

@@ -1,6 +1,6 @@
 // Stand-in for FMOD's Unity integration (namespace FMODUnity): RuntimeManager, RuntimeUtils, StudioListener and [EventRef]; no banks, ready at once.
 // Stand-in only: RuntimeManager.Instances (every event instance made, in order) and RuntimeManager.Buses are
-// the record tests read, and RuntimeManager.Reset() clears it between tests (internal, seen by Tests and Example).
+// the record tests read, and Host.Reset() clears it.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -49,6 +49,11 @@ namespace FMODUnity
 		internal static readonly List<EventInstance> Instances = new List<EventInstance>();
 		internal static readonly Dictionary<string, Bus> Buses = new Dictionary<string, Bus>();
 		private static readonly Dictionary<Guid, string> s_paths = new Dictionary<Guid, string>();
+
+		static RuntimeManager()
+		{
+			UnityEngine.Engine.Reset += Reset;
+		}
 
 		public static bool IsInitialized
 		{

@@ -1,6 +1,6 @@
 // Stand-in for Steamworks.NET's Steamworks.SteamUserStats: the achievement calls; calls fail (false) until a SteamManager has woken.
 // Stand-in only: SteamUserStats.Achieved (set, not yet stored) and SteamUserStats.Stored (sent by StoreStats) are the
-// record tests read; SteamUserStats.Reset() clears them and forgets the SteamManager (internal, seen by Tests and Example).
+// record tests read; Host.Reset() clears them and forgets the SteamManager.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -13,6 +13,11 @@ namespace Steamworks
 	{
 		internal static readonly HashSet<string> Achieved = new HashSet<string>();
 		internal static readonly HashSet<string> Stored = new HashSet<string>();
+
+		static SteamUserStats()
+		{
+			UnityEngine.Engine.Reset += Reset;
+		}
 
 		public static bool SetAchievement(string pchName)
 		{

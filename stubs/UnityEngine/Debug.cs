@@ -4,6 +4,8 @@ using System.Collections.Generic;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Example")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("FMODUnity")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Steamworks")]
 
 namespace UnityEngine
 {

@@ -37,6 +37,10 @@ namespace UnityEngine
 
 		internal static void RaiseReset()
 		{
+			foreach (SceneRecord scene in LiveScenes().ToArray())
+			{
+				foreach (GameObject root in scene.Roots.ToArray()) DestroyGameObject(root);
+			}
 			Scenes.Clear();
 			DontDestroyScene = null;
 			ActiveScene = null;
@@ -119,11 +123,6 @@ namespace UnityEngine
 			}
 			sm_methods[key] = found;
 			return found;
-		}
-
-		internal static bool HasMessage(Component component, string method)
-		{
-			return FindMethod(component.GetType(), method) != null;
 		}
 
 		/// <summary>Calls a message on one component; an exception is logged, as Unity does.</summary>

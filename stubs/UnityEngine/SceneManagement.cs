@@ -83,7 +83,13 @@ namespace UnityEngine.SceneManagement
 			return found == null ? default : found.Handle;
 		}
 
-		public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName, LoadSceneMode.Single); }
+		/// <summary>Not async: the scene comes in at the end of this frame.</summary>
+		public static void LoadScene(string sceneName)
+		{
+			AsyncOperation operation = LoadSceneAsync(sceneName, LoadSceneMode.Single);
+			if (operation != null) operation.progress = 0.9f;
+		}
+
 		public static void LoadScene(int sceneBuildIndex) { LoadScene(Builders[sceneBuildIndex].Key); }
 
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)

@@ -1,0 +1,118 @@
+using System.IO;
+using System.Linq;
+using SoldeNix;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J1 and J2: the managers come up, the first scene loads, and the saves are read.</summary>
+public class BootTests
+{
+	private static readonly string[] ManagerNames =
+	{
+		"SceneManager", "SaveDataManager", "MusicManager", "DemoManager", "OverlayManager", "DateManager",
+		"AnalyticsManager", "PlatformManager", "DeviceOrientationManager"
+	};
+
+	[Fact]
+	public void BootMakesTheManagersAndLoadsSplash()
+	{
+		bool initialized = false;
+		TestGame.Reset();
+		Host.Start("InitializationScene");
+		ManagerLocator.ManagersInitializedEvent += () => initialized = true;
+		Assert.True(Host.RunUntil(Program.MainMenuIsUp));
+
+		Assert.True(initialized);
+		Transform locator = ManagerLocator.Instance.transform;
+		Assert.Equal(ManagerNames, Enumerable.Range(0, locator.childCount).Select(i => locator.GetChild(i).name).ToArray());
+		Assert.True(ManagerLocator.Save.IsInitialized && ManagerLocator.Orientation.IsInitialized && ManagerLocator.Music.IsInitialized);
+		Assert.Equal(new[] { "Splash" }, TestGame.LoadedScenes());
+		Assert.Equal("Splash", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void StartedFromAnotherSceneTheGameGoesThroughInitialization()
+	{
+		TestGame.Reset();
+		Host.Start("Splash");
+		Assert.Equal("Splash", ManagerLocator.SceneToLoad);
+		Host.Step();
+		Assert.Equal(new[] { "InitializationScene" }, TestGame.LoadedScenes());
+		Assert.True(Host.RunUntil(Program.MainMenuIsUp));
+		Assert.Equal(new[] { "Splash" }, TestGame.LoadedScenes());
+		Assert.NotNull(ManagerLocator.Save);
+		Assert.Null(ManagerLocator.SceneToLoad);
+	}
+
+	private static string OptionsPath { get { return Path.Combine(TestGame.DataPath, "options"); } }
+
+	[Fact]
+	public void WithoutFilesDefaultsAreWritten()
+	{
+		TestGame.Boot();
+		Assert.False(ManagerLocator.Save.HasSave);
+		OptionsSaveData written = JsonUtility.FromJson<OptionsSaveData>(File.ReadAllText(OptionsPath));
+		Assert.Equal(1920, written.ScreenWidth);
+		Assert.Equal(GameOptions.ShadowLevel.MediumSoft, written.Shadows);
+		Assert.Equal(2, written.AALevel);
+	}
+
+	[Fact]
+	public void SavedOptionsAreAppliedOnceTheManagersAreUp()
+	{
+		TestGame.Reset();
+		File.WriteAllText(OptionsPath, "{\"Version\":0,\"ScreenWidth\":1280,\"ScreenHeight\":800,\"Fullscreen\":0,\"MusicLevel\":0.25,\"SFXLevel\":0.5,\"AALevel\":8,\"Shadows\":0}");
+		Host.Start("InitializationScene");
+		Assert.True(Host.RunUntil(Program.MainMenuIsUp));
+
+		Assert.Equal(1, ManagerLocator.Save.Options.Version);
+		Assert.Equal(8, QualitySettings.antiAliasing);
+		Assert.Equal(ShadowQuality.Disable, QualitySettings.shadows);
+		Assert.False(Screen.fullScreen);
+		Assert.Equal(1280, Screen.width);
+		Assert.Equal(0.25f, FMODUnity.RuntimeManager.Buses["bus:/UserMusic"].Volume);
+		Assert.Equal(0.5f, FMODUnity.RuntimeManager.Buses["bus:/UserSFX"].Volume);
+	}
+
+	[Fact]
+	public void ABrokenOptionsFileIsRegenerated()
+	{
+		TestGame.Reset();
+		File.WriteAllText(OptionsPath, "{ not json");
+		Host.Start("InitializationScene");
+		Assert.True(Host.RunUntil(Program.MainMenuIsUp));
+		Assert.Equal(1920, JsonUtility.FromJson<OptionsSaveData>(File.ReadAllText(OptionsPath)).ScreenWidth);
+	}
+
+	[Fact]
+	public void ASaveIsReadAndAnOldOneMigrated()
+	{
+		TestGame.Reset();
+		File.WriteAllText(Path.Combine(TestGame.DataPath, "savedata0"), "{\"Version\":1,\"Revision\":0,\"Day\":3,\"Part\":2}");
+		Host.Start("InitializationScene");
+		Assert.True(Host.RunUntil(Program.MainMenuIsUp));
+
+		Assert.True(ManagerLocator.Save.HasSave);
+		Assert.Equal(3, ManagerLocator.Save.GameData.Day);
+		Assert.Equal(2, ManagerLocator.Save.GameData.Part);
+		Assert.Equal(1, ManagerLocator.Save.GameData.Revision);
+		Assert.Empty(ManagerLocator.Save.GameData.NpcHashList);
+	}
+
+	[Fact]
+	public void ARestartContinuesFromTheNewerOfTwoSaves()
+	{
+		TestGame.Boot();
+		GameState.SetDayAndPart(2, 1, true);
+		ManagerLocator.Save.SaveGame();
+		Host.Run(0.5f);
+		GameState.SetDayAndPart(4, 3, true);
+		ManagerLocator.Save.SaveGame();
+		Host.Run(0.5f);
+		Assert.True(File.Exists(Path.Combine(TestGame.DataPath, "savedata1")));
+
+		TestGame.Boot(keepData: true);
+		Assert.Equal(4, ManagerLocator.Save.GameData.Day);
+		Assert.Equal(3, ManagerLocator.Save.GameData.Part);
+	}
+}
