@@ -13,6 +13,10 @@ public static class Program
 	{
 		Boot.Register();
 		Menus.Register();
+		FlowScenes.Register();
+		Rooms.Register();
+		DesktopScenes.Register();
+		Stations.Register();
 	}
 
 	/// <summary>Clicks a button as the event system does on a release over it.</summary>

@@ -105,10 +105,10 @@ public class BootTests
 		TestGame.Boot();
 		GameState.SetDayAndPart(2, 1, true);
 		ManagerLocator.Save.SaveGame();
-		Host.Run(0.5f);
+		TestGame.WaitForSaves(1);
 		GameState.SetDayAndPart(4, 3, true);
 		ManagerLocator.Save.SaveGame();
-		Host.Run(0.5f);
+		TestGame.WaitForSaves(2);
 		Assert.True(File.Exists(Path.Combine(TestGame.DataPath, "savedata1")));
 
 		TestGame.Boot(keepData: true);

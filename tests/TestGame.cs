@@ -42,6 +42,12 @@ public static class TestGame
 		Assert(Host.RunUntil(Program.MainMenuIsUp), "the main menu did not come up");
 	}
 
+	/// <summary>Runs frames until the save indicator has ended as many saves as asked.</summary>
+	public static void WaitForSaves(int count)
+	{
+		Assert(Host.RunUntil(() => ManagerLocator.Overlay.SaveAnimator.TriggerHistory.Count(t => t == "SaveEnd") >= count), "the save did not end");
+	}
+
 	public static void Assert(bool condition, string what)
 	{
 		if (!condition) throw new Xunit.Sdk.XunitException(what);

@@ -85,13 +85,15 @@ namespace UnityEngine
 			Engine.Step(deltaTime);
 		}
 
-		/// <summary>Steps frames until the condition holds; false if it never did within maxFrames.</summary>
+		/// <summary>Steps frames until the condition holds; false if it never did within maxFrames.
+		/// Each frame takes a millisecond of real time, so the game's threads get to run.</summary>
 		public static bool RunUntil(Func<bool> condition, int maxFrames = 2000, float deltaTime = 1f / 60f)
 		{
 			for (int frame = 0; frame < maxFrames; frame++)
 			{
 				if (condition()) return true;
 				Step(deltaTime);
+				System.Threading.Thread.Sleep(1);
 			}
 			return condition();
 		}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Makes the Credits and ThankYou scenes.
+/// </summary>
+public static class FlowScenes
+{
+	public static void Register()
+	{
+	}
+}
