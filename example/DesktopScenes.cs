@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,7 +12,6 @@ public static class DesktopScenes
 {
 	public const int Days = 9;
 	public static readonly Vector2 ScreenCentre = new Vector2(960, 540), ScreenSize = new Vector2(1500, 860);
-	public static readonly Color TabColour = new Color(0.8f, 0.8f, 0.8f);
 
 	public static Button Exit;
 	public static Transform Tabs;
@@ -60,7 +60,7 @@ public static class DesktopScenes
 
 	public static EmailList List(params EmailThread[] threads)
 	{
-		return Host.Asset<EmailList>(list => list.Threads = new System.Collections.Generic.List<EmailThread>(threads));
+		return Host.Asset<EmailList>(list => list.Threads = new List<EmailThread>(threads));
 	}
 
 	private static T UI<T>(string name, Transform parent, float x = 0, float y = 0, float width = 100, float height = 100) where T : Component
@@ -135,7 +135,6 @@ public static class DesktopScenes
 		Transform tab = UI<RectTransform>(name, Tabs);
 		Transform content = UI<RectTransform>("Content", tab);
 		Image image = UI<Image>("TabButton", tab, -600 + index * 160, 400, 150, 40);
-		image.color = TabColour;
 		image.gameObject.AddComponent<Button>();
 		image.gameObject.AddComponent<DesktopTabController>();
 		image.gameObject.AddComponent<SendTabAnalyticParameter>();

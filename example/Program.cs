@@ -11,6 +11,7 @@ public static class Program
 {
 	public static void RegisterScenes()
 	{
+		SharedScenes.LoadBank();
 		Boot.Register();
 		Menus.Register();
 		FlowScenes.Register();
@@ -45,7 +46,21 @@ public static class Program
 		}
 		Debug.Log("Main menu is up; save data " + (ManagerLocator.Save.HasSave ? "found" : "not found") + " in " + Application.persistentDataPath);
 
-		Press(Menus.Quit);
+		Press(Menus.NewGame);
+		if (!Host.RunUntil(() => RoomController.HasInstance && RoomController.Instance.Initialized && GameState.Day == 1
+			&& ManagerLocator.Overlay.SaveAnimator.IsTriggerSet(ManagerLocator.Overlay.SaveAnimatorEndTrigger)
+			&& RoomController.Instance.Cursor.CanControlCharacter && !ManagerLocator.Overlay.IsOnLoadingScene()))
+		{
+			Debug.LogError("Day 1's prep room did not come up.");
+			return 1;
+		}
+		Debug.Log("Day 1's prep room is in, saved and under the player's control.");
+
+		Host.SetButton("Cancel", true);
+		Host.Step();
+		Host.SetButton("Cancel", false);
+		Host.Step();
+		Press(ManagerLocator.Overlay.PauseMenu.GetComponentInChildren<ExitToDesktop>().GetComponent<Button>());
 		Debug.Log(Application.QuitCalled ? "Application.Quit called." : "Quit did not reach the application.");
 		return Application.QuitCalled ? 0 : 1;
 	}

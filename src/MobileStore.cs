@@ -8,6 +8,7 @@ public class MobileStore : MonoBehaviour
 
     public void RequestReview() 
     {
+        Application.OpenURL(IOS_REVIEW_LINK);
     }
 
     #endregion

@@ -272,6 +272,7 @@ public class SaveDataManager : MonoBehaviour, SoldeNix.IManager
 
 		GameOptions.SetAntiAliasing(m_lastLoadedOptions.AALevel);
 		GameOptions.SetEmailFontSize(m_lastLoadedOptions.FontSize);
+		GameOptions.SetHighlightColourIndex(m_lastLoadedOptions.HighlightColourIndex);
 		GameOptions.SetFullscreen(m_lastLoadedOptions.Fullscreen);
 		GameOptions.SetMusicVolume(m_lastLoadedOptions.MusicLevel);
 		GameOptions.SetSFXVolume(m_lastLoadedOptions.SFXLevel);

@@ -214,6 +214,9 @@ namespace SoldeNix
             Platform.transform.SetParent(transform);
             m_runtimeManagers.Add(Platform);
 
+            SteamManager steam = Instantiate(SteamManagerObject);
+            steam.name = steam.name.Substring(0, steam.name.Length - 7);
+
             Orientation = Instantiate(DeviceOrientationManagerObject);
             Orientation.name = Orientation.name.Substring(0, Orientation.name.Length - 7);
             Orientation.transform.SetParent(transform);

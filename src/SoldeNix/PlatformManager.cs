@@ -70,6 +70,9 @@ namespace SoldeNix
 
 		private void UnlockAchievementInternal(string key)
 		{
+			AchievementMap achievement = GetAchievementFromKey(key);
+			Steamworks.SteamUserStats.SetAchievement(achievement.IDs.SteamID);
+			Steamworks.SteamUserStats.StoreStats();
 		}
 	}
 }

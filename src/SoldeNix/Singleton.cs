@@ -59,13 +59,5 @@ namespace SoldeNix
         {
             Instance = null;
         }
-
-        private void OnDestroy()
-        {
-            if (Instance == this)
-            {
-                ClearInstance();
-            }
-        }
     }
 }

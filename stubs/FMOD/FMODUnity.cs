@@ -40,15 +40,16 @@ namespace FMODUnity
 	}
 
 	/// <summary>
-	/// Every path names an event (there are no banks to say otherwise). An event's GUID is made from
-	/// an MD5 of its path, and the path is remembered, so an instance made by GUID after PathToGUID
-	/// or CreateInstance(path) knows its path; a GUID never seen as a path leaves Path null.
+	/// Every path names an event. A path in the strings bank (Bank, which the host loads and a reset
+	/// keeps) has the bank's GUID, any other an MD5 of its path; the path is remembered, so an instance
+	/// made by GUID knows its path; a GUID neither in the bank nor seen as a path leaves Path null.
 	/// </summary>
 	public static class RuntimeManager
 	{
 		internal static readonly List<EventInstance> Instances = new List<EventInstance>();
 		internal static readonly Dictionary<string, Bus> Buses = new Dictionary<string, Bus>();
 		private static readonly Dictionary<Guid, string> s_paths = new Dictionary<Guid, string>();
+		internal static readonly Dictionary<string, Guid> Bank = new Dictionary<string, Guid>();
 
 		static RuntimeManager()
 		{
@@ -73,7 +74,11 @@ namespace FMODUnity
 		public static Guid PathToGUID(string path)
 		{
 			path = path ?? string.Empty;
-			Guid guid = new Guid(MD5.HashData(Encoding.UTF8.GetBytes(path)));
+			Guid guid;
+			if (!Bank.TryGetValue(path, out guid))
+			{
+				guid = new Guid(MD5.HashData(Encoding.UTF8.GetBytes(path)));
+			}
 			s_paths[guid] = path;
 			return guid;
 		}
@@ -86,7 +91,13 @@ namespace FMODUnity
 		public static EventInstance CreateInstance(Guid guid)
 		{
 			string path;
-			s_paths.TryGetValue(guid, out path);
+			if (!s_paths.TryGetValue(guid, out path))
+			{
+				foreach (KeyValuePair<string, Guid> entry in Bank)
+				{
+					if (entry.Value == guid) path = entry.Key;
+				}
+			}
 			EventInstance instance = new EventInstance(guid, path);
 			Instances.Add(instance);
 			return instance;

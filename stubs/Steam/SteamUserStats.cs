@@ -29,12 +29,6 @@ namespace Steamworks
 			return true;
 		}
 
-		public static bool GetAchievement(string pchName, out bool pbAchieved)
-		{
-			pbAchieved = SteamManager.Initialized && pchName != null && Achieved.Contains(pchName);
-			return SteamManager.Initialized;
-		}
-
 		/// <summary>Sends what was set to "Steam": every achieved ID is then stored.</summary>
 		public static bool StoreStats()
 		{

@@ -38,9 +38,21 @@ namespace UnityEngine
 
 	public class WaitForSecondsRealtime : CustomYieldInstruction
 	{
-		private readonly float m_until;
-		public WaitForSecondsRealtime(float time) { m_until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_until; } }
+		private float m_until = -1f;
+		public float waitTime { get; set; }
+		public WaitForSecondsRealtime(float time) { waitTime = time; }
+
+		/// <summary>As Unity's: the wait starts when first asked and starts afresh once over, so one instance can be yielded again.</summary>
+		public override bool keepWaiting
+		{
+			get
+			{
+				if (m_until < 0f) m_until = Time.realtimeSinceStartup + waitTime;
+				bool wait = Time.realtimeSinceStartup < m_until;
+				if (!wait) m_until = -1f;
+				return wait;
+			}
+		}
 	}
 
 	internal static class Coroutines

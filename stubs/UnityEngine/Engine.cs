@@ -207,12 +207,13 @@ namespace UnityEngine
 		internal static void HierarchyActivationChanged(GameObject go, bool nowActive)
 		{
 			if (!IsLive(go)) return;
-			ActivateHierarchy(go, nowActive);
+			ActivateHierarchy(go, nowActive, true);
 		}
 
-		private static void ActivateHierarchy(GameObject go, bool nowActive)
+		/// <summary>An inactive child keeps its state; the object whose SetActive changed is always passed.</summary>
+		private static void ActivateHierarchy(GameObject go, bool nowActive, bool changed = false)
 		{
-			if (!go.activeSelf) return;
+			if (!go.activeSelf && !changed) return;
 			if (!nowActive)
 			{
 				foreach (Component component in go.m_components.ToArray())

@@ -112,10 +112,14 @@ namespace UnityEngine
 		/// <summary>The monitor's modes, ascending.</summary>
 		public static Resolution[] resolutions { get; internal set; }
 
+		/// <summary>A size without pixels (0) leaves the screen's size as it is; Unity never makes an empty screen.</summary>
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
-			Screen.width = width;
-			Screen.height = height;
+			if (width > 0 && height > 0)
+			{
+				Screen.width = width;
+				Screen.height = height;
+			}
 			fullScreen = fullscreen;
 		}
 	}

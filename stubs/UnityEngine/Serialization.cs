@@ -60,6 +60,17 @@ namespace UnityEngine
 				return members;
 			}
 
+			/// <summary>Unity calls no constructor with parameters: a class without a parameterless one is made blank.</summary>
+			protected override JsonObjectContract CreateObjectContract(Type objectType)
+			{
+				JsonObjectContract contract = base.CreateObjectContract(objectType);
+				if (contract.DefaultCreator == null && !objectType.IsAbstract && !objectType.IsInterface)
+				{
+					contract.DefaultCreator = () => System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(objectType);
+				}
+				return contract;
+			}
+
 			protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
 			{
 				JsonProperty property = base.CreateProperty(member, memberSerialization);

@@ -1,0 +1,494 @@
+using System;
+using System.IO;
+using System.Linq;
+using FMOD.Studio;
+using FMODUnity;
+using SoldeNix;
+using Steamworks;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>J15-J19 and J29: the rooms set up, the cursor hovers and clicks, the player walks to and uses
+/// the interactives, the cremation light and footsteps sound, and the achievements reach Steam.</summary>
+public class RoomTests
+{
+	private static RoomController Room { get { return RoomController.Instance; } }
+	private static Animator Model { get { return Room.Player.GetComponentInChildren<Animator>(); } }
+	private static readonly int Walk = Animator.StringToHash("Walk");
+	/// <summary>The game's FMOD events (FMODConstants is internal): footsteps, cremation loop, ending song.</summary>
+	private static readonly Guid Footsteps = new Guid("ce1362bd-be2c-4694-8dd4-1c9bfe61c889"), CremationLoop = new Guid("8a787285-219a-4f27-ac81-b2353c46ab01"),
+		EndingSong = new Guid("6dfb124f-9076-4d0a-974e-270bc965c84c");
+
+	private static bool InControl()
+	{
+		return RoomController.HasInstance && Room.Initialized && Room.Cursor.CanControlCharacter && !ManagerLocator.Overlay.IsOnLoadingScene();
+	}
+
+	/// <summary>Boots, presses New Game and runs until day 1's prep room is under control.</summary>
+	private static void NewGame()
+	{
+		TestGame.Boot();
+		Program.Press(Menus.NewGame);
+		TestGame.Assert(Host.RunUntil(InControl), "day 1's prep room never came under control");
+	}
+
+	/// <summary>Boots with a save at the day and part and presses Continue.</summary>
+	private static void Continue(int day, int part)
+	{
+		TestGame.Reset();
+		File.WriteAllText(Path.Combine(TestGame.DataPath, "savedata0"), "{\"Version\":1,\"Revision\":1,\"Day\":" + day + ",\"Part\":" + part + ",\"NpcHashList\":[]}");
+		Host.Start("InitializationScene");
+		TestGame.Assert(Host.RunUntil(Program.MainMenuIsUp), "the main menu did not come up");
+		Program.Press(Menus.Continue);
+		TestGame.Assert(Host.RunUntil(InControl), "the saved room never came under control");
+	}
+
+	/// <summary>A root object of the loaded scenes, active or not.</summary>
+	private static GameObject Find(string name)
+	{
+		return Enumerable.Range(0, UnityEngine.SceneManagement.SceneManager.sceneCount).SelectMany(i => UnityEngine.SceneManagement.SceneManager.GetSceneAt(i).GetRootGameObjects()).First(go => go.name == name);
+	}
+
+	private static Vector3 Hotspot(string name)
+	{
+		return Find(name).GetComponentInChildren<Collider>(true).transform.position;
+	}
+
+	/// <summary>The mouse position over a world point, through the active room camera.</summary>
+	private static Vector3 ScreenPoint(Vector3 world)
+	{
+		Camera camera = Room.ActiveRoomCamera;
+		Vector3 local = Quaternion.Inverse(camera.transform.rotation) * (world - camera.transform.position);
+		float halfHeight = camera.orthographicSize, halfWidth = halfHeight * Screen.width / Screen.height;
+		return new Vector3((local.x / halfWidth + 1f) * 0.5f * Screen.width, (local.y / halfHeight + 1f) * 0.5f * Screen.height, 0f);
+	}
+
+	/// <summary>A click: the button pressed for one frame and released the next.</summary>
+	private static void Click(Vector3 world)
+	{
+		Host.MousePosition = ScreenPoint(world);
+		Host.SetMouseButton(0, true);
+		Host.Step();
+		Host.SetMouseButton(0, false);
+		Host.Step();
+	}
+
+	/// <summary>Clicks the named interactive and runs until what its use (on the player's arrival) brings.</summary>
+	private static void Use(string name, Func<bool> until, string what)
+	{
+		Click(Hotspot(name));
+		TestGame.Assert(Host.RunUntil(until), what);
+	}
+
+	private static void EnterViewingRoom()
+	{
+		Use("ViewingRoomDoorway", () => Room.ActiveRoomCamera == Room.ViewingRoomCamera.Camera && Room.Cursor.CanControlCharacter, "the viewing room never came under control");
+	}
+
+	private static EventInstance[] Played(string path)
+	{
+		return RuntimeManager.Instances.Where(i => i.Path == path).ToArray();
+	}
+
+	private static EventInstance[] Played(Guid guid)
+	{
+		return RuntimeManager.Instances.Where(i => i.Guid == guid).ToArray();
+	}
+
+	private static Vector3 At(EventInstance instance)
+	{
+		return new Vector3(instance.Attributes.position.x, instance.Attributes.position.y, instance.Attributes.position.z);
+	}
+
+	private static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True(expected == actual, "expected " + expected + ", got " + actual);
+	}
+
+	private static bool Logged(LogType type, string text)
+	{
+		lock (UnityEngine.Debug.History) return UnityEngine.Debug.History.Any(e => e.Key == type && e.Value == text);
+	}
+
+	[Fact]
+	public void NewGameSetsUpDayOnesPrepRoomAndGivesControlAfterTheIntro()
+	{
+		TestGame.Boot();
+		Program.Press(Menus.NewGame);
+		Assert.True(Host.RunUntil(() => RoomController.HasInstance && Room.Initialized));
+		bool fadedIn = false;
+		ManagerLocator.Overlay.FadeInSceneEvent += () => fadedIn = true;
+
+		Assert.Contains("PrepRoom_1-1", TestGame.LoadedScenes());
+		PlayerManager player = Room.Player;
+		Assert.Equal(new[] { true, false, false, false }, new[] { player.PrepRoomMesh, player.ViewingRoomMesh, player.EmbalmingMesh, player.GreenMesh }.Select(m => m.activeSelf));
+		Assert.NotNull(Room.GetComponentInChildren<StudioListener>());
+		Assert.Equal("RoomCursor(Clone)", Room.Cursor.name);
+		Assert.True(Logged(LogType.Log, "Starting scene timer for PrepRoom"));
+		Assert.True(Host.RunUntil(() => ManagerLocator.Overlay.SaveAnimator.IsTriggerSet("SaveEnd")));
+		GameSaveData saved = JsonUtility.FromJson<GameSaveData>(File.ReadAllText(Path.Combine(TestGame.DataPath, "savedata0")));
+		Assert.Equal(new[] { 1, 1 }, new[] { saved.Day, saved.Part });
+
+		Assert.NotEqual(Walk, Model.GetCurrentAnimatorStateInfo(0).shortNameHash);
+		Assert.True(Host.RunUntil(() => Model.GetCurrentAnimatorStateInfo(0).shortNameHash == Walk));
+		Assert.True(fadedIn);
+		Near(Find("Intro").transform.position, player.transform.position);
+		Assert.False(Room.Cursor.CanControlCharacter);
+		Host.Run(1.2f);
+		Assert.True(Model.IsTriggerSet("IntroDone"));
+		Assert.False(Room.Cursor.CanControlCharacter);
+		Assert.True(Host.RunUntil(() => Room.Cursor.CanControlCharacter, 60));
+	}
+
+	[Fact]
+	public void ALaterPartWithoutAnOutfitWearsTheFuneralOneAndTimesTheViewing()
+	{
+		Continue(3, 2);
+		Assert.Contains("PrepRoom_3-2", TestGame.LoadedScenes());
+		Assert.True(Room.Player.ViewingRoomMesh.activeSelf);
+		Assert.False(Room.Player.PrepRoomMesh.activeSelf);
+		Assert.True(Logged(LogType.Log, "Starting scene timer for Viewing"));
+	}
+
+	[Fact]
+	public void HoveringAnInteractiveHighlightsItAndLeavingFadesItBack()
+	{
+		NewGame();
+		Material computer = Find("Computer").GetComponent<Renderer>().material;
+		Color highlight = ManagerLocator.Save.HighlightColours[ManagerLocator.Save.Options.HighlightColourIndex];
+
+		Host.MousePosition = ScreenPoint(Hotspot("Computer"));
+		Host.Run(0.1f);
+		Color partway = computer.GetColor("_HighlightColour");
+		Assert.InRange(partway.r, 0.05f, highlight.r - 0.05f);
+		Host.Run(1f);
+		Assert.Equal(highlight.g, computer.GetColor("_HighlightColour").g, 2);
+
+		Host.MousePosition = ScreenPoint(new Vector3(1f, 0f, -1f));
+		Host.Run(1f);
+		Assert.Equal(0f, computer.GetColor("_HighlightColour").r, 2);
+	}
+
+	[Fact]
+	public void AClickOnTheFloorWalksThereAndPulsesTheProjector()
+	{
+		NewGame();
+		NavMeshAgent agent = Room.Player.AgentController.Agent;
+		Material pulse = Room.MoveProjector.GetComponent<Projector>().material;
+		Vector3 floor = new Vector3(1f, 0f, -1f);
+
+		Click(floor);
+		Near(floor, agent.destination);
+		Near(new Vector3(1f, 0.2f, -1f), Room.MoveProjector.transform.position);
+		Assert.InRange(pulse.GetFloat("_CutoffStart"), 0.9f, 0.99f);
+		Host.Step();
+		Assert.False(Model.GetBool("Idle"));
+		Assert.NotEqual(0f, Math.Abs(Model.GetFloat("VelocityX")) + Math.Abs(Model.GetFloat("VelocityZ")));
+		Assert.True(Host.RunUntil(() => agent.remainingDistance <= agent.stoppingDistance && agent.velocity == Vector3.zero, 120));
+		Assert.True(Host.RunUntil(() => pulse.GetFloat("_CutoffStart") == 0f, 60));
+	}
+
+	[Fact]
+	public void ClicksDoNothingWhileTheIntroHoldsControlOrTheGameIsPaused()
+	{
+		TestGame.Boot();
+		Program.Press(Menus.NewGame);
+		Assert.True(Host.RunUntil(() => RoomController.HasInstance && Model.GetCurrentAnimatorStateInfo(0).shortNameHash == Walk && !ManagerLocator.Overlay.IsOnLoadingScene()));
+		Assert.False(Room.Cursor.CanControlCharacter);
+		Vector3 projector = Room.MoveProjector.transform.position;
+		Click(new Vector3(1f, 0f, -1f));
+		Assert.False(Room.Player.AgentController.Agent.hasPath);
+
+		Assert.True(Host.RunUntil(InControl));
+		Host.SetButton("Cancel", true);
+		Host.Step();
+		Host.SetButton("Cancel", false);
+		Assert.True(ManagerLocator.Overlay.IsPaused);
+		Click(new Vector3(1f, 0f, -1f));
+		Assert.False(Room.Player.AgentController.Agent.hasPath);
+		Near(projector, Room.MoveProjector.transform.position);
+	}
+
+	[Fact]
+	public void WalkingElsewhereBeforeArrivingLeavesTheInteractiveUnused()
+	{
+		NewGame();
+		Handover.Register("Desktop_1");
+		Click(Hotspot("Computer"));
+		Click(new Vector3(1f, 0f, -1f));
+		Host.Run(3f);
+		Assert.Null(Handover.Scene);
+		Assert.True(Room.Player.AgentController.Agent.remainingDistance <= 0.05f);
+	}
+
+	[Fact]
+	public void TheComputerTakesTheDaysEmailsToItsDesktopViaLoading()
+	{
+		NewGame();
+		Handover.Register("Desktop_1");
+		EmailList emails = Find("Computer").GetComponentInChildren<InteractiveComputer>().Emails;
+		Click(Hotspot("Computer"));
+		Near(new Vector3(-5f, 0.2f, 1.5f), Room.MoveProjector.transform.position);
+		Assert.True(Host.RunUntil(() => Handover.Scene != null));
+		Assert.Equal("Desktop_1", Handover.Scene);
+		Assert.Same(emails, Handover.Data);
+		Assert.Contains("Loading", Handover.Loaded);
+		Assert.DoesNotContain("PrepRoom", Handover.Loaded);
+		Assert.Contains(UnityEngine.Analytics.Analytics.Events, e => e.Key == "DayEvent_PrepRoomStart");
+	}
+
+	[Theory]
+	[InlineData(1, "Embalming", 1)]
+	[InlineData(3, "CremationPrep", 4)]
+	public void TheCadaverTakesItsStationSceneAndTheNextPartWhenItSaysSo(int part, string station, int partAfter)
+	{
+		Continue(2, part);
+		Handover.Register(station);
+		Use("Cadaver", () => Handover.Scene != null, "the station never loaded");
+		Assert.Equal(station, Handover.Scene);
+		Assert.Contains("Loading", Handover.Loaded);
+		Assert.Equal(partAfter, GameState.Part);
+	}
+
+	[Fact]
+	public void ThePrepRoomDoorwayTakesThePlayerIntoTheViewingRoom()
+	{
+		NewGame();
+		Collider doorway = Find("ViewingRoomDoorway").GetComponentInChildren<Collider>();
+		EnterViewingRoom();
+
+		Assert.True(Room.DoorwayLink.activated);
+		Near(Room.ViewingRoomEnterTarget.position, Room.Player.AgentController.Agent.destination);
+		Assert.True(Model.IsTriggerSet("WalktoViewingRoom"));
+		Assert.True(Room.DoorAnimator.IsTriggerSet("Close"));
+		Assert.False(Room.PrepRoomCamera.gameObject.activeSelf);
+		Assert.Equal(1f, Room.ViewingRoomCamera.Alpha);
+		Near(Room.ViewingRoomCameraTarget.position, Room.ViewingRoomCamera.transform.position);
+		Assert.False(doorway.enabled);
+		Assert.True(Room.Player.AgentController.CanControl);
+
+		Host.MousePosition = ScreenPoint(Hotspot("Npc_Aunt"));
+		Host.Run(0.5f);
+		Assert.NotEqual(0f, Find("Npc_Aunt").GetComponent<Renderer>().material.GetColor("_HighlightColour").r);
+	}
+
+	[Fact]
+	public void TheEndOfDayDoorLoadsTheNextDayWithItsDateAndOutfit()
+	{
+		Continue(8, 3);
+		Use("ExitDoor", () => InControl() && Room.gameObject.scene.name == "NewOffice", "day 9 never came under control");
+		Assert.Equal(new[] { "NewOffice", "NewOffice_9-1" }, TestGame.LoadedScenes());
+		Assert.Equal(1, GameState.Part);
+		Assert.Equal("Monday, September 14", ManagerLocator.Overlay.FadeContainer.GetComponentInChildren<Text>(true).text);
+		Assert.True(Room.Player.GreenMesh.activeSelf);
+		Assert.Contains(UnityEngine.Analytics.Analytics.Events, e => e.Key == "DayEvent_ViewingRoom" && (string)e.Value["Day"] == "Day 8");
+	}
+
+	[Fact]
+	public void TalkingToEveryNpcHoldsControlForEachPopupAndUnlocksChattyCharlie()
+	{
+		NewGame();
+		EnterViewingRoom();
+		GameObject aunt = Find("Npc_Aunt").GetComponentInChildren<InteractiveSpokenDialog>().Popup;
+		Use("Npc_Aunt", () => aunt.activeSelf, "the aunt's popup never showed");
+		Assert.False(Room.Cursor.CanControlCharacter);
+		Assert.Equal(new[] { "Npc_Aunt".GetHashCode() }, ManagerLocator.Save.GameData.NpcHashList);
+		Assert.Empty(SteamUserStats.Achieved);
+
+		Program.Press(aunt.GetComponentInChildren<Button>());
+		Assert.False(aunt.activeSelf);
+		Assert.True(Room.Cursor.CanControlCharacter);
+		Use("Npc_Pastor", () => !Room.Cursor.CanControlCharacter, "the pastor never spoke");
+		Assert.Equal(new[] { "ACH_CHATTY_CHARLIE" }, SteamUserStats.Stored);
+	}
+
+	[Fact]
+	public void ADialogWithSoundStartsItAtTheNpcOnceWhileItPlays()
+	{
+		NewGame();
+		EnterViewingRoom();
+		InteractiveDialogWithSound pastor = Find("Npc_Pastor").GetComponentInChildren<InteractiveDialogWithSound>();
+		Action talk = () =>
+		{
+			Use("Npc_Pastor", () => pastor.Popup.activeSelf, "the pastor's popup never showed");
+			Program.Press(pastor.Popup.GetComponentInChildren<Button>());
+		};
+
+		talk();
+		EventInstance sound = Assert.Single(Played(Rooms.PastorSound));
+		Assert.Equal(PLAYBACK_STATE.PLAYING, sound.PlaybackState);
+		Near(pastor.transform.position, At(sound));
+		talk();
+		Assert.Single(Played(Rooms.PastorSound));
+		sound.End();
+		talk();
+		Assert.Equal(2, Played(Rooms.PastorSound).Length);
+	}
+
+	[Fact]
+	public void AnInteractiveObjectPlaysItsTriggersAfterTheirDelaysAndItsSounds()
+	{
+		NewGame();
+		Animator radio = Find("Radio").GetComponentInChildren<Animator>();
+		Click(Hotspot("Radio"));
+		Assert.True(Model.IsTriggerSet("Listen"));
+		Assert.False(Room.Player.AgentController.Agent.hasPath);
+		EventInstance song = Assert.Single(Played(Rooms.RadioSound));
+		EventInstance tune = Assert.Single(Played(Rooms.TuneSound));
+		Assert.True(song.Released && tune.Released && tune.StartCount == 1);
+		Near(Hotspot("Radio"), At(song));
+		Assert.Equal(2f, tune.Parameters["Station"]);
+
+		Host.Run(0.4f);
+		Assert.False(radio.IsTriggerSet("Dial"));
+		Host.Run(0.15f);
+		Assert.True(radio.IsTriggerSet("Dial"));
+	}
+
+	[Fact]
+	public void TheLedgerRevealsTheExitByFadingItIn()
+	{
+		NewGame();
+		Material sign = Find("ExitSign").GetComponent<Renderer>().material;
+		Use("Ledger", () => sign.GetFloat("_Alpha") > 0f, "the exit never began to show");
+		Assert.InRange(sign.GetFloat("_Alpha"), 0.01f, 0.1f);
+		Host.Run(1f);
+		Assert.Equal(1f, sign.GetFloat("_Alpha"));
+	}
+
+	[Fact]
+	public void PlayAnimationOnArrivalHoldsControlForItsTimeThenCompletes()
+	{
+		NewGame();
+		GameObject exitDoor = Find("ExitDoor");
+		NavMeshAgentStrafeSetController walker = Room.Player.GetComponent<NavMeshAgentStrafeSetController>();
+		Use("Sink", () => Model.IsTriggerSet("WashHands"), "the sink's animation never played");
+		Assert.False(walker.CanControl);
+		Host.Run(1.4f);
+		Assert.False(walker.CanControl || exitDoor.activeSelf);
+		Assert.True(Host.RunUntil(() => walker.CanControl, 10));
+		Assert.True(exitDoor.activeSelf);
+		Assert.InRange(exitDoor.GetComponent<Renderer>().material.GetFloat("_Alpha"), 0f, 0.1f);
+	}
+
+	[Fact]
+	public void ADoorwayLoadsItsSceneHiddenThenShowsItAndMovesTheCameraOnArrival()
+	{
+		NewGame();
+		Vector3 camera = Room.PrepRoomCamera.transform.position;
+		Click(Hotspot("Hallway"));
+		Assert.True(Host.RunUntil(() => TestGame.LoadedScenes().Contains("ViewingRoom") && !Find("Chapel").activeSelf, 30));
+		Near(camera, Room.PrepRoomCamera.transform.position);
+		Assert.True(Host.RunUntil(() => Find("Chapel").activeSelf));
+		Host.Run(1.1f);
+		Near(Rooms.ChapelCameraPosition, Room.PrepRoomCamera.transform.position);
+	}
+
+	[Fact]
+	public void TheLastOutroPullsTheCameraFadesSingsUnlocksRestInPeaceAndMovesOn()
+	{
+		Continue(9, 1);
+		Handover.Register("Credits");
+		EventInstance music = Played(EndingSong).Last();
+		float size = Room.PrepRoomCamera.Camera.orthographicSize;
+		Use("Cradle", () => Model.IsTriggerSet("Bow"), "the outro never started");
+		Near(Hotspot("Cradle"), At(Assert.Single(Played(Rooms.BellSound))));
+		Assert.True(Host.RunUntil(() => music.Parameters.ContainsKey("Vocals"), 70));
+		Assert.Equal(1f, music.Parameters["Vocals"]);
+		Assert.Equal(new[] { "ACH_REST_IN_PEACE" }, SteamUserStats.Stored);
+		Host.Run(2f);
+		Assert.True(Room.PrepRoomCamera.Camera.orthographicSize > size);
+		Assert.InRange(ManagerLocator.Overlay.FadeContainer.GetComponentInChildren<Image>().color.a, 0.2f, 0.8f);
+		Assert.True(Host.RunUntil(() => Handover.Scene != null));
+		Assert.Equal("Credits", Handover.Scene);
+		Assert.Equal(1, GameState.Part);
+	}
+
+	[Fact]
+	public void AnOutroToTheNextPartComesBackToTheSavedPositionWithoutTheIntro()
+	{
+		NewGame();
+		Vector3 spot = Room.Player.transform.position;
+		Use("Hearse", () => TestGame.LoadedScenes().Contains("PrepRoom_1-2") && RoomController.HasInstance && Room.Initialized, "part 2 never loaded");
+		Assert.Equal(2, GameState.Part);
+		Near(spot, Room.Player.transform.position);
+		Assert.False(Find("Intro").transform.position == spot);
+		Assert.True(Host.RunUntil(InControl));
+		Assert.NotEqual(Walk, Model.GetCurrentAnimatorStateInfo(0).shortNameHash);
+		Assert.Empty(SteamUserStats.Achieved);
+	}
+
+	[Fact]
+	public void TheCremationLightFlickersWithItsLoopUntilDisabled()
+	{
+		Continue(2, 3);
+		CremationLightController light = Find("CremationLight").GetComponent<CremationLightController>();
+		EventInstance loop = Assert.Single(Played(CremationLoop));
+		Assert.Equal(PLAYBACK_STATE.PLAYING, loop.PlaybackState);
+		Near(light.transform.position, At(loop));
+
+		Material glow = light.GetComponent<Renderer>().material;
+		float[] alphas = Enumerable.Range(0, 120).Select(i => { Host.Step(); return glow.color.a; }).ToArray();
+		Assert.All(alphas, a => Assert.InRange(a, light.MinimumAlpha, light.MaximumAlpha));
+		Assert.True(alphas.Max() - alphas.Min() > 0.05f);
+
+		light.enabled = false;
+		Assert.Equal(PLAYBACK_STATE.STOPPED, loop.PlaybackState);
+		Assert.True(loop.Released);
+	}
+
+	[Fact]
+	public void FootstepsPlayOnTheWalksTwelfthAndTwentyFourthFrames()
+	{
+		TestGame.Boot();
+		Program.Press(Menus.NewGame);
+		Assert.True(Host.RunUntil(() => RoomController.HasInstance && Model.GetCurrentAnimatorStateInfo(0).shortNameHash == Walk));
+		Host.Run(0.45f);
+		Assert.Empty(Played(Footsteps));
+		Host.Run(0.1f);
+		Near(Room.Player.transform.position, At(Assert.Single(Played(Footsteps))));
+		Host.Run(0.35f);
+		Assert.Single(Played(Footsteps));
+		Host.Run(0.1f);
+		Assert.Equal(2, Played(Footsteps).Length);
+	}
+
+	[Fact]
+	public void TheSteamManagerIsMadeAndAnUnknownAchievementIsLoggedNotUnlocked()
+	{
+		TestGame.Boot();
+		Assert.True(SteamManager.Initialized);
+		Assert.Equal("SteamManager", SteamManager.s_instance.name);
+		ManagerLocator.Platform.UnlockAchievement("Best Embalmer");
+		Assert.True(Logged(LogType.Error, "Can't find achievement with key Best Embalmer"));
+		Assert.Empty(SteamUserStats.Achieved);
+	}
+
+	/// <summary>Stands in for the scene a room hands over to: keeps the data it was loaded with, and the
+	/// scenes loaded then.</summary>
+	public class Handover : MonoBehaviour, ISceneViewController
+	{
+		public static object Data;
+		public static string Scene;
+		public static string[] Loaded;
+
+		public bool Initialized { get; private set; }
+
+		public void Initialize(object loadData)
+		{
+			Data = loadData;
+			Scene = gameObject.scene.name;
+			Loaded = TestGame.LoadedScenes();
+			Initialized = true;
+		}
+
+		public static void Register(string scene)
+		{
+			Data = Scene = null;
+			Loaded = null;
+			Host.RegisterScene(scene, () => new GameObject("Probe").AddComponent<Handover>());
+		}
+	}
+}
