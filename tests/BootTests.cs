@@ -18,8 +18,8 @@ public class BootTests
 	{
 		bool initialized = false;
 		TestGame.Reset();
-		Host.Start("InitializationScene");
 		ManagerLocator.ManagersInitializedEvent += () => initialized = true;
+		Host.Start("InitializationScene");
 		Assert.True(Host.RunUntil(Program.MainMenuIsUp));
 
 		Assert.True(initialized);
