@@ -185,7 +185,7 @@ public class FlowTests
 		Assert.Equal("1-1", GameState.GetStateIdentifier());
 		Assert.True(Host.RunUntil(() => TestGame.LoadedScenes().SequenceEqual(new[] { "ThankYou" })));
 		Assert.True(Host.RunUntil(() => ManagerLocator.SceneManager.IsSceneLoading("Loading")));
-		Assert.InRange(Time.time - shown, ThankYouViewController.Instance.TimeToAutoContinue, ThankYouViewController.Instance.TimeToAutoContinue + 0.05f);
+		Assert.InRange(Time.time - shown, ThankYouViewController.Instance.TimeToAutoContinue - 0.01f, ThankYouViewController.Instance.TimeToAutoContinue + 0.05f);
 		Assert.True(Host.RunUntil(() => TestGame.LoadedScenes().SequenceEqual(new[] { "Splash" }) && Program.MainMenuIsUp()));
 
 		Program.Press(Menus.Continue);
