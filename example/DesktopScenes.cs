@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Makes the Desktop_<day> scenes (and the mobile "Desktop"): a monitor seen by an orthographic
+/// Makes the Desktop_&lt;day&gt; scenes (and the mobile "Desktop"): a monitor seen by an orthographic
 /// camera, its tabs (the inbox with the email list and the thread view, news and calendar), a
 /// log-off button and an email alert; and the Email, EmailThread and EmailList assets.
 /// </summary>
@@ -27,12 +27,12 @@ public static class DesktopScenes
 	}
 
 	/// <summary>An email asset as Unity loads it: its fields, then OnEnable makes its Date.</summary>
-	public static Email Email(string from, string subject, string body, DateTime date, string to = "Funeral Director")
+	public static Email Email(string from, string subject, string body, DateTime date)
 	{
 		return Host.Asset<Email>(email =>
 		{
 			email.From = from;
-			email.To = to;
+			email.To = "Funeral Director";
 			email.Subject = subject;
 			email.Body = body;
 			email.Year = date.Year;
@@ -116,17 +116,16 @@ public static class DesktopScenes
 			view.EmailPreviewPrefab = Host.UIPrefab("EmailPreview", prefab => MakePreview(prefab, false)).GetComponent<EmailPreview>();
 			view.EmailFull.EmailFullViewPrefab = Host.UIPrefab("EmailFullView", MakeFullView);
 		}
-		Label("Headline", Tab("News", 1), "Local florist wins award", 0, 300, 800, 24);
-		Label("Month", Tab("Calendar", 2), "March", 0, 300, 400, 24);
+		Tab("News", 1);
+		Tab("Calendar", 2);
 		Tabs.GetChild(0).SetAsLastSibling();
 
 		Exit = UI<Button>("LogOff", view.ScreenBounds, 650, -400, 120, 40);
-		Label("Text", Exit.transform, "Log off", 0, 0, 120);
 		Host.Wire(Exit.onClick, view, "ExitDesktop");
 
 		Alert = UI<EmailAlert>("EmailAlert", view.ScreenBounds, -700, -400, 40, 40);
 		Alert.BounceFrequency = 8f;
-		UI<Image>("Icon", Alert.transform, 0, 0, 40, 40).gameObject.AddComponent<Animator>();
+		UI<Animator>("Icon", Alert.transform, 0, 0, 40, 40);
 	}
 
 	/// <summary>A tab: its content first and its button last, as DesktopTabController expects; returns the content.</summary>
@@ -138,7 +137,6 @@ public static class DesktopScenes
 		image.gameObject.AddComponent<Button>();
 		image.gameObject.AddComponent<DesktopTabController>();
 		image.gameObject.AddComponent<SendTabAnalyticParameter>();
-		Label("Text", image.transform, name, 0, 0, 150);
 		return content;
 	}
 

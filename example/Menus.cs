@@ -17,7 +17,7 @@ public static class Menus
 	}
 
 	/// <summary>A button on its own object with the script whose method its click calls.</summary>
-	public static Button MakeButton<T>(string name, Transform parent, string method) where T : Component
+	private static Button MakeButton<T>(string name, Transform parent, string method) where T : Component
 	{
 		Button button = Boot.UI<Button>(name, parent);
 		Boot.UI<Text>("Text", button.transform).text = name;

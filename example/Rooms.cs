@@ -37,7 +37,7 @@ public static class Rooms
 
 	/// <summary>What the manager prefabs hold for the rooms: the Doorway's scene data with its camera
 	/// position, and the NPCs to meet for "Chatty Charlie".</summary>
-	public static ManagerLocator ListRoomData(ManagerLocator locator)
+	public static void ListRoomData(ManagerLocator locator)
 	{
 		List<SceneData> scenes = locator.SceneManagerObject.SceneList;
 		scenes[scenes.FindIndex(s => s.SceneName == "ViewingRoom")] = Host.Asset<MSSceneData>(data =>
@@ -48,16 +48,14 @@ public static class Rooms
 		NpcHashLists npcs = locator.SaveManagerObject.NpcLists;
 		Boot.Set(npcs, "m_nonSuicideNpcHashList", Npcs.Select(n => n.GetHashCode()).ToList());
 		Boot.Set(npcs, "m_suicideNpcHashList", Npcs.Select(n => n.GetHashCode()).ToList());
-		return locator;
 	}
 
-	/// <summary>A room: its RoomController, music, projector, camera and enter targets, door and link.
-	/// Made inactive and then activated, so it also works outside a scene being loaded.</summary>
-	public static RoomController MakeRoom(FireFmodMusicEventOnStart.Track music = FireFmodMusicEventOnStart.Track.Track02)
+	/// <summary>A room: its music, and its RoomController with the player, cameras, cursor, projector,
+	/// camera and enter targets, door and link.</summary>
+	private static void MakeRoom(FireFmodMusicEventOnStart.Track music = FireFmodMusicEventOnStart.Track.Track02)
 	{
 		new GameObject("Music").AddComponent<FireFmodMusicEventOnStart>().MusicTrack = music;
 		GameObject go = new GameObject("RoomController");
-		go.SetActive(false);
 		Transform t = go.transform;
 		RoomController room = go.AddComponent<RoomController>();
 		Boot.Set(room, "m_player", Host.Prefab("Player", MakePlayer).GetComponent<PlayerManager>());
@@ -73,13 +71,11 @@ public static class Rooms
 		room.DoorwayLink = Child("DoorwayLink", t, Vector3.right * 6f).AddComponent<OffMeshLink>();
 		room.DoorwayLink.activated = false;
 		room.DoorAnimator = Child("Door", t, Vector3.right * 6f).AddComponent<Animator>();
-		go.SetActive(true);
-		return room;
 	}
 
 	/// <summary>The player: agent and strafe controller on the root, an animated model with root motion
 	/// and footsteps, and the four outfit meshes.</summary>
-	public static void MakePlayer(GameObject player)
+	private static void MakePlayer(GameObject player)
 	{
 		NavMeshAgent agent = player.AddComponent<NavMeshAgent>();
 		agent.speed = 4f;
@@ -113,7 +109,7 @@ public static class Rooms
 	/// (shown from part 3 on), outro, hallway, exit sign; the doorway to the viewing room on the right. The
 	/// viewing room holds two NPCs, the second with sound. Day 9's outro is the last one, with vocals.
 	/// </summary>
-	public static void MakeRoomPart(int day, int part)
+	private static void MakeRoomPart(int day, int part)
 	{
 		new GameObject("SaveOnRoomLoad").AddComponent<SaveOnRoomLoad>();
 		PlayIntroSequenceOnRoomLoad intro = Child("Intro", null, new Vector3(-3f + part * 0.5f, 0f, 0.5f)).AddComponent<PlayIntroSequenceOnRoomLoad>();
@@ -124,11 +120,7 @@ public static class Rooms
 		Solid("PrepRoomFloor", Vector3.up * -0.05f, Prep).GetComponent<BoxCollider>().size = new Vector3(14f, 0.1f, 8f);
 		Solid("ViewingRoomFloor", ViewingRoomCentre + Vector3.up * -0.05f, View).GetComponent<BoxCollider>().size = new Vector3(14f, 0.1f, 8f);
 
-		Hotspot<InteractiveComputer>("Computer", new Vector3(-5f, 0f, 2.5f), Prep).Emails = Host.Asset<EmailList>(list =>
-		{
-			list.name = "Emails_" + day;
-			list.Threads = new List<EmailThread>();
-		});
+		Hotspot<InteractiveComputer>("Computer", new Vector3(-5f, 0f, 2.5f), Prep).Emails = DesktopScenes.List();
 		InteractiveCadaver cadaver = Hotspot<InteractiveCadaver>("Cadaver", new Vector3(-2.5f, 0f, 2.5f), Prep);
 		cadaver.ShouldIncrementPart = part == 3;
 		cadaver.NextScene = part == 3 ? Scenes.Scene.Cremation : Scenes.Scene.Embalming;

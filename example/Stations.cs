@@ -46,7 +46,7 @@ public static class Stations
 	/// the embalming machine button, info text, tool box with its text, and the fade over them all) and
 	/// the StationCursor prefab. Like every scene it carries a ManagerLocator, so the game can start here.
 	/// </summary>
-	private static T MakeStation<T>(Tool[] tools, bool machine) where T : StationController
+	private static void MakeStation<T>(Tool[] tools, bool machine) where T : StationController
 	{
 		Boot.MakeManagerLocator();
 		Camera camera = new GameObject("StationCamera").AddComponent<Camera>();
@@ -70,9 +70,7 @@ public static class Stations
 			pump.Liquid = Part<Image>("Liquid", pump.transform, new Vector2(40f, 200f)).rectTransform;
 		}
 		Text info = Part<Text>("InfoText", canvas.transform, new Vector2(1200f, 80f));
-		info.transform.position = new Vector3(960f, 1040f, 0f);
 		GameObject toolBox = Host.UIObject("ToolBox", canvas.transform);
-		toolBox.transform.position = new Vector3(200f, 540f, 0f);
 		toolBox.AddComponent<CanvasGroup>().alpha = 0f;
 		Text toolText = Part<Text>("ToolText", toolBox.transform, new Vector2(200f, 40f));
 		Image fade = Part<Image>("Fade", canvas.transform, new Vector2(1920f, 1080f));
@@ -88,7 +86,6 @@ public static class Stations
 		controller.ToolText = toolText;
 		controller.DebugCadaver = 1;
 		Boot.Set(controller, "m_stationCursor", Host.Prefab("StationCursor").AddComponent<StationCursor>());
-		return controller;
 	}
 
 	/// <summary>A button on the canvas: its icon is the graphic the pointer hits and names the tool.</summary>

@@ -17,11 +17,7 @@ public class BootTests
 	public void BootMakesTheManagersAndLoadsSplash()
 	{
 		bool initialized = false;
-		TestGame.Reset();
-		ManagerLocator.ManagersInitializedEvent += () => initialized = true;
-		Host.Start("InitializationScene");
-		Assert.True(Host.RunUntil(Program.MainMenuIsUp));
-
+		TestGame.Boot(before: () => ManagerLocator.ManagersInitializedEvent += () => initialized = true);
 		Assert.True(initialized);
 		Transform locator = ManagerLocator.Instance.transform;
 		Assert.Equal(ManagerNames, Enumerable.Range(0, locator.childCount).Select(i => locator.GetChild(i).name).ToArray());
@@ -44,14 +40,12 @@ public class BootTests
 		Assert.Null(ManagerLocator.SceneToLoad);
 	}
 
-	private static string OptionsPath { get { return Path.Combine(TestGame.DataPath, "options"); } }
-
 	[Fact]
 	public void WithoutFilesDefaultsAreWritten()
 	{
 		TestGame.Boot();
 		Assert.False(ManagerLocator.Save.HasSave);
-		OptionsSaveData written = JsonUtility.FromJson<OptionsSaveData>(File.ReadAllText(OptionsPath));
+		OptionsSaveData written = JsonUtility.FromJson<OptionsSaveData>(File.ReadAllText(TestGame.DataFile("options")));
 		Assert.Equal(1920, written.ScreenWidth);
 		Assert.Equal(GameOptions.ShadowLevel.MediumSoft, written.Shadows);
 		Assert.Equal(2, written.AALevel);
@@ -60,11 +54,8 @@ public class BootTests
 	[Fact]
 	public void SavedOptionsAreAppliedOnceTheManagersAreUp()
 	{
-		TestGame.Reset();
-		File.WriteAllText(OptionsPath, "{\"Version\":0,\"ScreenWidth\":1280,\"ScreenHeight\":800,\"Fullscreen\":0,\"MusicLevel\":0.25,\"SFXLevel\":0.5,\"AALevel\":8,\"Shadows\":0}");
-		Host.Start("InitializationScene");
-		Assert.True(Host.RunUntil(Program.MainMenuIsUp));
-
+		TestGame.Boot(before: () => File.WriteAllText(TestGame.DataFile("options"),
+			"{\"Version\":0,\"ScreenWidth\":1280,\"ScreenHeight\":800,\"Fullscreen\":0,\"MusicLevel\":0.25,\"SFXLevel\":0.5,\"AALevel\":8,\"Shadows\":0}"));
 		Assert.Equal(1, ManagerLocator.Save.Options.Version);
 		Assert.Equal(8, QualitySettings.antiAliasing);
 		Assert.Equal(ShadowQuality.Disable, QualitySettings.shadows);
@@ -77,21 +68,14 @@ public class BootTests
 	[Fact]
 	public void ABrokenOptionsFileIsRegenerated()
 	{
-		TestGame.Reset();
-		File.WriteAllText(OptionsPath, "{ not json");
-		Host.Start("InitializationScene");
-		Assert.True(Host.RunUntil(Program.MainMenuIsUp));
-		Assert.Equal(1920, JsonUtility.FromJson<OptionsSaveData>(File.ReadAllText(OptionsPath)).ScreenWidth);
+		TestGame.Boot(before: () => File.WriteAllText(TestGame.DataFile("options"), "{ not json"));
+		Assert.Equal(1920, JsonUtility.FromJson<OptionsSaveData>(File.ReadAllText(TestGame.DataFile("options"))).ScreenWidth);
 	}
 
 	[Fact]
 	public void ASaveIsReadAndAnOldOneMigrated()
 	{
-		TestGame.Reset();
-		File.WriteAllText(Path.Combine(TestGame.DataPath, "savedata0"), "{\"Version\":1,\"Revision\":0,\"Day\":3,\"Part\":2}");
-		Host.Start("InitializationScene");
-		Assert.True(Host.RunUntil(Program.MainMenuIsUp));
-
+		TestGame.BootWithSave(3, 2);
 		Assert.True(ManagerLocator.Save.HasSave);
 		Assert.Equal(3, ManagerLocator.Save.GameData.Day);
 		Assert.Equal(2, ManagerLocator.Save.GameData.Part);
@@ -109,7 +93,7 @@ public class BootTests
 		GameState.SetDayAndPart(4, 3, true);
 		ManagerLocator.Save.SaveGame();
 		TestGame.WaitForSaves(2);
-		Assert.True(File.Exists(Path.Combine(TestGame.DataPath, "savedata1")));
+		Assert.True(File.Exists(TestGame.DataFile("savedata1")));
 
 		TestGame.Boot(keepData: true);
 		Assert.Equal(4, ManagerLocator.Save.GameData.Day);

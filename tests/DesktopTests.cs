@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using SoldeNix;
@@ -33,11 +34,11 @@ public class DesktopTests
 	/// <summary>Boots with the mouse on the screen, sets the day, and goes to the day's desktop through the Loading flow as the prep room's computer does.</summary>
 	private static DesktopViewController OpenDesktop(EmailList mail, int day = 1, int part = 1, bool mobile = false)
 	{
-		TestGame.Reset();
-		if (mobile) Application.platform = RuntimePlatform.Android;
-		Host.MousePosition = new Vector3(960, 540);
-		Host.Start("InitializationScene");
-		Assert.True(Host.RunUntil(Program.MainMenuIsUp));
+		TestGame.Boot(before: () =>
+		{
+			if (mobile) Application.platform = RuntimePlatform.Android;
+			Host.MousePosition = new Vector3(960, 540);
+		});
 		GameState.SetDayAndPart(day, part, true);
 		string scene = mobile ? "Desktop" : "Desktop_" + day;
 		Assert.True(ManagerLocator.SceneManager.LoadSceneAdditiveAsync("Loading", LoadingViewController.CreateLoadingData(scene, null, Color.white, Color.white, mail)));
@@ -82,7 +83,7 @@ public class DesktopTests
 
 	private static int Played(Guid sound)
 	{
-		return FMODUnity.RuntimeManager.Instances.Count(i => i.Guid == sound && i.StartCount == 1);
+		return TestGame.Played(sound).Count(i => i.StartCount == 1);
 	}
 
 	private static Sprite CursorSprite()
@@ -222,6 +223,9 @@ public class DesktopTests
 		Assert.Equal(choice, LastEvent("SuicideChoice")["Suicide"]);
 		EnterRoom("PrepRoom");
 		Assert.Equal(PlayerManager.PlayerOutfit.Embalming, PlayerManager.LastOutfit);
+		TestGame.WaitForSaves(1);
+		GameSaveData saved = JsonUtility.FromJson<GameSaveData>(File.ReadAllText(TestGame.DataFile("savedata0")));
+		Assert.Equal((5, part, accept), (saved.Day, saved.Part, saved.SuicideOk));
 	}
 
 	[Fact]

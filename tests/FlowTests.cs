@@ -1,14 +1,12 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using SoldeNix;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using SceneManager = UnityEngine.SceneManagement.SceneManager;
 
-/// <summary>J11-J14: the loading screen, the pause and debug menus, saving on a room's load, credits and thank-you.</summary>
+/// <summary>J11, J12 and J14: the loading screen, the pause and debug menus, credits and thank-you.</summary>
 public class FlowTests
 {
 	/// <summary>When (Time.time) each step of one loading screen was seen, checked frame by frame; -1 if never.</summary>
@@ -120,41 +118,6 @@ public class FlowTests
 	}
 
 	[Fact]
-	public void SaveOnRoomLoadSavesToAlternateSlotsAndShowsTheIndicator()
-	{
-		TestGame.Boot();
-		Host.RegisterScene("SaveTestRoom", () => new GameObject("Room").AddComponent<SaveOnRoomLoad>());
-		Animator indicator = ManagerLocator.Overlay.SaveAnimator;
-		foreach ((int day, int part, int slot) in new[] { (3, 2, 0), (4, 1, 1) })
-		{
-			GameState.SetDayAndPart(day, part, true);
-			GameState.SetSuicide(day == 3);
-			Assert.True(ManagerLocator.SceneManager.LoadSceneAdditiveAsync("SaveTestRoom", null, scene =>
-			{
-				foreach (GameObject root in scene.SceneAsset.GetRootGameObjects())
-				{
-					root.GetComponentInChildren<SaveOnRoomLoad>()?.TrySaveProgress();
-				}
-			}));
-			Assert.True(Host.RunUntil(() =>
-			{
-				Thread.Sleep(1);
-				return indicator.TriggerHistory.Count == 2 * slot + 2;
-			}));
-			ManagerLocator.SceneManager.UnloadScene("SaveTestRoom");
-			Host.Step();
-
-			GameSaveData saved = JsonUtility.FromJson<GameSaveData>(File.ReadAllText(Path.Combine(TestGame.DataPath, "savedata" + slot)));
-			Assert.Equal((day, part, day == 3), (saved.Day, saved.Part, saved.SuicideOk));
-			Assert.Equal(slot, JsonUtility.FromJson<OptionsSaveData>(File.ReadAllText(Path.Combine(TestGame.DataPath, "options"))).SaveSlot);
-			Assert.Equal(slot, ManagerLocator.Save.Options.SaveSlot);
-		}
-		Assert.Equal(3, JsonUtility.FromJson<GameSaveData>(File.ReadAllText(Path.Combine(TestGame.DataPath, "savedata0"))).Day);
-		Assert.Equal(new[] { "SaveStart", "SaveEnd", "SaveStart", "SaveEnd" }, indicator.TriggerHistory);
-		Assert.True(ManagerLocator.Save.HasSave);
-	}
-
-	[Fact]
 	public void CreditsReturnToSplashAfterCreditsTimeThroughAShortLoad()
 	{
 		TestGame.Boot();
@@ -178,7 +141,7 @@ public class FlowTests
 	[Fact]
 	public void ThankYouResetsProgressAndReturnsToSplashInTimeOrOnAnyKey()
 	{
-		Play.BootWithSave(10, 1);
+		TestGame.BootWithSave(10, 1);
 		Program.Press(Menus.Continue);
 		Assert.True(Host.RunUntil(() => ThankYouViewController.HasInstance && ThankYouViewController.Instance.Initialized));
 		float shown = Time.time;

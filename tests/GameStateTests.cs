@@ -33,16 +33,13 @@ public class GameStateTests
 		Assert.False(GameState.SuicideSelected);
 	}
 
-	[Theory]
-	[InlineData(1, "PrepRoom", PlayerManager.PlayerOutfit.Normal, PlayerManager.PlayerOutfit.Funeral)]
-	[InlineData(9, "NewOffice", PlayerManager.PlayerOutfit.Green, PlayerManager.PlayerOutfit.Green)]
-	[InlineData(10, "ThankYou", PlayerManager.PlayerOutfit.Normal, PlayerManager.PlayerOutfit.Funeral)]
-	public void EachDayHasItsRoomAndOutfits(int day, string room, PlayerManager.PlayerOutfit outfit, PlayerManager.PlayerOutfit funeral)
+	/// <summary>Each day's room and outfit are met on the way through the days (MenuTests, FlowTests,
+	/// RoomTests, StationTests); day 9's funeral outfit is not.</summary>
+	[Fact]
+	public void DayNineKeepsTheGreenOutfitForFunerals()
 	{
-		GameState.SetDayAndPart(day, 1, true);
-		Assert.Equal(room, GameState.GetRoomSceneForCurrentDay());
-		Assert.Equal(outfit, GameState.GetOutfitForDay());
-		Assert.Equal(funeral, GameState.GetFuneralOutfitForDay());
+		GameState.SetDayAndPart(9, 1, true);
+		Assert.Equal(PlayerManager.PlayerOutfit.Green, GameState.GetFuneralOutfitForDay());
 		GameState.ResetProgress();
 	}
 

@@ -10,31 +10,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>
-/// A room's stand-in controller that keeps the data its load handed on, for the rooms that the
-/// menu and flow tests only pass through.
-/// </summary>
-public class LoadProbe : MonoBehaviour, ISceneViewController
-{
-	public static object Data;
-
-	public bool Initialized { get; private set; }
-
-	public void Initialize(object loadData)
-	{
-		Data = loadData;
-		Initialized = true;
-	}
-
-	/// <summary>Makes the named scene hold only a probe (until the next boot registers the real one).</summary>
-	public static void Stand(string scene)
-	{
-		Data = null;
-		Host.RegisterScene(scene, () => new GameObject("Probe").AddComponent<LoadProbe>());
-	}
-}
-
-/// <summary>Input and set-ups that the menu and flow tests share.</summary>
+/// <summary>Input and set-ups that the menu, flow and room tests share.</summary>
 public static class Play
 {
 	/// <summary>Presses and releases a button or key over two frames.</summary>
@@ -49,13 +25,6 @@ public static class Play
 	public static void Click(Toggle toggle)
 	{
 		toggle.OnPointerClick(new PointerEventData(EventSystem.current));
-	}
-
-	public static void BootWithSave(int day, int part)
-	{
-		TestGame.Reset();
-		File.WriteAllText(Path.Combine(TestGame.DataPath, "savedata0"), "{\"Version\":1,\"Revision\":0,\"Day\":" + day + ",\"Part\":" + part + "}");
-		TestGame.Boot(keepData: true);
 	}
 
 	/// <summary>A new game into a probe prep room, run until the loading screen is gone.</summary>
@@ -76,15 +45,11 @@ public static class Play
 /// <summary>J3-J10: the main menu's buttons and links, and the options panel.</summary>
 public class MenuTests
 {
-	private static string OptionsPath { get { return Path.Combine(TestGame.DataPath, "options"); } }
-
 	/// <summary>Boots with saved options that differ from the defaults everywhere, and opens the panel.</summary>
 	private static void BootWithOptionsOpen()
 	{
-		TestGame.Reset();
-		File.WriteAllText(OptionsPath, "{\"Version\":1,\"ScreenWidth\":1280,\"ScreenHeight\":800,\"Fullscreen\":0,\"MusicLevel\":0.25,\"SFXLevel\":0.5,"
-			+ "\"AALevel\":4,\"Shadows\":1,\"FontSize\":2,\"HighlightColourIndex\":1}");
-		TestGame.Boot(keepData: true);
+		TestGame.Boot(before: () => File.WriteAllText(TestGame.DataFile("options"), "{\"Version\":1,\"ScreenWidth\":1280,\"ScreenHeight\":800,\"Fullscreen\":0,"
+			+ "\"MusicLevel\":0.25,\"SFXLevel\":0.5,\"AALevel\":4,\"Shadows\":1,\"FontSize\":2,\"HighlightColourIndex\":1}"));
 		Screen.resolutions = new[] { new Resolution(1920, 1080, 60), new Resolution(1280, 1024, 60), new Resolution(1280, 800, 60), new Resolution(1920, 1080, 50) };
 		Program.Press(Menus.Options);
 		Assert.True(Menus.OptionsPanel.activeInHierarchy);
@@ -114,7 +79,7 @@ public class MenuTests
 	{
 		try
 		{
-			return JsonUtility.FromJson<OptionsSaveData>(File.ReadAllText(OptionsPath));
+			return JsonUtility.FromJson<OptionsSaveData>(File.ReadAllText(TestGame.DataFile("options")));
 		}
 		catch (System.Exception)
 		{
@@ -131,7 +96,7 @@ public class MenuTests
 	[Fact]
 	public void NewGameStartsDayOneInThePrepRoomThroughLoading()
 	{
-		Play.BootWithSave(4, 2);
+		TestGame.BootWithSave(4, 2);
 		LoadProbe.Stand("PrepRoom");
 		GameState.SetDayAndPart(4, 2, true);
 		GameState.SetSuicide(true);
@@ -167,7 +132,7 @@ public class MenuTests
 
 		foreach ((int day, string room, string date) in new[] { (3, "PrepRoom", "Wednesday, March 4"), (9, "NewOffice", "Monday, September 14") })
 		{
-			Play.BootWithSave(day, 2);
+			TestGame.BootWithSave(day, 2);
 			LoadProbe.Stand(room);
 			Assert.True(Menus.Continue.interactable);
 			Program.Press(Menus.Continue);

@@ -120,23 +120,13 @@ public class MusicAnalyticsTests
 		}
 	}
 
+	/// <summary>Settings goes out with a new game (MenuTests) and SuicideChoice with the answer (DesktopTests).</summary>
 	[Fact]
-	public void SettingsSystemAndSuicideChoiceAreSent()
+	public void TheSystemEventListsTheMachinesSpecs()
 	{
 		TestGame.Boot();
-		ManagerLocator.Analytics.StartNewGame();
 		ManagerLocator.Analytics.SendSystemStats();
-		ManagerLocator.Analytics.SuicideSelected(true);
-
-		Dictionary<string, object> settings = Sent("Settings").Single();
-		Assert.Equal("Fullscreen", settings["Fullscreen"]);
-		Assert.Equal("(1920, 1080)", settings["Resolution"]);
-		Assert.Equal("MediumSoft", settings["ShadowQuality"]);
-		Assert.Equal("AALevel_2", settings["AAQuality"]);
-		Assert.Equal("Small", settings["FontSize"]);
-		Assert.Equal(GameOptions.GetHighlightColour().ToString(), settings["HighlightColour"]);
 		Assert.Equal(new[] { "OperatingSystem", "GraphicsDeviceVendor", "GraphicsDeviceName", "SystemMemorySize", "ProcessorType" }, Sent("System").Single().Keys);
-		Assert.Equal("Selected_True", Sent("SuicideChoice").Single()["Suicide"]);
 	}
 
 	[Fact]

@@ -13,13 +13,13 @@ public class PlatformTests
 	/// <summary>Boots on a device: the platform and screen are set before the managers read them.</summary>
 	private static void BootOn(RuntimePlatform platform, int width, int height, float dpi)
 	{
-		TestGame.Reset();
-		Application.platform = platform;
-		Screen.dpi = dpi;
-		Screen.currentResolution = new Resolution(width, height, 60);
-		Screen.SetResolution(width, height, true);
-		Host.Start("InitializationScene");
-		Assert.True(Host.RunUntil(Program.MainMenuIsUp));
+		TestGame.Boot(before: () =>
+		{
+			Application.platform = platform;
+			Screen.dpi = dpi;
+			Screen.currentResolution = new Resolution(width, height, 60);
+			Screen.SetResolution(width, height, true);
+		});
 	}
 
 	private static Text Scaled(string name, TextScalerSettings.TextType type, int size = 14)
@@ -56,10 +56,7 @@ public class PlatformTests
 	[Fact]
 	public void TheRoomCamerasTakeTheHeightForTheScreenAndTheRotation()
 	{
-		TestGame.Reset();
-		Screen.currentResolution = new Resolution(1024, 768, 60);
-		Host.Start("InitializationScene");
-		Assert.True(Host.RunUntil(Program.MainMenuIsUp));
+		TestGame.Boot(before: () => Screen.currentResolution = new Resolution(1024, 768, 60));
 		Program.Press(Menus.NewGame);
 		Assert.True(Host.RunUntil(() => RoomController.HasInstance && RoomController.Instance.Initialized));
 		RoomController room = RoomController.Instance;
@@ -111,7 +108,7 @@ public class PlatformTests
 	public void OnAPhoneTheMobileBranchesAreTaken()
 	{
 		BootOn(RuntimePlatform.Android, 2400, 1080, 400f);
-		OptionsSaveData written = JsonUtility.FromJson<OptionsSaveData>(File.ReadAllText(Path.Combine(TestGame.DataPath, "options")));
+		OptionsSaveData written = JsonUtility.FromJson<OptionsSaveData>(File.ReadAllText(TestGame.DataFile("options")));
 		Assert.Equal(0, written.AALevel);
 		Assert.Equal(GameOptions.ShadowLevel.Low, written.Shadows);
 		Assert.Equal(1200, written.ScreenWidth);

@@ -10,8 +10,8 @@ using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J15-J19 and J29: the rooms set up, the cursor hovers and clicks, the player walks to and uses
-/// the interactives, the cremation light and footsteps sound, and the achievements reach Steam.</summary>
+/// <summary>J13, J15-J19 and J29: the rooms set up and save, the cursor hovers and clicks, the player walks
+/// to and uses the interactives, the cremation light and footsteps sound, and the achievements reach Steam.</summary>
 public class RoomTests
 {
 	private static RoomController Room { get { return RoomController.Instance; } }
@@ -37,10 +37,7 @@ public class RoomTests
 	/// <summary>Boots with a save at the day and part and presses Continue.</summary>
 	private static void Continue(int day, int part)
 	{
-		TestGame.Reset();
-		File.WriteAllText(Path.Combine(TestGame.DataPath, "savedata0"), "{\"Version\":1,\"Revision\":1,\"Day\":" + day + ",\"Part\":" + part + ",\"NpcHashList\":[]}");
-		Host.Start("InitializationScene");
-		TestGame.Assert(Host.RunUntil(Program.MainMenuIsUp), "the main menu did not come up");
+		TestGame.BootWithSave(day, part);
 		Program.Press(Menus.Continue);
 		TestGame.Assert(Host.RunUntil(InControl), "the saved room never came under control");
 	}
@@ -59,10 +56,7 @@ public class RoomTests
 	/// <summary>The mouse position over a world point, through the active room camera.</summary>
 	private static Vector3 ScreenPoint(Vector3 world)
 	{
-		Camera camera = Room.ActiveRoomCamera;
-		Vector3 local = Quaternion.Inverse(camera.transform.rotation) * (world - camera.transform.position);
-		float halfHeight = camera.orthographicSize, halfWidth = halfHeight * Screen.width / Screen.height;
-		return new Vector3((local.x / halfWidth + 1f) * 0.5f * Screen.width, (local.y / halfHeight + 1f) * 0.5f * Screen.height, 0f);
+		return TestGame.ScreenPoint(Room.ActiveRoomCamera, world);
 	}
 
 	/// <summary>A click: the button pressed for one frame and released the next.</summary>
@@ -87,24 +81,9 @@ public class RoomTests
 		Use("ViewingRoomDoorway", () => Room.ActiveRoomCamera == Room.ViewingRoomCamera.Camera && Room.Cursor.CanControlCharacter, "the viewing room never came under control");
 	}
 
-	private static EventInstance[] Played(string path)
-	{
-		return RuntimeManager.Instances.Where(i => i.Path == path).ToArray();
-	}
-
-	private static EventInstance[] Played(Guid guid)
-	{
-		return RuntimeManager.Instances.Where(i => i.Guid == guid).ToArray();
-	}
-
 	private static Vector3 At(EventInstance instance)
 	{
 		return new Vector3(instance.Attributes.position.x, instance.Attributes.position.y, instance.Attributes.position.z);
-	}
-
-	private static void Near(Vector3 expected, Vector3 actual)
-	{
-		Assert.True(expected == actual, "expected " + expected + ", got " + actual);
 	}
 
 	private static bool Logged(LogType type, string text)
@@ -128,13 +107,13 @@ public class RoomTests
 		Assert.Equal("RoomCursor(Clone)", Room.Cursor.name);
 		Assert.True(Logged(LogType.Log, "Starting scene timer for PrepRoom"));
 		Assert.True(Host.RunUntil(() => ManagerLocator.Overlay.SaveAnimator.IsTriggerSet("SaveEnd")));
-		GameSaveData saved = JsonUtility.FromJson<GameSaveData>(File.ReadAllText(Path.Combine(TestGame.DataPath, "savedata0")));
+		GameSaveData saved = JsonUtility.FromJson<GameSaveData>(File.ReadAllText(TestGame.DataFile("savedata0")));
 		Assert.Equal(new[] { 1, 1 }, new[] { saved.Day, saved.Part });
 
 		Assert.NotEqual(Walk, Model.GetCurrentAnimatorStateInfo(0).shortNameHash);
 		Assert.True(Host.RunUntil(() => Model.GetCurrentAnimatorStateInfo(0).shortNameHash == Walk));
 		Assert.True(fadedIn);
-		Near(Find("Intro").transform.position, player.transform.position);
+		TestGame.Near(Find("Intro").transform.position, player.transform.position);
 		Assert.False(Room.Cursor.CanControlCharacter);
 		Host.Run(1.2f);
 		Assert.True(Model.IsTriggerSet("IntroDone"));
@@ -180,8 +159,8 @@ public class RoomTests
 		Vector3 floor = new Vector3(1f, 0f, -1f);
 
 		Click(floor);
-		Near(floor, agent.destination);
-		Near(new Vector3(1f, 0.2f, -1f), Room.MoveProjector.transform.position);
+		TestGame.Near(floor, agent.destination);
+		TestGame.Near(new Vector3(1f, 0.2f, -1f), Room.MoveProjector.transform.position);
 		Assert.InRange(pulse.GetFloat("_CutoffStart"), 0.9f, 0.99f);
 		Host.Step();
 		Assert.False(Model.GetBool("Idle"));
@@ -202,24 +181,22 @@ public class RoomTests
 		Assert.False(Room.Player.AgentController.Agent.hasPath);
 
 		Assert.True(Host.RunUntil(InControl));
-		Host.SetButton("Cancel", true);
-		Host.Step();
-		Host.SetButton("Cancel", false);
+		Play.Tap("Cancel");
 		Assert.True(ManagerLocator.Overlay.IsPaused);
 		Click(new Vector3(1f, 0f, -1f));
 		Assert.False(Room.Player.AgentController.Agent.hasPath);
-		Near(projector, Room.MoveProjector.transform.position);
+		TestGame.Near(projector, Room.MoveProjector.transform.position);
 	}
 
 	[Fact]
 	public void WalkingElsewhereBeforeArrivingLeavesTheInteractiveUnused()
 	{
 		NewGame();
-		Handover.Register("Desktop_1");
+		LoadProbe.Stand("Desktop_1");
 		Click(Hotspot("Computer"));
 		Click(new Vector3(1f, 0f, -1f));
 		Host.Run(3f);
-		Assert.Null(Handover.Scene);
+		Assert.Null(LoadProbe.Scene);
 		Assert.True(Room.Player.AgentController.Agent.remainingDistance <= 0.05f);
 	}
 
@@ -227,15 +204,15 @@ public class RoomTests
 	public void TheComputerTakesTheDaysEmailsToItsDesktopViaLoading()
 	{
 		NewGame();
-		Handover.Register("Desktop_1");
+		LoadProbe.Stand("Desktop_1");
 		EmailList emails = Find("Computer").GetComponentInChildren<InteractiveComputer>().Emails;
 		Click(Hotspot("Computer"));
-		Near(new Vector3(-5f, 0.2f, 1.5f), Room.MoveProjector.transform.position);
-		Assert.True(Host.RunUntil(() => Handover.Scene != null));
-		Assert.Equal("Desktop_1", Handover.Scene);
-		Assert.Same(emails, Handover.Data);
-		Assert.Contains("Loading", Handover.Loaded);
-		Assert.DoesNotContain("PrepRoom", Handover.Loaded);
+		TestGame.Near(new Vector3(-5f, 0.2f, 1.5f), Room.MoveProjector.transform.position);
+		Assert.True(Host.RunUntil(() => LoadProbe.Scene != null));
+		Assert.Equal("Desktop_1", LoadProbe.Scene);
+		Assert.Same(emails, LoadProbe.Data);
+		Assert.Contains("Loading", LoadProbe.Loaded);
+		Assert.DoesNotContain("PrepRoom", LoadProbe.Loaded);
 		Assert.Contains(UnityEngine.Analytics.Analytics.Events, e => e.Key == "DayEvent_PrepRoomStart");
 	}
 
@@ -245,10 +222,10 @@ public class RoomTests
 	public void TheCadaverTakesItsStationSceneAndTheNextPartWhenItSaysSo(int part, string station, int partAfter)
 	{
 		Continue(2, part);
-		Handover.Register(station);
-		Use("Cadaver", () => Handover.Scene != null, "the station never loaded");
-		Assert.Equal(station, Handover.Scene);
-		Assert.Contains("Loading", Handover.Loaded);
+		LoadProbe.Stand(station);
+		Use("Cadaver", () => LoadProbe.Scene != null, "the station never loaded");
+		Assert.Equal(station, LoadProbe.Scene);
+		Assert.Contains("Loading", LoadProbe.Loaded);
 		Assert.Equal(partAfter, GameState.Part);
 	}
 
@@ -260,12 +237,12 @@ public class RoomTests
 		EnterViewingRoom();
 
 		Assert.True(Room.DoorwayLink.activated);
-		Near(Room.ViewingRoomEnterTarget.position, Room.Player.AgentController.Agent.destination);
+		TestGame.Near(Room.ViewingRoomEnterTarget.position, Room.Player.AgentController.Agent.destination);
 		Assert.True(Model.IsTriggerSet("WalktoViewingRoom"));
 		Assert.True(Room.DoorAnimator.IsTriggerSet("Close"));
 		Assert.False(Room.PrepRoomCamera.gameObject.activeSelf);
 		Assert.Equal(1f, Room.ViewingRoomCamera.Alpha);
-		Near(Room.ViewingRoomCameraTarget.position, Room.ViewingRoomCamera.transform.position);
+		TestGame.Near(Room.ViewingRoomCameraTarget.position, Room.ViewingRoomCamera.transform.position);
 		Assert.False(doorway.enabled);
 		Assert.True(Room.Player.AgentController.CanControl);
 
@@ -317,14 +294,14 @@ public class RoomTests
 		};
 
 		talk();
-		EventInstance sound = Assert.Single(Played(Rooms.PastorSound));
+		EventInstance sound = Assert.Single(TestGame.Played(Rooms.PastorSound));
 		Assert.Equal(PLAYBACK_STATE.PLAYING, sound.PlaybackState);
-		Near(pastor.transform.position, At(sound));
+		TestGame.Near(pastor.transform.position, At(sound));
 		talk();
-		Assert.Single(Played(Rooms.PastorSound));
+		Assert.Single(TestGame.Played(Rooms.PastorSound));
 		sound.End();
 		talk();
-		Assert.Equal(2, Played(Rooms.PastorSound).Length);
+		Assert.Equal(2, TestGame.Played(Rooms.PastorSound).Length);
 	}
 
 	[Fact]
@@ -335,10 +312,10 @@ public class RoomTests
 		Click(Hotspot("Radio"));
 		Assert.True(Model.IsTriggerSet("Listen"));
 		Assert.False(Room.Player.AgentController.Agent.hasPath);
-		EventInstance song = Assert.Single(Played(Rooms.RadioSound));
-		EventInstance tune = Assert.Single(Played(Rooms.TuneSound));
+		EventInstance song = Assert.Single(TestGame.Played(Rooms.RadioSound));
+		EventInstance tune = Assert.Single(TestGame.Played(Rooms.TuneSound));
 		Assert.True(song.Released && tune.Released && tune.StartCount == 1);
-		Near(Hotspot("Radio"), At(song));
+		TestGame.Near(Hotspot("Radio"), At(song));
 		Assert.Equal(2f, tune.Parameters["Station"]);
 
 		Host.Run(0.4f);
@@ -380,44 +357,52 @@ public class RoomTests
 		Vector3 camera = Room.PrepRoomCamera.transform.position;
 		Click(Hotspot("Hallway"));
 		Assert.True(Host.RunUntil(() => TestGame.LoadedScenes().Contains("ViewingRoom") && !Find("Chapel").activeSelf, 30));
-		Near(camera, Room.PrepRoomCamera.transform.position);
+		TestGame.Near(camera, Room.PrepRoomCamera.transform.position);
 		Assert.True(Host.RunUntil(() => Find("Chapel").activeSelf));
 		Host.Run(1.1f);
-		Near(Rooms.ChapelCameraPosition, Room.PrepRoomCamera.transform.position);
+		TestGame.Near(Rooms.ChapelCameraPosition, Room.PrepRoomCamera.transform.position);
 	}
 
 	[Fact]
 	public void TheLastOutroPullsTheCameraFadesSingsUnlocksRestInPeaceAndMovesOn()
 	{
 		Continue(9, 1);
-		Handover.Register("Credits");
-		EventInstance music = Played(EndingSong).Last();
+		LoadProbe.Stand("Credits");
+		EventInstance music = TestGame.Played(EndingSong).Last();
 		float size = Room.PrepRoomCamera.Camera.orthographicSize;
 		Use("Cradle", () => Model.IsTriggerSet("Bow"), "the outro never started");
-		Near(Hotspot("Cradle"), At(Assert.Single(Played(Rooms.BellSound))));
+		TestGame.Near(Hotspot("Cradle"), At(Assert.Single(TestGame.Played(Rooms.BellSound))));
 		Assert.True(Host.RunUntil(() => music.Parameters.ContainsKey("Vocals"), 70));
 		Assert.Equal(1f, music.Parameters["Vocals"]);
 		Assert.Equal(new[] { "ACH_REST_IN_PEACE" }, SteamUserStats.Stored);
 		Host.Run(2f);
 		Assert.True(Room.PrepRoomCamera.Camera.orthographicSize > size);
 		Assert.InRange(ManagerLocator.Overlay.FadeContainer.GetComponentInChildren<Image>().color.a, 0.2f, 0.8f);
-		Assert.True(Host.RunUntil(() => Handover.Scene != null));
-		Assert.Equal("Credits", Handover.Scene);
+		Assert.True(Host.RunUntil(() => LoadProbe.Scene != null));
+		Assert.Equal("Credits", LoadProbe.Scene);
 		Assert.Equal(1, GameState.Part);
 	}
 
 	[Fact]
-	public void AnOutroToTheNextPartComesBackToTheSavedPositionWithoutTheIntro()
+	public void AnOutroToTheNextPartComesBackToTheSavedPositionWithoutTheIntroAndSavesInTheOtherSlot()
 	{
 		NewGame();
 		Vector3 spot = Room.Player.transform.position;
 		Use("Hearse", () => TestGame.LoadedScenes().Contains("PrepRoom_1-2") && RoomController.HasInstance && Room.Initialized, "part 2 never loaded");
 		Assert.Equal(2, GameState.Part);
-		Near(spot, Room.Player.transform.position);
+		TestGame.Near(spot, Room.Player.transform.position);
 		Assert.False(Find("Intro").transform.position == spot);
 		Assert.True(Host.RunUntil(InControl));
 		Assert.NotEqual(Walk, Model.GetCurrentAnimatorStateInfo(0).shortNameHash);
 		Assert.Empty(SteamUserStats.Achieved);
+
+		TestGame.WaitForSaves(2);
+		Assert.Equal(new[] { "SaveStart", "SaveEnd", "SaveStart", "SaveEnd" }, ManagerLocator.Overlay.SaveAnimator.TriggerHistory);
+		GameSaveData first = JsonUtility.FromJson<GameSaveData>(File.ReadAllText(TestGame.DataFile("savedata0")));
+		GameSaveData second = JsonUtility.FromJson<GameSaveData>(File.ReadAllText(TestGame.DataFile("savedata1")));
+		Assert.Equal((1, 1, 1, 2), (first.Day, first.Part, second.Day, second.Part));
+		Assert.Equal(1, JsonUtility.FromJson<OptionsSaveData>(File.ReadAllText(TestGame.DataFile("options"))).SaveSlot);
+		Assert.Equal(1, ManagerLocator.Save.Options.SaveSlot);
 	}
 
 	[Fact]
@@ -425,9 +410,9 @@ public class RoomTests
 	{
 		Continue(2, 3);
 		CremationLightController light = Find("CremationLight").GetComponent<CremationLightController>();
-		EventInstance loop = Assert.Single(Played(CremationLoop));
+		EventInstance loop = Assert.Single(TestGame.Played(CremationLoop));
 		Assert.Equal(PLAYBACK_STATE.PLAYING, loop.PlaybackState);
-		Near(light.transform.position, At(loop));
+		TestGame.Near(light.transform.position, At(loop));
 
 		Material glow = light.GetComponent<Renderer>().material;
 		float[] alphas = Enumerable.Range(0, 120).Select(i => { Host.Step(); return glow.color.a; }).ToArray();
@@ -446,13 +431,13 @@ public class RoomTests
 		Program.Press(Menus.NewGame);
 		Assert.True(Host.RunUntil(() => RoomController.HasInstance && Model.GetCurrentAnimatorStateInfo(0).shortNameHash == Walk));
 		Host.Run(0.45f);
-		Assert.Empty(Played(Footsteps));
+		Assert.Empty(TestGame.Played(Footsteps));
 		Host.Run(0.1f);
-		Near(Room.Player.transform.position, At(Assert.Single(Played(Footsteps))));
+		TestGame.Near(Room.Player.transform.position, At(Assert.Single(TestGame.Played(Footsteps))));
 		Host.Run(0.35f);
-		Assert.Single(Played(Footsteps));
+		Assert.Single(TestGame.Played(Footsteps));
 		Host.Run(0.1f);
-		Assert.Equal(2, Played(Footsteps).Length);
+		Assert.Equal(2, TestGame.Played(Footsteps).Length);
 	}
 
 	[Fact]
@@ -464,31 +449,5 @@ public class RoomTests
 		ManagerLocator.Platform.UnlockAchievement("Best Embalmer");
 		Assert.True(Logged(LogType.Error, "Can't find achievement with key Best Embalmer"));
 		Assert.Empty(SteamUserStats.Achieved);
-	}
-
-	/// <summary>Stands in for the scene a room hands over to: keeps the data it was loaded with, and the
-	/// scenes loaded then.</summary>
-	public class Handover : MonoBehaviour, ISceneViewController
-	{
-		public static object Data;
-		public static string Scene;
-		public static string[] Loaded;
-
-		public bool Initialized { get; private set; }
-
-		public void Initialize(object loadData)
-		{
-			Data = loadData;
-			Scene = gameObject.scene.name;
-			Loaded = TestGame.LoadedScenes();
-			Initialized = true;
-		}
-
-		public static void Register(string scene)
-		{
-			Data = Scene = null;
-			Loaded = null;
-			Host.RegisterScene(scene, () => new GameObject("Probe").AddComponent<Handover>());
-		}
 	}
 }

@@ -18,11 +18,6 @@ public class SequenceTests
 		return Stations.Press(sequence, tool);
 	}
 
-	private static void Near(Vector2 expected, Transform item)
-	{
-		Assert.True(((Vector3)expected - item.position).magnitude < 1e-4f, "expected " + expected + ", at " + item.position);
-	}
-
 	private static Vector2 At(float x, float y)
 	{
 		return new Vector2(x, y);
@@ -140,21 +135,21 @@ public class SequenceTests
 
 		StationPlay.PressButton(Tool.Glue);
 		StationPlay.Drag(At(-2f, 0f), At(3f, 0f));
-		Near(At(-2f, 0f), item);
+		TestGame.Near(At(-2f, 0f), item.position);
 
 		StationPlay.PressButton(Tool.CottonBall);
 		StationPlay.MoveTo(At(-2f, 0f));
 		StationPlay.Down();
 		StationPlay.MoveTo(At(0f, 3f), 3);
-		Near(At(0f, 3f), item);
+		TestGame.Near(At(0f, 3f), item.position);
 		StationPlay.Up();
-		Near(At(-2f, 0f), item);
+		TestGame.Near(At(-2f, 0f), item.position);
 		Assert.False(next.gameObject.activeSelf);
 
 		StationPlay.Drag(At(-2f, 0f), At(3.5f, 0.5f));
 		Assert.True(next.gameObject.activeSelf);
 		Assert.True(item.gameObject.activeInHierarchy);
-		Near(At(3.5f, 0.5f), item);
+		TestGame.Near(At(3.5f, 0.5f), item.position);
 	}
 
 	[Fact]
@@ -171,17 +166,17 @@ public class SequenceTests
 
 		StationPlay.PressButton(Tool.Cannula);
 		StationPlay.Drag(At(-3f, -2f), At(2f, -2f));
-		Near(At(-3f, -2f), item);
+		TestGame.Near(At(-3f, -2f), item.position);
 
 		StationPlay.PressButton(Tool.Tubing);
 		StationPlay.MoveTo(At(-3f, -2f));
 		StationPlay.Down();
 		StationPlay.MoveTo(At(-1f, -1f), 3);
-		Near(At(-1f, -2f), item);
+		TestGame.Near(At(-1f, -2f), item.position);
 		Assert.False(next.gameObject.activeSelf);
 		StationPlay.MoveTo(At(2f, -1.5f), 3);
 		StationPlay.Up();
-		Near(At(1f, -2f), item);
+		TestGame.Near(At(1f, -2f), item.position);
 		Assert.True(next.gameObject.activeSelf);
 	}
 
@@ -200,13 +195,13 @@ public class SequenceTests
 
 		StationPlay.PressButton(Tool.Scalpel);
 		StationPlay.Drag(At(-2f, 1f), At(3f, 1f));
-		Near(At(-2f, 1f), item);
+		TestGame.Near(At(-2f, 1f), item.position);
 
 		StationPlay.PressButton(Tool.Forceps);
 		StationPlay.MoveTo(At(-2.2f, 1.1f));
 		StationPlay.Down();
 		StationPlay.MoveTo(At(0f, 1.1f), 3);
-		Near(At(0.2f, 1f), item);
+		TestGame.Near(At(0.2f, 1f), item.position);
 		Assert.False(next.gameObject.activeSelf);
 		StationPlay.MoveTo(At(2.5f, 1.1f), 3);
 		Assert.True(next.gameObject.activeSelf);

@@ -6,11 +6,6 @@ using Xunit;
 /// <summary>J33: the shared pieces the jobs stand on, in a scene as the game has them.</summary>
 public class SharedPiecesTests
 {
-	private static void Near(Vector3 expected, Vector3 actual)
-	{
-		Assert.True((expected - actual).magnitude < 1e-4f, "expected " + expected + ", got " + actual);
-	}
-
 	[Fact]
 	public void ALineMeasuresFindsAndStepsAlongItsSegments()
 	{
@@ -28,25 +23,25 @@ public class SharedPiecesTests
 		Assert.Equal(7f, line.GetLength());
 		Assert.Equal(points, line.GetVertices(Space.Self));
 		Assert.Equal(points.Select(p => p + line.transform.position), line.GetVertices());
-		Near(new Vector3(13f, 2f, 0f), line.GetPositionAtDistance(5f));
-		Near(new Vector3(13f, 4f, 0f), line.GetPositionAtDistance(100f));
+		TestGame.Near(new Vector3(13f, 2f, 0f), line.GetPositionAtDistance(5f));
+		TestGame.Near(new Vector3(13f, 4f, 0f), line.GetPositionAtDistance(100f));
 		LineSegment closest;
-		Near(new Vector3(13f, 1f, 0f), line.GetClosestPointOnLine(new Vector3(20f, 1f, 0f), out closest));
+		TestGame.Near(new Vector3(13f, 1f, 0f), line.GetClosestPointOnLine(new Vector3(20f, 1f, 0f), out closest));
 		Assert.Same(line.Segments[1], closest);
 		Assert.Equal(Line.LinePosition.Start, line.AtEndOfLine(new Vector3(10f, 0f, 0f), line.Segments[0]));
 		Assert.Equal(Line.LinePosition.Middle, line.AtEndOfLine(new Vector3(13f, 0f, 0f), line.Segments[0]));
 		Assert.Equal(Line.LinePosition.End, line.AtEndOfLine(new Vector3(13f, 4f, 0f), line.Segments[1]));
 
 		LineSegment segment = line.Segments[0];
-		Near(new Vector3(12f, 0f, 0f), line.MoveAlongLine(new Vector3(11f, 0f, 0f), 1f, ref segment));
-		Near(new Vector3(13f, 0f, 0f), line.MoveAlongLine(new Vector3(12f, 0f, 0f), 2.5f, ref segment));
+		TestGame.Near(new Vector3(12f, 0f, 0f), line.MoveAlongLine(new Vector3(11f, 0f, 0f), 1f, ref segment));
+		TestGame.Near(new Vector3(13f, 0f, 0f), line.MoveAlongLine(new Vector3(12f, 0f, 0f), 2.5f, ref segment));
 		Assert.Same(line.Segments[1], segment);
-		Near(new Vector3(13f, 4f, 0f), line.MoveAlongLine(new Vector3(13f, 3f, 0f), 2f, ref segment));
+		TestGame.Near(new Vector3(13f, 4f, 0f), line.MoveAlongLine(new Vector3(13f, 3f, 0f), 2f, ref segment));
 		Assert.Same(line.Segments[1], segment);
 		line.Loop = true;
-		Near(new Vector3(10f, 0f, 0f), line.MoveAlongLine(new Vector3(13f, 4f, 0f), 1f, ref segment));
+		TestGame.Near(new Vector3(10f, 0f, 0f), line.MoveAlongLine(new Vector3(13f, 4f, 0f), 1f, ref segment));
 		Assert.Same(line.Segments[0], segment);
-		Near(new Vector3(13f, 4f, 0f), line.MoveAlongLine(new Vector3(10f, 0f, 0f), -1f, ref segment));
+		TestGame.Near(new Vector3(13f, 4f, 0f), line.MoveAlongLine(new Vector3(10f, 0f, 0f), -1f, ref segment));
 		Assert.Same(line.Segments[1], segment);
 	}
 
@@ -65,17 +60,17 @@ public class SharedPiecesTests
 			segment.transform.SetParent(rail, false);
 			segment.EndPoint = new Vector3(2f, 0f, 0f);
 		}));
-		Near(new Vector3(1f, 6f, 0f), segment.EndPointWorld);
+		TestGame.Near(new Vector3(1f, 6f, 0f), segment.EndPointWorld);
 
 		Vector3 beside = new Vector3(3f, 4f, 0f), past = new Vector3(0f, 7f, 0f), before = new Vector3(5f, 1f, 0f);
 		Vector3 result;
 		Assert.True(segment.GetClosestPointPerpendicularOnLine(beside, out result));
-		Near(new Vector3(1f, 4f, 0f), result);
+		TestGame.Near(new Vector3(1f, 4f, 0f), result);
 		Assert.False(segment.GetClosestPointPerpendicularOnLine(past, out result));
-		Near(new Vector3(1f, 6f, 0f), segment.GetClosestPointOnLine(past));
-		Near(new Vector3(2f, 0f, 0f), segment.GetClosestPointOnLine(past, Space.Self));
+		TestGame.Near(new Vector3(1f, 6f, 0f), segment.GetClosestPointOnLine(past));
+		TestGame.Near(new Vector3(2f, 0f, 0f), segment.GetClosestPointOnLine(past, Space.Self));
 		Assert.True(segment.GetClosestPointOnLine(before, out result));
-		Near(new Vector3(1f, 2f, 0f), result);
+		TestGame.Near(new Vector3(1f, 2f, 0f), result);
 		Assert.False(segment.GetClosestPointOnLine(beside, out result));
 		Assert.True(segment.IsClosestPointVectorPerpendicularToLineSegment(beside));
 		Assert.False(segment.IsClosestPointVectorPerpendicularToLineSegment(before));
@@ -102,13 +97,13 @@ public class SharedPiecesTests
 		RaycastHit hit;
 		Assert.True(PhysicsUtils.CastFromOrthographicCamera(camera, new Vector3(1176f, 648f, 0f), out hit));
 		Assert.Same(table, hit.transform);
-		Near(new Vector3(2f, 0.5f, 1f), hit.point);
+		TestGame.Near(new Vector3(2f, 0.5f, 1f), hit.point);
 		Assert.True(PhysicsUtils.CastFromOrthographicCamera(camera, new Vector3(636f, 324f, 0f), out hit, 1 << 9));
 		Assert.Equal("Wall", hit.transform.name);
 		Assert.False(PhysicsUtils.CastFromOrthographicCamera(camera, new Vector3(636f, 324f, 0f), out hit, 1));
 
-		Near(new Vector3(2f, 0f, 0f), PhysicsUtils.GetClosestPointOnLine(Vector3.zero, new Vector3(2f, 0f, 0f), new Vector3(3f, 1f, 0f)));
-		Near(new Vector3(1f, 0f, 0f), PhysicsUtils.GetClosestPointOnLine(Vector3.zero, new Vector3(2f, 0f, 0f), new Vector3(1f, 5f, 0f)));
+		TestGame.Near(new Vector3(2f, 0f, 0f), PhysicsUtils.GetClosestPointOnLine(Vector3.zero, new Vector3(2f, 0f, 0f), new Vector3(3f, 1f, 0f)));
+		TestGame.Near(new Vector3(1f, 0f, 0f), PhysicsUtils.GetClosestPointOnLine(Vector3.zero, new Vector3(2f, 0f, 0f), new Vector3(1f, 5f, 0f)));
 		Assert.True(PhysicsUtils.IsPointInCircle(Vector2.zero, 1f, new Vector2(0.6f, 0.6f)));
 		Assert.False(PhysicsUtils.IsPointInCircle(Vector2.zero, 1f, new Vector2(1f, 0f)));
 	}
@@ -131,10 +126,10 @@ public class SharedPiecesTests
 		distortion.UpdateMesh(distortion.OriginalMesh);
 
 		Vector3[] moved = distortion.GetComponent<MeshFilter>().sharedMesh.vertices;
-		Near(new Vector3(-1f, 0f, 0f), moved[0]);
-		Near(new Vector3(3f, 4f, 2f), moved[1]);
-		Near(new Vector3(1.125f, 1.25f, 1f), moved[2]);
-		Near(new Vector3(4f, 0f, 0f), moved[3]);
+		TestGame.Near(new Vector3(-1f, 0f, 0f), moved[0]);
+		TestGame.Near(new Vector3(3f, 4f, 2f), moved[1]);
+		TestGame.Near(new Vector3(1.125f, 1.25f, 1f), moved[2]);
+		TestGame.Near(new Vector3(4f, 0f, 0f), moved[3]);
 		Assert.Equal(new Vector3(3f, 2f, 2f), box.vertices[1]);
 	}
 
@@ -170,7 +165,6 @@ public class SharedPiecesTests
 
 		Host.Run(0.6f, 0.3f);
 		Assert.Equal(new Vector3(4f, 2f, -3f), camera.transform.position);
-		Assert.Equal(4f, camera.transform.position.x);
 		Assert.Equal(-300f, emails.anchoredPosition.x);
 	}
 }

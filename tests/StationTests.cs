@@ -45,18 +45,9 @@ public static class StationPlay
 		return RoomController.HasInstance && RoomController.Instance.Initialized && !TestGame.LoadedScenes().Contains("Loading");
 	}
 
-	/// <summary>The screen pixel the station camera shows the world point at.</summary>
-	public static Vector3 ToScreen(Vector2 world)
-	{
-		Camera camera = StationController.Instance.Camera;
-		float halfHeight = camera.orthographicSize, halfWidth = halfHeight * Screen.width / Screen.height;
-		Vector3 centre = camera.transform.position;
-		return new Vector3(((world.x - centre.x) / halfWidth + 1f) * 0.5f * Screen.width, ((world.y - centre.y) / halfHeight + 1f) * 0.5f * Screen.height, 0f);
-	}
-
 	public static void MoveTo(Vector2 world, int frames = 2)
 	{
-		Host.MousePosition = ToScreen(world);
+		Host.MousePosition = TestGame.ScreenPoint(StationController.Instance.Camera, world);
 		for (int i = 0; i < frames; i++) Host.Step();
 	}
 
@@ -208,11 +199,6 @@ public class StationTests
 
 	private static float ToolBoxAlpha { get { return StationController.Instance.ToolBox.GetComponent<CanvasGroup>().alpha; } }
 
-	private static FMOD.Studio.EventInstance[] Sounds(string path)
-	{
-		return FMODUnity.RuntimeManager.Instances.Where(instance => instance.Path == path).ToArray();
-	}
-
 	[Fact]
 	public void AToolIsTakenFromItsButtonAndPutBack()
 	{
@@ -237,18 +223,18 @@ public class StationTests
 		Assert.Equal(Tool.Sponge, StationPlay.Holding);
 		Assert.Same(sponge.CursorTexture, cursorImage.sprite.texture);
 		Assert.Equal(0.2f, sponge.GetComponent<Image>().color.a);
-		Assert.Single(Sounds("event:/SFX/Station/PickUp"));
-		FMOD.Studio.EventInstance use = Sounds("event:/SFX/Station/UseSponge").Single();
+		Assert.Single(TestGame.Played("event:/SFX/Station/PickUp"));
+		FMOD.Studio.EventInstance use = TestGame.Played("event:/SFX/Station/UseSponge").Single();
 
 		StationPlay.PressButton(Tool.Sponge);
 		Assert.Equal(Tool.None, StationPlay.Holding);
 		Assert.Null(cursorImage.sprite);
 		Assert.Equal(Color.white, sponge.GetComponent<Image>().color);
-		Assert.Single(Sounds("event:/SFX/Station/Drop"));
+		Assert.Single(TestGame.Played("event:/SFX/Station/Drop"));
 		Assert.True(use.Released);
 
 		StationPlay.PressButton(Tool.Sponge);
-		use = Sounds("event:/SFX/Station/UseSponge").Last();
+		use = TestGame.Played("event:/SFX/Station/UseSponge").Last();
 		StationPlay.MoveTo(Vector2.zero);
 		StationPlay.Down();
 		Assert.Equal(FMOD.Studio.PLAYBACK_STATE.PLAYING, use.PlaybackState);
@@ -286,7 +272,7 @@ public class StationTests
 		StationPlay.PressButton(Tool.EmbalmingMachine);
 		Assert.True(machine.ButtonOn.gameObject.activeSelf);
 		Assert.Equal(Tool.None, StationPlay.Holding);
-		FMOD.Studio.EventInstance sound = Sounds("event:/SFX/Station/EmbalmingMachine").Single();
+		FMOD.Studio.EventInstance sound = TestGame.Played("event:/SFX/Station/EmbalmingMachine").Single();
 		Assert.Equal(FMOD.Studio.PLAYBACK_STATE.PLAYING, sound.PlaybackState);
 		Host.Run(0.5f);
 		float height = machine.Liquid.rect.height;
