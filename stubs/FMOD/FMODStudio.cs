@@ -119,12 +119,10 @@ namespace FMOD.Studio
 	/// <summary>A mixer bus, one per path (RuntimeManager.GetBus); it keeps its volume.</summary>
 	public class Bus
 	{
-		internal readonly string Path;
 		internal float Volume = 1f;
 
-		internal Bus(string path)
+		internal Bus()
 		{
-			Path = path;
 		}
 
 		public RESULT setVolume(float volume)

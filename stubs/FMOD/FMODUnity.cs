@@ -121,7 +121,7 @@ namespace FMODUnity
 			Bus bus;
 			if (!Buses.TryGetValue(path, out bus))
 			{
-				bus = new Bus(path);
+				bus = new Bus();
 				Buses.Add(path, bus);
 			}
 			return bus;

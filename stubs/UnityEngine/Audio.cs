@@ -1,5 +1,4 @@
-// Stand-in for Unity's AudioSource, AudioClip and UnityEngine.Audio.AudioMixerGroup: no sound, they keep their values; Play and Stop set whether the source is playing.
-using System;
+// Stand-in for Unity's AudioSource, AudioClip and UnityEngine.Audio.AudioMixerGroup: no sound, they keep their values; Play and Stop have nothing to start or stop.
 using UnityEngine.Audio;
 
 namespace UnityEngine
@@ -8,7 +7,6 @@ namespace UnityEngine
 	{
 	}
 
-	/// <summary>A played source keeps playing (as if looping) until Stop.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
@@ -17,18 +15,14 @@ namespace UnityEngine
 		public bool playOnAwake { get; set; } = true;
 		public AudioMixerGroup outputAudioMixerGroup { get; set; }
 
-		[NonSerialized] private bool m_playing;
-
-		internal bool isPlaying { get { return m_playing; } }
-
+		/// <summary>No sound is mixed here, so there is nothing to start.</summary>
 		public void Play()
 		{
-			m_playing = true;
 		}
 
+		/// <summary>No sound is mixed here, so there is nothing to stop.</summary>
 		public void Stop()
 		{
-			m_playing = false;
 		}
 	}
 }

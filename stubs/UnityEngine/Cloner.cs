@@ -12,7 +12,8 @@ namespace UnityEngine
 	{
 		private static readonly object Skip = new object();
 
-		internal static Object Clone(Object original, Transform parent, bool setPose, Vector3 position, Quaternion rotation, bool worldPositionStays = false)
+		/// <summary>The clone goes into the active scene (or stays an asset while the host makes prefabs).</summary>
+		internal static Object Clone(Object original)
 		{
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -35,30 +36,9 @@ namespace UnityEngine
 			}
 			clone.name = source.name + "(Clone)";
 
-			if (parent != null)
-			{
-				Vector3 worldPosition = source.transform.position;
-				Quaternion worldRotation = source.transform.rotation;
-				clone.transform.m_parent = parent;
-				parent.m_children.Add(clone.transform);
-				Engine.MoveToScene(clone, parent.gameObject.m_scene);
-				if (worldPositionStays)
-				{
-					clone.transform.position = worldPosition;
-					clone.transform.rotation = worldRotation;
-				}
-			}
-			else
-			{
-				SceneRecord scene = Engine.SceneForNewObject();
-				if (scene != null) scene.Roots.Add(clone);
-				Engine.MoveToScene(clone, scene);
-			}
-			if (setPose)
-			{
-				clone.transform.position = position;
-				clone.transform.rotation = rotation;
-			}
+			SceneRecord scene = Engine.SceneForNewObject();
+			if (scene != null) scene.Roots.Add(clone);
+			Engine.MoveToScene(clone, scene);
 			if (clone.activeInHierarchy) Engine.HierarchyActivationChanged(clone, true);
 			return original is Component ? map[original] : clone;
 		}
@@ -67,7 +47,6 @@ namespace UnityEngine
 		{
 			GameObject clone = new GameObject(source.name, source.transform is RectTransform);
 			clone.layer = source.layer;
-			clone.tag = source.tag;
 			if (!source.activeSelf) clone.SetActive(false);
 			map[source] = clone;
 			map[source.transform] = clone.transform;

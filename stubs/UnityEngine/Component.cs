@@ -14,7 +14,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject.transform; } }
-		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 
 		public override string name
 		{
@@ -22,9 +21,7 @@ namespace UnityEngine
 			set { if (m_gameObject == null) base.name = value; else m_gameObject.name = value; }
 		}
 
-		public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
@@ -70,14 +67,6 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine routine)
 		{
 			if (routine != null) Coroutines.Stop(routine);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine coroutine in m_coroutines.ToArray())
-			{
-				if (coroutine.m_root == routine) Coroutines.Stop(coroutine);
-			}
 		}
 
 		public void StopAllCoroutines()

@@ -71,11 +71,9 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
-		public static ScriptableObject CreateInstance(Type type)
+		public static T CreateInstance<T>() where T : ScriptableObject
 		{
-			ScriptableObject instance = (ScriptableObject)Activator.CreateInstance(type, true);
+			T instance = (T)Activator.CreateInstance(typeof(T), true);
 			instance.name = string.Empty;
 			instance.Loaded();
 			return instance;

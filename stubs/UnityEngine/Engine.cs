@@ -32,7 +32,7 @@ namespace UnityEngine
 		internal static SceneRecord ActiveScene;
 		internal static SceneRecord BuildingScene;
 		internal static int AssetDepth;
-		private static readonly List<KeyValuePair<Object, float>> sm_pendingDestroys = new List<KeyValuePair<Object, float>>();
+		private static readonly List<Object> sm_pendingDestroys = new List<Object>();
 		private static readonly Dictionary<string, MethodInfo> sm_methods = new Dictionary<string, MethodInfo>();
 
 		internal static void RaiseReset()
@@ -262,9 +262,9 @@ namespace UnityEngine
 
 		// ---- destruction ------------------------------------------------------------------------
 
-		internal static void ScheduleDestroy(Object obj, float delay)
+		internal static void ScheduleDestroy(Object obj)
 		{
-			sm_pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+			sm_pendingDestroys.Add(obj);
 		}
 
 		internal static void DestroyGameObject(GameObject go)
@@ -305,13 +305,14 @@ namespace UnityEngine
 			component.gameObject.m_components.Remove(component);
 		}
 
+		/// <summary>Destroys what was passed to Destroy before this point of the frame; what OnDestroy destroys waits a frame.</summary>
 		private static void ProcessDestroys()
 		{
-			foreach (KeyValuePair<Object, float> pending in sm_pendingDestroys.ToArray())
+			Object[] pending = sm_pendingDestroys.ToArray();
+			sm_pendingDestroys.Clear();
+			foreach (Object obj in pending)
 			{
-				if (pending.Value > Time.time) continue;
-				sm_pendingDestroys.Remove(pending);
-				if (pending.Key) pending.Key.DestroyNow();
+				if (obj) obj.DestroyNow();
 			}
 		}
 

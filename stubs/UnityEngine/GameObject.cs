@@ -1,4 +1,4 @@
-// Stand-in for Unity's GameObject: components, activation, layer and tag, and the scene it lives in.
+// Stand-in for Unity's GameObject: components, activation, layer, and the scene it lives in.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,17 +14,7 @@ namespace UnityEngine
 		private Transform m_transform;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] components)
-		{
-			this.name = name;
-			m_scene = Engine.SceneForNewObject();
-			if (m_scene != null) m_scene.Roots.Add(this);
-			m_transform = (Transform)AddComponentInternal(typeof(Transform));
-			foreach (Type type in components)
-			{
-				AddComponent(type);
-			}
-		}
+		public GameObject(string name) : this(name, false) { }
 
 		internal GameObject(string name, bool rectTransform)
 		{
@@ -37,7 +27,6 @@ namespace UnityEngine
 		public Transform transform { get { return m_transform; } }
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
-		public string tag { get; set; } = "Untagged";
 		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy
 		{
@@ -45,8 +34,6 @@ namespace UnityEngine
 		}
 
 		public Scene scene { get { return m_scene == null ? default : m_scene.Handle; } }
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public void SetActive(bool value)
 		{

@@ -1,4 +1,4 @@
-// Stand-in for Unity's LayerMask: a layer bit mask, with layer names read from the game's settings (Resources/Layers.json beside the build).
+// Stand-in for Unity's LayerMask: layer numbers and masks by name, the names read from the game's settings (Resources/Layers.json beside the build).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,13 +9,6 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		private static string[] sm_names;
-
-		private int m_Mask;
-
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-		public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
 
 		/// <summary>The 32 layer names; unnamed layers are empty.</summary>
 		private static string[] Names
@@ -50,11 +43,6 @@ namespace UnityEngine
 		{
 			if (string.IsNullOrEmpty(layerName)) return -1;
 			return Array.IndexOf(Names, layerName);
-		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer < 0 || layer > 31 ? string.Empty : Names[layer];
 		}
 
 		/// <summary>The mask of the named layers; unknown names add nothing.</summary>

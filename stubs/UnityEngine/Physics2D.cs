@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
+	public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1 }
 
 	public enum CollisionDetectionMode2D { Discrete = 0, Continuous = 1 }
 
@@ -18,11 +18,6 @@ namespace UnityEngine
 	{
 		/// <summary>The other object's collider.</summary>
 		public Collider2D collider { get; internal set; }
-		/// <summary>This object's own collider.</summary>
-		public Collider2D otherCollider { get; internal set; }
-		public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
-		public Rigidbody2D otherRigidbody { get { return otherCollider.attachedRigidbody; } }
-		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 	}
 
@@ -314,7 +309,7 @@ namespace UnityEngine
 		private static void SendTo(Collider2D self, Collider2D other, bool trigger, string suffix)
 		{
 			if (ReferenceEquals(self, null) || self.gameObject == null) return;
-			object arg = trigger ? (object)other : new Collision2D { collider = other, otherCollider = self };
+			object arg = trigger ? (object)other : new Collision2D { collider = other };
 			string message = (trigger ? "OnTrigger" : "OnCollision") + suffix;
 			Engine.SendMessage(self.gameObject, message, arg);
 			Rigidbody2D body = self.m_destroyed ? null : self.attachedRigidbody;

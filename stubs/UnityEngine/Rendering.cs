@@ -15,13 +15,9 @@ namespace UnityEngine
 		/// <summary>When set, its size (not the screen's) is the camera's pixel size, as in Unity.</summary>
 		public RenderTexture targetTexture { get; set; }
 
-		[NonSerialized] internal Shader m_replacementShader;
-		[NonSerialized] internal string m_replacementTag;
-
+		/// <summary>Nothing is rendered, so no shader is replaced.</summary>
 		public void SetReplacementShader(Shader shader, string replacementTag)
 		{
-			m_replacementShader = shader;
-			m_replacementTag = replacementTag;
 		}
 
 		/// <summary>
@@ -67,7 +63,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The material as assigned, never copied (the host sets prefabs' materials here).</summary>
+		/// <summary>The material as assigned, never copied (what the material setter stores).</summary>
 		internal Material sharedMaterial
 		{
 			get { return m_materials.Length > 0 ? m_materials[0] : null; }
@@ -126,11 +122,6 @@ namespace UnityEngine
 		public void SetPosition(int index, Vector3 position)
 		{
 			m_positions[index] = position;
-		}
-
-		internal Vector3 GetPosition(int index)
-		{
-			return m_positions[index];
 		}
 	}
 

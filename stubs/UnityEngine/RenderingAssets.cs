@@ -34,7 +34,6 @@ namespace UnityEngine
 	/// </summary>
 	public class Material : Object
 	{
-		internal Shader m_shader;
 		private Dictionary<string, float> m_floats = new Dictionary<string, float>();
 		private Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
 		private Dictionary<string, Vector2> m_textureOffsets = new Dictionary<string, Vector2>();
@@ -44,9 +43,9 @@ namespace UnityEngine
 		{
 		}
 
+		/// <summary>Nothing is rendered, so the shader is not kept.</summary>
 		internal Material(Shader shader)
 		{
-			m_shader = shader;
 			m_colors["_Color"] = Color.white;
 		}
 

@@ -106,12 +106,8 @@ namespace UnityEngine.SceneManagement
 
 		public static AsyncOperation UnloadSceneAsync(string sceneName)
 		{
-			return UnloadSceneAsync(GetSceneByName(sceneName));
-		}
-
-		public static AsyncOperation UnloadSceneAsync(Scene scene)
-		{
-			if (scene.m_record == null || !Engine.Scenes.Contains(scene.m_record)) return null;
+			Scene scene = GetSceneByName(sceneName);
+			if (scene.m_record == null) return null;
 			AsyncOperation operation = new AsyncOperation { m_unload = scene.m_record };
 			sm_operations.Add(operation);
 			return operation;

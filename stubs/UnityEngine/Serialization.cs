@@ -94,14 +94,16 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		/// <summary>Reads Resources/&lt;path&gt;.json beside the build into a new ScriptableObject of type T; null when there is no such file.</summary>
+		/// <summary>Reads Resources/&lt;path&gt;.json beside the build into a new ScriptableObject of type T, then
+		/// runs its Awake and OnEnable as a loaded asset's; null when there is no such file.</summary>
 		public static T Load<T>(string path) where T : Object
 		{
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
 			if (!typeof(ScriptableObject).IsAssignableFrom(typeof(T)) || !File.Exists(file)) return null;
-			ScriptableObject asset = ScriptableObject.CreateInstance(typeof(T));
-			JsonUtility.FromJsonOverwrite(File.ReadAllText(file), asset);
+			ScriptableObject asset = (ScriptableObject)Activator.CreateInstance(typeof(T), true);
 			asset.name = Path.GetFileName(path);
+			JsonUtility.FromJsonOverwrite(File.ReadAllText(file), asset);
+			asset.Loaded();
 			return (T)(Object)asset;
 		}
 	}
@@ -112,7 +114,6 @@ namespace UnityEngine.Serialization
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true, Inherited = false)]
 	public sealed class FormerlySerializedAsAttribute : Attribute
 	{
-		public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
-		public string oldName { get; }
+		public FormerlySerializedAsAttribute(string oldName) { }
 	}
 }

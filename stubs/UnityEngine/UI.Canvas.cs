@@ -3,11 +3,11 @@ using UnityEngine.UI;
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
+	public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1 }
 
 	/// <summary>
-	/// Nothing is drawn. An overlay canvas's rects are in screen pixels; a camera or world canvas is
-	/// seen through worldCamera. Overlay canvases lie above the others, then sortingOrder decides.
+	/// Nothing is drawn. An overlay canvas's rects are in screen pixels; a camera canvas is seen
+	/// through worldCamera. Overlay canvases lie above the others, then sortingOrder decides.
 	/// </summary>
 	public class Canvas : Behaviour
 	{

@@ -240,25 +240,21 @@ namespace UnityEngine.UI
 		}
 	}
 
-	/// <summary>The value is clamped to [minValue, maxValue]; onValueChanged fires only on a change.</summary>
+	/// <summary>The value is clamped to Unity's default range, 0 to 1; onValueChanged fires only on a change.</summary>
 	public class Slider : Selectable
 	{
 		[Serializable]
 		public class SliderEvent : UnityEvent<float> { }
 
-		[SerializeField] private float m_MinValue;
-		[SerializeField] private float m_MaxValue = 1f;
 		[SerializeField] private float m_Value;
 		[SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
-		public float minValue { get { return m_MinValue; } set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value); } }
-		public float maxValue { get { return m_MaxValue; } set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value); } }
 		public float value { get { return m_Value; } set { Set(value); } }
 		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
 		private void Set(float input)
 		{
-			float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
+			float newValue = Mathf.Clamp01(input);
 			if (m_Value == newValue) return;
 			m_Value = newValue;
 			m_OnValueChanged.Invoke(newValue);

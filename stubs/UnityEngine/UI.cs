@@ -86,7 +86,7 @@ namespace UnityEngine.UI
 	/// <summary>
 	/// What Unity's GraphicRaycaster finds: enabled raycast-target graphics under a canvas whose rect
 	/// holds the screen point and whose canvas groups block raycasts. The topmost is the one in the
-	/// canvas drawn last (overlay above camera and world canvases, then higher sortingOrder), and
+	/// canvas drawn last (overlay above camera canvases, then higher sortingOrder), and
 	/// within it the one last in hierarchy order.
 	/// </summary>
 	internal static class GraphicRaycast
