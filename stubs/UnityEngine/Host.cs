@@ -20,26 +20,21 @@ namespace UnityEngine
 		/// <summary>Makes a prefab: it and whatever the build makes belong to no scene and get no messages.</summary>
 		public static GameObject Prefab(string name, Action<GameObject> build = null)
 		{
-			Engine.AssetDepth++;
-			try
-			{
-				GameObject prefab = new GameObject(name);
-				build?.Invoke(prefab);
-				return prefab;
-			}
-			finally
-			{
-				Engine.AssetDepth--;
-			}
+			return MakePrefab(name, false, build);
 		}
 
 		/// <summary>Makes a prefab whose object carries a RectTransform, as UI objects do.</summary>
 		public static GameObject UIPrefab(string name, Action<GameObject> build = null)
 		{
+			return MakePrefab(name, true, build);
+		}
+
+		private static GameObject MakePrefab(string name, bool rectTransform, Action<GameObject> build)
+		{
 			Engine.AssetDepth++;
 			try
 			{
-				GameObject prefab = new GameObject(name, true);
+				GameObject prefab = new GameObject(name, rectTransform);
 				build?.Invoke(prefab);
 				return prefab;
 			}
