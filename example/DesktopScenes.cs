@@ -58,6 +58,21 @@ public static class DesktopScenes
 		});
 	}
 
+	/// <summary>A day's mail, as its computer holds it: a delivery notice, the day's case (its answer leads to
+	/// part 2 in the embalming outfit, and on the suicide day it may be declined) and a newsletter.</summary>
+	public static EmailList Day(int day)
+	{
+		DateTime date = new DateTime(2015, 3, 1, 9, 5, 0).AddDays(day);
+		return List(
+			Thread("Supplies", null, null, 0, 0, PlayerManager.PlayerOutfit.None,
+				Email("Bell Casket Supply", "Your order has shipped", "Two oak caskets, arriving Thursday.", date.AddHours(-17))),
+			Thread("NewCase", "I'll take him", day == 5 ? "Send him elsewhere" : null, day, 2, PlayerManager.PlayerOutfit.Embalming,
+				Email("County Coroner", "Please collect Mr. Hollis from the county hospital before noon today", "The family has asked for a viewing on Friday.", date),
+				Email("Front Desk", "Re: Mr. Hollis", "The van is ready when you are.", date.AddMinutes(265))),
+			Thread("Newsletter", null, null, 0, 0, PlayerManager.PlayerOutfit.None,
+				Email("Trade Journal", "March issue", "Ten tips for a calmer service.", date.AddDays(-3).AddHours(-2))));
+	}
+
 	public static EmailList List(params EmailThread[] threads)
 	{
 		return Host.Asset<EmailList>(list => list.Threads = new List<EmailThread>(threads));
@@ -73,12 +88,13 @@ public static class DesktopScenes
 		return component;
 	}
 
-	private static Text Label(string name, Transform parent, string text, float x, float y, float width, int size = 16)
+	/// <summary>A text sized by its TextScaler for its role.</summary>
+	private static Text Label(string name, Transform parent, string text, float x, float y, float width, TextScalerSettings.TextType type, int size = 16)
 	{
 		Text label = UI<Text>(name, parent, x, y, width, size + 8);
 		label.text = text;
 		label.fontSize = size;
-		return label;
+		return Boot.Scale(label, type);
 	}
 
 	private static void MakeDesktop(bool mobile)
@@ -146,9 +162,9 @@ public static class DesktopScenes
 		prefab.AddComponent<Button>();
 		EmailPreview preview = prefab.AddComponent<EmailPreview>();
 		((RectTransform)prefab.transform).sizeDelta = new Vector2(600, 80);
-		preview.From = Label("From", prefab.transform, string.Empty, -100, 20, 300);
-		preview.Date = Label("Date", prefab.transform, string.Empty, 220, 20, 120);
-		preview.Subject = Label("Subject", prefab.transform, string.Empty, -40, -10, 400);
+		preview.From = Label("From", prefab.transform, string.Empty, -100, 20, 300, TextScalerSettings.TextType.EmailPreview);
+		preview.Date = Label("Date", prefab.transform, string.Empty, 220, 20, 120, TextScalerSettings.TextType.EmailDate);
+		preview.Subject = Label("Subject", prefab.transform, string.Empty, -40, -10, 400, TextScalerSettings.TextType.EmailPreview);
 		preview.ImportantFlag = UI<Image>("ImportantFlag", prefab.transform, 270, -10, 20, 20);
 		if (mobile)
 		{
@@ -161,11 +177,11 @@ public static class DesktopScenes
 		EmailFullView view = prefab.AddComponent<EmailFullView>();
 		((RectTransform)prefab.transform).sizeDelta = new Vector2(800, 400);
 		view.Avatar = UI<Image>("Avatar", prefab.transform, -360, 160, 64, 64);
-		view.From = Label("From", prefab.transform, string.Empty, -100, 180, 400);
-		view.To = Label("To", prefab.transform, string.Empty, -100, 150, 400);
-		view.Date = Label("Date", prefab.transform, string.Empty, 250, 180, 240);
-		view.Subject = Label("Subject", prefab.transform, string.Empty, 0, 110, 760, 20);
-		view.Body = Label("Body", prefab.transform, string.Empty, 0, 0, 760);
+		view.From = Label("From", prefab.transform, string.Empty, -100, 180, 400, TextScalerSettings.TextType.EmailToFrom);
+		view.To = Label("To", prefab.transform, string.Empty, -100, 150, 400, TextScalerSettings.TextType.EmailToFrom);
+		view.Date = Label("Date", prefab.transform, string.Empty, 250, 180, 240, TextScalerSettings.TextType.EmailDate);
+		view.Subject = Label("Subject", prefab.transform, string.Empty, 0, 110, 760, TextScalerSettings.TextType.EmailTitle, 20);
+		view.Body = Label("Body", prefab.transform, string.Empty, 0, 0, 760, TextScalerSettings.TextType.EmailBody);
 		view.Response = UI<RectTransform>("Response", prefab.transform, 0, -160, 760, 60).gameObject;
 		view.AcceptButton = Answer("Accept", view.Response.transform, -200);
 		view.DeclineButton = Answer("Decline", view.Response.transform, 200);
@@ -175,7 +191,7 @@ public static class DesktopScenes
 	{
 		Button button = UI<Button>(name, parent, x, 0, 300, 50);
 		button.gameObject.AddComponent<Image>();
-		Label("Text", button.transform, name, 0, 0, 300);
+		Label("Text", button.transform, name, 0, 0, 300, TextScalerSettings.TextType.EmailButtons);
 		return button.gameObject;
 	}
 }

@@ -20,7 +20,7 @@ public static class Menus
 	private static Button MakeButton<T>(string name, Transform parent, string method) where T : Component
 	{
 		Button button = Boot.UI<Button>(name, parent);
-		Boot.UI<Text>("Text", button.transform).text = name;
+		Boot.Scale(Boot.UI<Text>("Text", button.transform), TextScalerSettings.TextType.MainMenu).text = name;
 		Host.Wire(button.onClick, button.gameObject.AddComponent<T>(), method);
 		return button;
 	}
@@ -102,7 +102,7 @@ public static class Menus
 		return script;
 	}
 
-	/// <summary>The social link buttons, the soundtrack badge and the store review button.</summary>
+	/// <summary>The social link buttons, the soundtrack badge and the store review button (iOS and Android only).</summary>
 	private static GameObject MakeLinks(Transform menu)
 	{
 		SocialLinks social = Boot.UI<SocialLinks>("SocialLinks", menu);
@@ -111,7 +111,8 @@ public static class Menus
 			Host.Wire(Boot.UI<Button>(site, social.transform).onClick, social, "Open" + site);
 		}
 		MakeButton<AppleMusicBadge>("AppleMusicBadge", social.transform, "OpenURL");
-		MakeButton<MobileStore>("MobileStore", social.transform, "RequestReview");
+		MakeButton<MobileStore>("MobileStore", social.transform, "RequestReview").gameObject.AddComponent<ActivateGameObjectForPlatform>().ShowOnPlatform =
+			RuntimePlatformHelper.SupportedPlatforms.IOS | RuntimePlatformHelper.SupportedPlatforms.Android;
 		return social.gameObject;
 	}
 }

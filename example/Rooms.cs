@@ -104,14 +104,16 @@ public static class Rooms
 	}
 
 	/// <summary>
-	/// A day's part: save, intro (placed by part), floors, and the interactives. Top row of the prep room:
-	/// computer, cadaver, radio, sink (and the cremation light in part 3); bottom row: ledger, exit door
+	/// A day's part: save (not in part 2, which the day's answer leads to, so the station is timed), intro
+	/// (placed by part), floors, and the interactives. Top row of the prep room:
+	/// computer (the day's mail), cadaver (to Embalming; a part on, to CremationPrep in part 3 and the
+	/// Cremulator in part 4), radio, sink (and the cremation light in part 3); bottom row: ledger, exit door
 	/// (shown from part 3 on), outro, hallway, exit sign; the doorway to the viewing room on the right. The
 	/// viewing room holds two NPCs, the second with sound. Day 9's outro is the last one, with vocals.
 	/// </summary>
 	private static void MakeRoomPart(int day, int part)
 	{
-		new GameObject("SaveOnRoomLoad").AddComponent<SaveOnRoomLoad>();
+		if (part != 2) new GameObject("SaveOnRoomLoad").AddComponent<SaveOnRoomLoad>();
 		PlayIntroSequenceOnRoomLoad intro = Child("Intro", null, new Vector3(-3f + part * 0.5f, 0f, 0.5f)).AddComponent<PlayIntroSequenceOnRoomLoad>();
 		intro.StartingAnimation = "Walk";
 		intro.TransitionName = "IntroDone";
@@ -120,10 +122,10 @@ public static class Rooms
 		Solid("PrepRoomFloor", Vector3.up * -0.05f, Prep).GetComponent<BoxCollider>().size = new Vector3(14f, 0.1f, 8f);
 		Solid("ViewingRoomFloor", ViewingRoomCentre + Vector3.up * -0.05f, View).GetComponent<BoxCollider>().size = new Vector3(14f, 0.1f, 8f);
 
-		Hotspot<InteractiveComputer>("Computer", new Vector3(-5f, 0f, 2.5f), Prep).Emails = DesktopScenes.List();
+		Hotspot<InteractiveComputer>("Computer", new Vector3(-5f, 0f, 2.5f), Prep).Emails = DesktopScenes.Day(day);
 		InteractiveCadaver cadaver = Hotspot<InteractiveCadaver>("Cadaver", new Vector3(-2.5f, 0f, 2.5f), Prep);
-		cadaver.ShouldIncrementPart = part == 3;
-		cadaver.NextScene = part == 3 ? Scenes.Scene.Cremation : Scenes.Scene.Embalming;
+		cadaver.ShouldIncrementPart = part == 3 || part == 4;
+		cadaver.NextScene = part == 3 ? Scenes.Scene.Cremation : part == 4 ? Scenes.Scene.Cremulator : Scenes.Scene.Embalming;
 		InteractiveObject radio = Hotspot<InteractiveObject>("Radio", new Vector3(0f, 0f, 2.5f), Prep);
 		radio.Animations = new[] { new InteractiveObject.AnimationCommand { AnimationController = radio.gameObject.AddComponent<Animator>(), AnimationTrigger = "Dial", Delay = 0.5f },
 			new InteractiveObject.AnimationCommand { AnimationTrigger = "Listen" } };

@@ -26,24 +26,28 @@ public static class Stations
 		Host.RegisterScene(Scenes.GetSceneNameFromEnum(Scenes.Scene.Cremulator), () => MakeStation<CremulatorViewController>(CremulatorTools, false));
 		for (int day = 1; day <= 9; day++)
 		{
-			RegisterSequenceScene("Embalming_" + day, sequence => Plain(sequence, "Wash the body before you begin.", Tool.Sponge));
+			int d = day;
+			RegisterSequenceScene("Embalming_" + day, sequence => Plain(sequence, "Wash the body before you begin.", Tool.Sponge, d));
 			RegisterSequenceScene("CremationPrep_" + day, sequence => Plain(sequence, "Remove anything that cannot go into the retort.", Tool.Forceps));
 			RegisterSequenceScene("Cremulator_" + day, sequence => Plain(sequence, "Collect what is left for the urn.", Tool.Forceps));
 		}
-		RegisterSequenceScene("Embalming_5b", sequence => Plain(sequence, "Take your time with this one.", Tool.Sponge));
+		RegisterSequenceScene("Embalming_5b", sequence => Plain(sequence, "Take your time with this one.", Tool.Sponge, 5));
 	}
 
-	/// <summary>The default day: an instruction, the tool taken, one click on the body.</summary>
-	private static void Plain(Sequence sequence, string text, Tool tool)
+	/// <summary>The default day: an instruction, the tool taken, one click on the body; an embalming
+	/// day then moves on to part 3.</summary>
+	private static void Plain(Sequence sequence, string text, Tool tool, int embalmingDay = 0)
 	{
 		Blocking(sequence, text);
 		Press(sequence, tool);
 		Click(sequence, tool, Vector2.zero);
+		if (embalmingDay > 0) DayAndPart(sequence, embalmingDay, 3);
 	}
 
 	/// <summary>
 	/// A station: its controller with an orthographic camera, the station canvas (a button per tool,
-	/// the embalming machine button, info text, tool box with its text, and the fade over them all) and
+	/// the embalming machine button, info text, a hint shown upright, tool box with its text and its place
+	/// for each rotation, and the fade over them all) and
 	/// the StationCursor prefab. Like every scene it carries a ManagerLocator, so the game can start here.
 	/// </summary>
 	private static void MakeStation<T>(Tool[] tools, bool machine) where T : StationController
@@ -69,10 +73,16 @@ public static class Stations
 			pump.ButtonOn.gameObject.SetActive(false);
 			pump.Liquid = Part<Image>("Liquid", pump.transform, new Vector2(40f, 200f)).rectTransform;
 		}
-		Text info = Part<Text>("InfoText", canvas.transform, new Vector2(1200f, 80f));
+		Text info = Boot.Scale(Part<Text>("InfoText", canvas.transform, new Vector2(1200f, 80f)), TextScalerSettings.TextType.StationText);
+		Host.UIObject("RotateHint", canvas.transform).AddComponent<EnableObjectForRotation>().Rotation = DeviceRotation.Portrait;
 		GameObject toolBox = Host.UIObject("ToolBox", canvas.transform);
 		toolBox.AddComponent<CanvasGroup>().alpha = 0f;
 		Text toolText = Part<Text>("ToolText", toolBox.transform, new Vector2(200f, 40f));
+		RepositionOnDeviceRotation placed = toolBox.AddComponent<RepositionOnDeviceRotation>();
+		placed.Portrait = Host.UIObject("ToolBoxPortrait", canvas.transform).transform;
+		placed.Portrait.position = new Vector3(960f, 200f, 0f);
+		placed.Landscape = Host.UIObject("ToolBoxLandscape", canvas.transform).transform;
+		placed.Landscape.position = new Vector3(200f, 540f, 0f);
 		Image fade = Part<Image>("Fade", canvas.transform, new Vector2(1920f, 1080f));
 		fade.transform.position = new Vector3(960f, 540f, 0f);
 		fade.enabled = false;
@@ -257,7 +267,7 @@ public static class Stations
 		return action;
 	}
 
-	/// <summary>Eyes on the body's texture of 2 x 2 frames: left closed 1, right closed 2, both 3.</summary>
+	/// <summary>Eyes on the body's texture of 4 x 2 frames: left closed 1, right closed 2, both 3.</summary>
 	public static EyeCappingSequence CapEyes(Component owner, MeshRenderer body, Vector2 left, Vector2 right)
 	{
 		EyeCappingSequence action = Add<EyeCappingSequence>(owner);
@@ -267,7 +277,7 @@ public static class Stations
 		action.LeftEyeClosedIndex = 1;
 		action.RightEyeClosedIndex = 2;
 		action.BothEyesClosedIndex = 3;
-		action.Columns = 2;
+		action.Columns = 4;
 		action.Rows = 2;
 		action.RequiredCursor = Tool.Eyecap;
 		return action;

@@ -110,6 +110,7 @@ public class AnalyticsManager : MonoBehaviour, SoldeNix.IManager
     {
         IsInitialized = true;
         StartCoroutine(TrackResourceUsage());
+        SendSystemStats();
         onComplete();
     }
 

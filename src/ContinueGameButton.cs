@@ -18,6 +18,7 @@ public class ContinueGameButton : MonoBehaviour
     public void StartGame()
     {
         GameState.SetDayAndPart(ManagerLocator.Save.GameData.Day, ManagerLocator.Save.GameData.Part, true);
+        GameState.SetSuicide(ManagerLocator.Save.GameData.SuicideOk);
         ManagerLocator.SceneManager.LoadSceneAdditiveAsync(Scenes.GetSceneNameFromEnum(Scenes.Scene.Loading), LoadingViewController.CreateLoadingData(GameState.GetRoomSceneForCurrentDay(), ManagerLocator.Date.GetDateStringForCurrentDay(), Color.black, Color.white, new RoomController.RoomControllerData { LoadingFakeWaitTime = 4f }));
     }
 }

@@ -37,6 +37,16 @@ public class DesktopViewController : Singleton<DesktopViewController>, ISceneVie
 			emailListData = DebugList;
 		}
 		
+		var emailNames = new string[emailListData.Threads.Count];
+		var threadWithResponseIndex = -1;
+		for (int i = 0; i < emailListData.Threads.Count; ++i)
+		{
+			emailNames[i] = emailListData.Threads[i].name;
+			if (!string.IsNullOrEmpty(emailListData.Threads[i].AcceptResponse))
+				threadWithResponseIndex = i;
+		}
+		ManagerLocator.Analytics.SendEmailCount(emailNames, threadWithResponseIndex);
+
 		for (int i = 0; i < emailListData.Threads.Count; i++)
 		{
 			var go = Instantiate(GetEmailPreviewPrefab());
@@ -68,16 +78,6 @@ public class DesktopViewController : Singleton<DesktopViewController>, ISceneVie
 		}
 
 		ManagerLocator.Analytics.StartSceneTimer("Desktop");
-
-		var emailNames = new string[emailListData.Threads.Count];
-		var threadWithResponseIndex = -1;
-		for (int i = 0; i < emailListData.Threads.Count; ++i)
-		{
-			emailNames[i] = emailListData.Threads[i].name;
-			if (!string.IsNullOrEmpty(emailListData.Threads[i].AcceptResponse))
-				threadWithResponseIndex = i;
-		}
-		ManagerLocator.Analytics.SendEmailCount(emailNames, threadWithResponseIndex);
 
 		m_cursorOnDesktop = IsOnScreen();
 		if (m_cursorOnDesktop)

@@ -15,6 +15,11 @@ public class EmailFontSizeToggle : MonoBehaviour
         }
     }
 
+    private void OnDisable()
+    {
+        GetComponent<Toggle>().isOn = false;
+    }
+
     public void SetEmailFontSize(bool isOn)
     {
         if (isOn)

@@ -149,15 +149,15 @@ public class EyeCappingSequence : SequenceableAction {
 	{
 		if (m_eyeCompletion[0] && m_eyeCompletion[1])
 		{
-			BodyRenderer.material.mainTextureOffset = new Vector2((float)(BothEyesClosedIndex % Columns) / Columns, (float)(-(BothEyesClosedIndex / Rows)) / Rows);
+			BodyRenderer.material.mainTextureOffset = new Vector2((float)(BothEyesClosedIndex % Columns) / Columns, (float)(-(BothEyesClosedIndex / Columns)) / Rows);
 		}
 		else if (m_eyeCompletion[0])
 		{
-			BodyRenderer.material.mainTextureOffset = new Vector2((float)(LeftEyeClosedIndex % Columns) / Columns, (float)(-(LeftEyeClosedIndex / Rows)) / Rows);
+			BodyRenderer.material.mainTextureOffset = new Vector2((float)(LeftEyeClosedIndex % Columns) / Columns, (float)(-(LeftEyeClosedIndex / Columns)) / Rows);
 		}
 		else if (m_eyeCompletion[1])
 		{
-			BodyRenderer.material.mainTextureOffset = new Vector2((float)(RightEyeClosedIndex % Columns) / Columns, (float)(-(RightEyeClosedIndex / Rows)) / Rows);
+			BodyRenderer.material.mainTextureOffset = new Vector2((float)(RightEyeClosedIndex % Columns) / Columns, (float)(-(RightEyeClosedIndex / Columns)) / Rows);
 		}
 	}
 

@@ -21,6 +21,11 @@ public class HighlightColourToggle : MonoBehaviour
         }
     }
 
+    private void OnDisable()
+    {
+        GetComponent<Toggle>().isOn = false;
+    }
+
     public void SetHighlightColour(bool isOn)
     {
         if(isOn)

@@ -8,6 +8,7 @@ public class InteractiveSpokenDialog : InteractiveDestination
     public override void OnPlayerArrival()
     {
         ManagerLocator.Save.AddNpcToList(this.transform.root.gameObject.name);
+        ManagerLocator.Analytics.SpeakWithNPC(this.transform.root.gameObject.name);
         Singleton<RoomController>.Instance.Cursor.CanControlCharacter = false;
         Popup.SetActive(true);
     }

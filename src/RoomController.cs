@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.AI;
 using System.Collections;
+using System.Linq;
 using SoldeNix;
 using FMODUnity;
 using FMOD.Studio;
@@ -176,6 +177,7 @@ public class RoomController : Singleton<RoomController>, ISceneViewController
                     else
                     {
                         ManagerLocator.Analytics.StartSceneTimer("Viewing");
+                        ManagerLocator.Analytics.SendNPCLine(rootGameObjects.Where(root => root.GetComponentInChildren<InteractiveSpokenDialog>(true) != null).Select(root => root.name).ToList());
                     }
                 }
 

@@ -49,7 +49,7 @@ public class SequenceCollectionSequence : SequenceableAction
 
     public void DestroyCursorHinge()
     {
-        HingeJoint2D hinge = Singleton<StationController>.Instance.StationCursor.GetComponent<HingeJoint2D>();
+        SpringJoint2D hinge = Singleton<StationController>.Instance.StationCursor.GetComponent<SpringJoint2D>();
         Destroy(hinge);
     }
 }

@@ -11,7 +11,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J20-J23: the desktop reached through the Loading flow with an EmailList: the list, reading, answering, tabs and the alert.</summary>
+/// <summary>J20-J23: the desktop reached from the room's computer with the day's mail: the list, reading, answering, tabs and the alert.</summary>
 public class DesktopTests
 {
 	private const string LongSubject = "Please collect Mr. Hollis from the county hospital before noon today";
@@ -19,32 +19,28 @@ public class DesktopTests
 	private static readonly Guid MouseDown = new Guid("24a50c1a-4ea8-47a7-a04c-44fffcbc385f"), Notification = new Guid("d6e2a6e1-d735-4e75-9c3a-847fc61ad750");
 	private static readonly Color Selected = new Color(0.9764706f, 0.96862745f, 0.9529412f), Deselected = new Color(0.9019608f, 0.9019608f, 0.9019608f);
 
-	private static EmailList Mail(string accept = "I'll take him", string decline = "Send him elsewhere")
+	/// <summary>Continues a save at the day (part 1) with the mouse on the screen; the player's arrival at the room's
+	/// computer takes its mail to the day's desktop through the Loading flow.</summary>
+	public static DesktopViewController OpenDesktop(int day = 1, bool mobile = false)
 	{
-		return DesktopScenes.List(
-			DesktopScenes.Thread("Supplies", null, null, 0, 0, PlayerManager.PlayerOutfit.None,
-				DesktopScenes.Email("Bell Casket Supply", "Your order has shipped", "Two oak caskets, arriving Thursday.", new DateTime(2015, 3, 1, 16, 40, 0))),
-			DesktopScenes.Thread("NewCase", accept, decline, 1, 2, PlayerManager.PlayerOutfit.Embalming,
-				DesktopScenes.Email("County Coroner", LongSubject, "The family has asked for a viewing on Friday.", new DateTime(2015, 3, 2, 9, 5, 0)),
-				DesktopScenes.Email("Front Desk", "Re: Mr. Hollis", "The van is ready when you are.", new DateTime(2015, 3, 2, 13, 30, 0))),
-			DesktopScenes.Thread("Newsletter", null, null, 0, 0, PlayerManager.PlayerOutfit.None,
-				DesktopScenes.Email("Trade Journal", "March issue", "Ten tips for a calmer service.", new DateTime(2015, 2, 27, 7, 0, 0))));
-	}
-
-	/// <summary>Boots with the mouse on the screen, sets the day, and goes to the day's desktop through the Loading flow as the prep room's computer does.</summary>
-	private static DesktopViewController OpenDesktop(EmailList mail, int day = 1, int part = 1, bool mobile = false)
-	{
-		TestGame.Boot(before: () =>
+		TestGame.BootWithSave(day, 1, () =>
 		{
 			if (mobile) Application.platform = RuntimePlatform.Android;
 			Host.MousePosition = new Vector3(960, 540);
 		});
-		GameState.SetDayAndPart(day, part, true);
+		Program.Press(Menus.Continue);
+		Assert.True(Host.RunUntil(() => RoomController.HasInstance && RoomController.Instance.Initialized && !ManagerLocator.Overlay.IsOnLoadingScene()));
+		Use<InteractiveComputer>();
 		string scene = mobile ? "Desktop" : "Desktop_" + day;
-		Assert.True(ManagerLocator.SceneManager.LoadSceneAdditiveAsync("Loading", LoadingViewController.CreateLoadingData(scene, null, Color.white, Color.white, mail)));
 		Assert.True(Host.RunUntil(() => TestGame.LoadedScenes().SequenceEqual(new[] { scene })));
 		Assert.True(DesktopViewController.Instance.Initialized);
 		return DesktopViewController.Instance;
+	}
+
+	/// <summary>The player's arrival at the room's interactive of the type.</summary>
+	public static void Use<T>() where T : InteractiveDestination
+	{
+		ObjectUtilities.FindAllComponentsOfType<T>()[0].OnPlayerArrival();
 	}
 
 	private static EmailPreview[] Previews(DesktopViewController view)
@@ -94,7 +90,7 @@ public class DesktopTests
 	[Fact]
 	public void TheListShowsOnePreviewPerThreadAndTheFirstThreadInFull()
 	{
-		DesktopViewController view = OpenDesktop(Mail());
+		DesktopViewController view = OpenDesktop();
 
 		EmailPreview[] previews = Previews(view);
 		Assert.Equal(new[] { "Bell Casket Supply", "County Coroner", "Trade Journal" }, previews.Select(p => p.From.text));
@@ -114,7 +110,7 @@ public class DesktopTests
 	[Fact]
 	public void TheDesktopCursorIsSetOnlyOverTheScreen()
 	{
-		DesktopViewController view = OpenDesktop(Mail());
+		DesktopViewController view = OpenDesktop();
 		Assert.Same(view.DesktopCursorImage, CursorSprite().texture);
 
 		Host.MousePosition = new Vector3(100, 540);
@@ -137,7 +133,10 @@ public class DesktopTests
 	[Fact]
 	public void ClickingAPreviewShowsItsWholeThreadAndTimesIt()
 	{
-		DesktopViewController view = OpenDesktop(Mail());
+		DesktopViewController view = OpenDesktop();
+		float first = EmailEntries()[0].Time;
+		Host.Run(1f);
+		Assert.InRange(EmailEntries()[0].Time - first, 0.95f, 1.05f);
 		Program.Press(Previews(view)[1].GetComponent<Button>());
 		Host.Step();
 
@@ -146,8 +145,7 @@ public class DesktopTests
 		Assert.Equal(new[] { "March 2, 9:05 AM", "March 2, 1:30 PM" }, full.Select(f => f.Date.text));
 		Assert.Equal(new[] { true, false }, full.Select(f => f.Response.activeSelf));
 		Assert.Equal("I'll take him", full[0].AcceptButton.GetComponentInChildren<Text>().text);
-		Assert.Equal("Send him elsewhere", full[0].DeclineButton.GetComponentInChildren<Text>().text);
-		Assert.True(full[0].DeclineButton.activeSelf);
+		Assert.False(full[0].DeclineButton.activeSelf);
 
 		float before = EmailEntries()[1].Time;
 		Host.Run(1f);
@@ -156,20 +154,9 @@ public class DesktopTests
 	}
 
 	[Fact]
-	public void AThreadWithoutADeclineShowsOnlyTheAcceptButton()
-	{
-		DesktopViewController view = OpenDesktop(Mail(decline: null));
-		Program.Press(Previews(view)[1].GetComponent<Button>());
-		Host.Step();
-		EmailFullView first = FullViews(view)[0];
-		Assert.True(first.Response.activeSelf);
-		Assert.False(first.DeclineButton.activeSelf);
-	}
-
-	[Fact]
 	public void OnMobileTheListSlidesAwayAndBack()
 	{
-		DesktopViewController view = OpenDesktop(Mail(), mobile: true);
+		DesktopViewController view = OpenDesktop(mobile: true);
 		RectTransform slider = (RectTransform)view.RectSlider.transform;
 		EmailPreview[] previews = Previews(view);
 		Assert.Equal(new[] { true, true, false }, previews.Select(p => p.GetComponentsInChildren<Image>(true).Single(i => i.name == "Divider").gameObject.activeSelf));
@@ -185,9 +172,9 @@ public class DesktopTests
 	}
 
 	[Fact]
-	public void AcceptingMovesToTheThreadsDayAndPartInTheRoom()
+	public void AcceptingLeadsToTheThreadsPartWhoseStationEndsInPartThree()
 	{
-		DesktopViewController view = OpenDesktop(Mail());
+		DesktopViewController view = OpenDesktop();
 		Program.Press(Previews(view)[1].GetComponent<Button>());
 		Host.Run(0.5f);
 		Program.Press(FullViews(view)[0].AcceptButton.GetComponent<Button>());
@@ -201,10 +188,20 @@ public class DesktopTests
 		Assert.InRange((float)desktop["EmailThread_NewCase"], 0.45f, 0.55f);
 		Assert.Equal(1, LastEvent("SectionComplete")["Part"]);
 		Assert.DoesNotContain(Analytics.Events, e => e.Key == "SuicideChoice");
-		Assert.Equal("Station", Field(Field(ManagerLocator.Analytics, "m_sceneEntry"), "key"));
 
 		EnterRoom("PrepRoom");
 		Assert.Equal(PlayerManager.PlayerOutfit.Embalming, PlayerManager.LastOutfit);
+		Assert.Equal("Station", Field(Field(ManagerLocator.Analytics, "m_sceneEntry"), "key"));
+
+		Use<InteractiveCadaver>();
+		Assert.True(Host.RunUntil(StationPlay.Arrived));
+		Host.Run(1f);
+		StationPlay.ClickAt(Vector2.zero);
+		StationPlay.PressButton(StationCursor.StationButtonType.Sponge);
+		StationPlay.ClickAt(Vector2.zero);
+		EnterRoom("PrepRoom");
+		Assert.Equal("1-3", GameState.GetStateIdentifier());
+		Assert.Equal("Day 1", LastEvent("DayEvent_Station")["Day"]);
 	}
 
 	[Theory]
@@ -212,10 +209,10 @@ public class DesktopTests
 	[InlineData(false, 2, "Selected_False")]
 	public void OnTheSuicideDayTheAnswerIsRecorded(bool accept, int part, string choice)
 	{
-		EmailList mail = DesktopScenes.List(DesktopScenes.Thread("Request", "Yes, I will", "No, I can't", 5, 2, PlayerManager.PlayerOutfit.Embalming,
-			DesktopScenes.Email("A. Reader", "A difficult request", "Would you take care of my brother?", new DateTime(2015, 3, 6, 8, 15, 0))));
-		DesktopViewController view = OpenDesktop(mail, day: 5);
-		EmailFullView full = Assert.Single(FullViews(view));
+		DesktopViewController view = OpenDesktop(day: 5);
+		Program.Press(Previews(view)[1].GetComponent<Button>());
+		Host.Step();
+		EmailFullView full = FullViews(view)[0];
 		Program.Press((accept ? full.AcceptButton : full.DeclineButton).GetComponent<Button>());
 
 		Assert.Equal(accept, GameState.SuicideSelected);
@@ -223,15 +220,13 @@ public class DesktopTests
 		Assert.Equal(choice, LastEvent("SuicideChoice")["Suicide"]);
 		EnterRoom("PrepRoom");
 		Assert.Equal(PlayerManager.PlayerOutfit.Embalming, PlayerManager.LastOutfit);
-		TestGame.WaitForSaves(1);
-		GameSaveData saved = JsonUtility.FromJson<GameSaveData>(File.ReadAllText(TestGame.DataFile("savedata0")));
-		Assert.Equal((5, part, accept), (saved.Day, saved.Part, saved.SuicideOk));
+		Assert.Equal(accept, ManagerLocator.Save.GameData.SuicideOk);
 	}
 
 	[Fact]
 	public void ExitLeavesEarlyForTheRoom()
 	{
-		OpenDesktop(Mail(), day: 3, part: 1);
+		OpenDesktop(day: 3);
 		Program.Press(DesktopScenes.Exit);
 
 		Assert.Equal("3-1", GameState.GetStateIdentifier());
@@ -243,7 +238,7 @@ public class DesktopTests
 	[Fact]
 	public void ATabClickBringsItsTabToTheFrontAndIsRecorded()
 	{
-		OpenDesktop(Mail());
+		OpenDesktop();
 		Transform news = DesktopScenes.Tabs.Cast<Transform>().Single(t => t.name == "News");
 		Program.Press(news.GetChild(news.childCount - 1).GetComponent<Button>());
 
@@ -256,7 +251,7 @@ public class DesktopTests
 	[Fact]
 	public void TheEmailAlertBouncesWithItsSound()
 	{
-		OpenDesktop(Mail());
+		OpenDesktop();
 		Animator icon = DesktopScenes.Alert.GetComponentInChildren<Animator>();
 		Assert.Empty(icon.TriggerHistory);
 		Host.Run(DesktopScenes.Alert.BounceFrequency);

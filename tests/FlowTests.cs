@@ -113,6 +113,7 @@ public class FlowTests
 		Program.Press(debug.GetComponent<Button>());
 
 		Assert.True(Host.RunUntil(() => TestGame.LoadedScenes().SequenceEqual(new[] { "Desktop_1" })));
+		Assert.False(ManagerLocator.Overlay.IsPaused || ManagerLocator.Overlay.PauseMenu.activeSelf || ManagerLocator.Overlay.DebugMenu.activeSelf);
 		Assert.Equal(2, debug.EmailsTest.Threads.Count);
 		Assert.Equal(debug.EmailsTest.Threads, DesktopViewController.Instance.EmailListParent.GetComponentsInChildren<EmailPreview>().Select(preview => preview.EmailThreadAsset));
 	}

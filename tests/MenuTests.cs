@@ -141,6 +141,10 @@ public class MenuTests
 			Assert.Equal(new[] { "Loading", room }, TestGame.LoadedScenes());
 			Assert.Equal(date, ManagerLocator.Overlay.FadeContainer.GetComponentInChildren<Text>().text);
 		}
+
+		TestGame.BootWithSave(5, 6, suicide: true);
+		Program.Press(Menus.Continue);
+		Assert.True(GameState.SuicideSelected);
 	}
 
 	[Fact]
@@ -160,7 +164,7 @@ public class MenuTests
 	[Fact]
 	public void LinksOpenTheirPages()
 	{
-		TestGame.Boot();
+		TestGame.Boot(before: () => Application.platform = RuntimePlatform.IPhonePlayer);
 		foreach (Button button in Menus.Links.GetComponentsInChildren<Button>())
 		{
 			Program.Press(button);
@@ -270,6 +274,7 @@ public class MenuTests
 		Assert.Equal(8, QualitySettings.antiAliasing);
 
 		Program.Press(Menus.Options);
+		Assert.Equal(new[] { true, false, false }, States(Toggles<HighlightColourToggle>()));
 		Slider<SoundSlider>().value = 0.3f;
 		Play.Tap("Cancel");
 		Assert.False(Menus.OptionsPanel.activeSelf);

@@ -125,7 +125,6 @@ public class MusicAnalyticsTests
 	public void TheSystemEventListsTheMachinesSpecs()
 	{
 		TestGame.Boot();
-		ManagerLocator.Analytics.SendSystemStats();
 		Assert.Equal(new[] { "OperatingSystem", "GraphicsDeviceVendor", "GraphicsDeviceName", "SystemMemorySize", "ProcessorType" }, Sent("System").Single().Keys);
 	}
 

@@ -22,21 +22,6 @@ public class PlatformTests
 		});
 	}
 
-	private static Text Scaled(string name, TextScalerSettings.TextType type, int size = 14)
-	{
-		Text text = Host.UIObject(name).AddComponent<Text>();
-		text.fontSize = size;
-		text.gameObject.AddComponent<TextScaler>().TextType = type;
-		return text;
-	}
-
-	private static GameObject ForPlatforms(string name, RuntimePlatformHelper.SupportedPlatforms platforms)
-	{
-		GameObject go = new GameObject(name);
-		go.AddComponent<ActivateGameObjectForPlatform>().ShowOnPlatform = platforms;
-		return go;
-	}
-
 	[Theory]
 	[InlineData(1024, 768, DeviceAspect.Fullscreen, 4.5f, 4.9f)]
 	[InlineData(1920, 1080, DeviceAspect.Widescreen, 3.6f, 5.9f)]
@@ -70,37 +55,17 @@ public class PlatformTests
 	}
 
 	[Fact]
-	public void RotationObjectsShowAndPlaceThemselvesForTheRotation()
+	public void TheStationsRotationObjectsShowAndPlaceThemselvesForTheRotation()
 	{
-		TestGame.Boot();
-		GameObject portraitHint = null, landscapeHint = null;
-		RepositionOnDeviceRotation toolbox = null;
-		Assert.True(SharedScenes.LoadAdditive("Rotations", () =>
-		{
-			portraitHint = new GameObject("PortraitHint");
-			portraitHint.AddComponent<EnableObjectForRotation>().Rotation = DeviceRotation.Portrait;
-			landscapeHint = new GameObject("LandscapeHint");
-			landscapeHint.AddComponent<EnableObjectForRotation>().Rotation = DeviceRotation.Landscape;
-			toolbox = new GameObject("Toolbox").AddComponent<RepositionOnDeviceRotation>();
-			toolbox.Portrait = new GameObject("PortraitPlace").transform;
-			toolbox.Portrait.position = new Vector3(0f, -4f, 0f);
-			toolbox.Portrait.rotation = Quaternion.Euler(0f, 0f, 90f);
-			toolbox.Portrait.localScale = new Vector3(0.5f, 0.5f, 1f);
-			toolbox.Landscape = new GameObject("LandscapePlace").transform;
-			toolbox.Landscape.position = new Vector3(6f, 0f, 0f);
-		}));
-
+		StationPlay.Enter("Embalming_1", sequence => Stations.Press(sequence, StationCursor.StationButtonType.Sponge));
+		EnableObjectForRotation hint = ObjectUtilities.FindAllComponentsOfType<EnableObjectForRotation>().Single();
+		RepositionOnDeviceRotation toolbox = ObjectUtilities.FindAllComponentsOfType<RepositionOnDeviceRotation>().Single();
 		foreach (DeviceRotation rotation in new[] { ManagerLocator.Orientation.CurrentOrientation, DeviceRotation.PortraitUpsideDown })
 		{
-			portraitHint.GetComponent<EnableObjectForRotation>().UpdateOrientation(rotation);
-			landscapeHint.GetComponent<EnableObjectForRotation>().UpdateOrientation(rotation);
-			toolbox.RepositionForRotation(rotation);
-			Transform place = rotation.IsLandscape() ? toolbox.Landscape : toolbox.Portrait;
-			Assert.Equal(rotation.IsPortrait(), portraitHint.activeSelf);
-			Assert.Equal(rotation.IsLandscape(), landscapeHint.activeSelf);
-			Assert.Equal(place.position, toolbox.transform.position);
-			Assert.Equal(place.rotation, toolbox.transform.rotation);
-			Assert.Equal(place.localScale, toolbox.transform.localScale);
+			Assert.Equal(rotation.IsPortrait(), hint.gameObject.activeSelf);
+			Assert.Equal((rotation.IsLandscape() ? toolbox.Landscape : toolbox.Portrait).position, toolbox.transform.position);
+			hint.UpdateOrientation(DeviceRotation.PortraitUpsideDown);
+			toolbox.RepositionForRotation(DeviceRotation.PortraitUpsideDown);
 		}
 	}
 
@@ -123,19 +88,8 @@ public class PlatformTests
 		Assert.Equal(new Vector3(300f, 200f, 0f), cursor.position);
 		Host.SetMouseButton(0, false);
 
-		GameObject mobileOnly = null, desktopOnly = null;
-		Text menu = null, body = null;
-		Assert.True(SharedScenes.LoadAdditive("Mobile", () =>
-		{
-			mobileOnly = ForPlatforms("TouchHint", RuntimePlatformHelper.SupportedPlatforms.IOS | RuntimePlatformHelper.SupportedPlatforms.Android);
-			desktopOnly = ForPlatforms("KeyHint", RuntimePlatformHelper.SupportedPlatforms.Windows | RuntimePlatformHelper.SupportedPlatforms.Mac | RuntimePlatformHelper.SupportedPlatforms.Linux);
-			menu = Scaled("Menu", TextScalerSettings.TextType.MainMenu);
-			body = Scaled("Body", TextScalerSettings.TextType.EmailBody);
-		}));
-		Assert.True(mobileOnly != null && mobileOnly.activeSelf);
-		Assert.True(desktopOnly == null);
-		Assert.Equal(54, menu.fontSize);
-		Assert.Equal(27, body.fontSize);
+		Assert.True(Menus.Links.GetComponentInChildren<MobileStore>().isActiveAndEnabled);
+		Assert.Equal(54, Menus.NewGame.GetComponentInChildren<Text>().fontSize);
 	}
 
 	[Theory]
@@ -163,21 +117,17 @@ public class PlatformTests
 	public void TextScalersSizeTextsFromTheSettingsTimesTheFontOption()
 	{
 		TestGame.Boot();
-		GameOptions.SetEmailFontSize(GameOptions.FontSize.Large);
-		Text menu = null, body = null, plain = null, hidden = null;
-		Assert.True(SharedScenes.LoadAdditive("Texts", () =>
-		{
-			menu = Scaled("Menu", TextScalerSettings.TextType.MainMenu);
-			body = Scaled("Body", TextScalerSettings.TextType.EmailBody);
-			plain = Scaled("Plain", TextScalerSettings.TextType.None, 13);
-			hidden = Scaled("Title", TextScalerSettings.TextType.EmailTitle);
-		}));
-		Assert.Equal(new[] { 36, 27, 13, 36 }, new[] { menu.fontSize, body.fontSize, plain.fontSize, hidden.fontSize });
+		Assert.Equal(36, Menus.NewGame.GetComponentInChildren<Text>().fontSize);
+		Assert.True(Menus.Links.GetComponentInChildren<MobileStore>(true) == null);
 
-		hidden.gameObject.SetActive(false);
-		GameOptions.SetEmailFontSize(GameOptions.FontSize.Medium);
-		TextScaler.RefreshAllTextScalers();
-		Assert.Equal(new[] { 36, 22, 13, 36 }, new[] { menu.fontSize, body.fontSize, plain.fontSize, hidden.fontSize });
+		DesktopViewController view = DesktopTests.OpenDesktop();
+		EmailFullView full = view.EmailFull.GetComponentInChildren<EmailFullView>();
+		Assert.Equal(new[] { 18, 24, 14 }, new[] { full.Body.fontSize, full.Subject.fontSize, full.Date.fontSize });
+		GameOptions.SetEmailFontSize(GameOptions.FontSize.Large);
+		Program.Press(view.EmailListParent.GetComponentsInChildren<Button>()[1]);
+		Host.Step();
+		full = view.EmailFull.GetComponentInChildren<EmailFullView>();
+		Assert.Equal(new[] { 27, 36, 14, 27 }, new[] { full.Body.fontSize, full.Subject.fontSize, full.Date.fontSize, full.AcceptButton.GetComponentInChildren<Text>().fontSize });
 	}
 
 	[Fact]

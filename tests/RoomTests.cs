@@ -124,8 +124,8 @@ public class RoomTests
 	[Fact]
 	public void ALaterPartWithoutAnOutfitWearsTheFuneralOneAndTimesTheViewing()
 	{
-		Continue(3, 2);
-		Assert.Contains("PrepRoom_3-2", TestGame.LoadedScenes());
+		Continue(3, 3);
+		Assert.Contains("PrepRoom_3-3", TestGame.LoadedScenes());
 		Assert.True(Room.Player.ViewingRoomMesh.activeSelf);
 		Assert.False(Room.Player.PrepRoomMesh.activeSelf);
 		Assert.True(Logged(LogType.Log, "Starting scene timer for Viewing"));
@@ -219,6 +219,7 @@ public class RoomTests
 	[Theory]
 	[InlineData(1, "Embalming", 1)]
 	[InlineData(3, "CremationPrep", 4)]
+	[InlineData(4, "Cremulator", 5)]
 	public void TheCadaverTakesItsStationSceneAndTheNextPartWhenItSaysSo(int part, string station, int partAfter)
 	{
 		Continue(2, part);
@@ -255,12 +256,16 @@ public class RoomTests
 	public void TheEndOfDayDoorLoadsTheNextDayWithItsDateAndOutfit()
 	{
 		Continue(8, 3);
+		InteractiveSpokenDialog aunt = Find("Npc_Aunt").GetComponentInChildren<InteractiveSpokenDialog>();
+		aunt.OnPlayerArrival();
+		aunt.FinishedPopup();
 		Use("ExitDoor", () => InControl() && Room.gameObject.scene.name == "NewOffice", "day 9 never came under control");
 		Assert.Equal(new[] { "NewOffice", "NewOffice_9-1" }, TestGame.LoadedScenes());
 		Assert.Equal(1, GameState.Part);
 		Assert.Equal("Monday, September 14", ManagerLocator.Overlay.FadeContainer.GetComponentInChildren<Text>(true).text);
 		Assert.True(Room.Player.GreenMesh.activeSelf);
-		Assert.Contains(UnityEngine.Analytics.Analytics.Events, e => e.Key == "DayEvent_ViewingRoom" && (string)e.Value["Day"] == "Day 8");
+		var viewing = UnityEngine.Analytics.Analytics.Events.Single(e => e.Key == "DayEvent_ViewingRoom").Value;
+		Assert.Equal(("Day 8", true, false), (viewing["Day"], viewing["NPCName_Npc_Aunt"], viewing["NPCName_Npc_Pastor"]));
 	}
 
 	[Fact]
@@ -396,11 +401,12 @@ public class RoomTests
 		Assert.NotEqual(Walk, Model.GetCurrentAnimatorStateInfo(0).shortNameHash);
 		Assert.Empty(SteamUserStats.Achieved);
 
+		Use("Hearse", () => TestGame.LoadedScenes().Contains("PrepRoom_1-3"), "part 3 never loaded");
 		TestGame.WaitForSaves(2);
 		Assert.Equal(new[] { "SaveStart", "SaveEnd", "SaveStart", "SaveEnd" }, ManagerLocator.Overlay.SaveAnimator.TriggerHistory);
 		GameSaveData first = JsonUtility.FromJson<GameSaveData>(File.ReadAllText(TestGame.DataFile("savedata0")));
 		GameSaveData second = JsonUtility.FromJson<GameSaveData>(File.ReadAllText(TestGame.DataFile("savedata1")));
-		Assert.Equal((1, 1, 1, 2), (first.Day, first.Part, second.Day, second.Part));
+		Assert.Equal((1, 1, 1, 3), (first.Day, first.Part, second.Day, second.Part));
 		Assert.Equal(1, JsonUtility.FromJson<OptionsSaveData>(File.ReadAllText(TestGame.DataFile("options"))).SaveSlot);
 		Assert.Equal(1, ManagerLocator.Save.Options.SaveSlot);
 	}

@@ -39,7 +39,7 @@ public class SequenceTests
 			Stations.Press(sequence, Tool.Sponge);
 			Stations.Prompt(sequence, "Cover the body.");
 			Stations.EnableButton(sequence, Tool.Razor, false);
-			Stations.Tile(sequence, body, 3, 2, 2);
+			Stations.Tile(sequence, body, 5, 4, 2);
 			Stations.Show(sequence, sheet);
 			Stations.DayAndPart(sequence, 2, 3);
 			razor = Stations.Press(sequence, Tool.Razor);
@@ -50,7 +50,7 @@ public class SequenceTests
 		StationPlay.PressButton(Tool.Sponge);
 		Assert.Equal(new[] { false, false, false, false, false, false, true }, actions.Select(action => action.gameObject.activeSelf));
 		Assert.Equal("Cover the body.", station.InfoText.text);
-		Assert.Equal(new Vector2(0.5f, -0.5f), body.material.mainTextureOffset);
+		Assert.Equal(new Vector2(0.25f, -0.5f), body.material.mainTextureOffset);
 		Assert.True(sheet.activeSelf);
 		Assert.Equal("2-3", GameState.GetStateIdentifier());
 		Assert.Equal("Day 1", Analytics.Events.Single(e => e.Key == "DayEvent_Station").Value["Day"]);
@@ -188,7 +188,11 @@ public class SequenceTests
 		StationPlay.Start();
 		StationPlay.Go("CremationPrep", "CremationPrep_1", sequence =>
 		{
-			pull = Stations.Pull(sequence, Tool.Forceps, At(-2f, 1f), At(3f, 1f));
+			Stations.Collection(sequence, collection =>
+			{
+				pull = Stations.Pull(collection, Tool.Forceps, At(-2f, 1f), At(3f, 1f));
+				Host.Wire(pull.OnSequenceComplete, collection, "DestroyCursorHinge");
+			});
 			next = Next(sequence, Tool.Sponge);
 		});
 		Transform item = pull.PhysicsObject.transform;
@@ -207,6 +211,8 @@ public class SequenceTests
 		Assert.True(next.gameObject.activeSelf);
 		Assert.Null(item.parent);
 		Assert.Equal(1, pull.PhysicsObject.GetComponent<SpriteRenderer>().sortingOrder);
+		StationPlay.MoveTo(At(-3f, 1.1f), 3);
+		Assert.InRange(item.position.x, At(2f, 1f).x, At(4f, 1f).x);
 		StationPlay.Up();
 		Assert.True(StationPlay.NoErrors());
 	}
@@ -271,10 +277,10 @@ public class SequenceTests
 
 		StationPlay.PressButton(Tool.Eyecap);
 		StationPlay.ClickAt(At(-0.5f, 2.5f));
-		Assert.Equal(new Vector2(0.5f, 0f), body.material.mainTextureOffset);
+		Assert.Equal(new Vector2(0.25f, 0f), body.material.mainTextureOffset);
 		Assert.False(next.gameObject.activeSelf);
 		StationPlay.ClickAt(At(0.5f, 2.5f));
-		Assert.Equal(new Vector2(0.5f, -0.5f), body.material.mainTextureOffset);
+		Assert.Equal(new Vector2(0.75f, 0f), body.material.mainTextureOffset);
 		Assert.True(next.gameObject.activeSelf);
 	}
 

@@ -46,10 +46,14 @@ public static class TestGame
 		Assert(Host.RunUntil(Program.MainMenuIsUp), "the main menu did not come up");
 	}
 
-	/// <summary>Boots with an old (revision 0) game save in slot 0 at the day and part.</summary>
-	public static void BootWithSave(int day, int part)
+	/// <summary>Boots with an old (revision 0) game save in slot 0 at the day, part and suicide choice; before runs after.</summary>
+	public static void BootWithSave(int day, int part, Action before = null, bool suicide = false)
 	{
-		Boot(before: () => File.WriteAllText(DataFile("savedata0"), "{\"Version\":1,\"Revision\":0,\"Day\":" + day + ",\"Part\":" + part + "}"));
+		Boot(before: () =>
+		{
+			File.WriteAllText(DataFile("savedata0"), "{\"Version\":1,\"Revision\":0,\"Day\":" + day + ",\"Part\":" + part + ",\"SuicideOk\":" + (suicide ? "true}" : "false}"));
+			before?.Invoke();
+		});
 	}
 
 	/// <summary>The path of a file in the game's data folder (options, savedata0, savedata1).</summary>
