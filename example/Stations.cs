@@ -27,21 +27,28 @@ public static class Stations
 		for (int day = 1; day <= 9; day++)
 		{
 			int d = day;
-			RegisterSequenceScene("Embalming_" + day, sequence => Plain(sequence, "Wash the body before you begin.", Tool.Sponge, d));
+			RegisterSequenceScene("Embalming_" + day, sequence =>
+			{
+				Plain(sequence, "Wash the body before you begin.", Tool.Sponge);
+				DayAndPart(sequence, d, 3);
+			});
 			RegisterSequenceScene("CremationPrep_" + day, sequence => Plain(sequence, "Remove anything that cannot go into the retort.", Tool.Forceps));
 			RegisterSequenceScene("Cremulator_" + day, sequence => Plain(sequence, "Collect what is left for the urn.", Tool.Forceps));
 		}
-		RegisterSequenceScene("Embalming_5b", sequence => Plain(sequence, "Take your time with this one.", Tool.Sponge, 5));
+		RegisterSequenceScene("Embalming_5b", sequence =>
+		{
+			Plain(sequence, "Take your time with this one.", Tool.Sponge);
+			DayAndPart(sequence, 5, 3);
+		});
 	}
 
-	/// <summary>The default day: an instruction, the tool taken, one click on the body; an embalming
-	/// day then moves on to part 3.</summary>
-	private static void Plain(Sequence sequence, string text, Tool tool, int embalmingDay = 0)
+	/// <summary>The default day: an instruction, the tool taken, one click on the body (embalming then
+	/// moves the day on to part 3).</summary>
+	private static void Plain(Sequence sequence, string text, Tool tool)
 	{
 		Blocking(sequence, text);
 		Press(sequence, tool);
 		Click(sequence, tool, Vector2.zero);
-		if (embalmingDay > 0) DayAndPart(sequence, embalmingDay, 3);
 	}
 
 	/// <summary>
