@@ -138,7 +138,7 @@ public static class Rooms
 		sink.AnimationTime = 1.5f;
 		Host.Wire(sink.OnAnimationComplete, exitDoor.GetComponentInChildren<InteractiveEndOFDayDoor>(true), "RevealExit");
 		GameObject exitSign = Solid("ExitSign", new Vector3(5f, 0f, -3f), null);
-		exitSign.GetComponent<Renderer>().material.SetFloat("_Alpha", 0f);
+		exitSign.SetActive(false);
 		Hotspot<InteractiveRevealExit>("Ledger", new Vector3(-5f, 0f, -2.5f), Prep).ExitObject = exitSign;
 
 		InteractivePlayAnimations outro = Hotspot<InteractivePlayAnimations>(day == 9 ? "Cradle" : "Hearse", Vector3.forward * -2.5f, Prep);

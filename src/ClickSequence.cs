@@ -7,10 +7,12 @@ public class ClickSequence : SequenceableAction
     public GameObject ClickPosition;
     public float ColliderRadius = .4f;
 
+    private CircleCollider2D m_collider;
+
     public override void OnStartAction()
     {
         Singleton<StationController>.Instance.StationCursor.EnableCollider(false);
-        CircleCollider2D col = ClickPosition.AddComponent<CircleCollider2D>();
+        CircleCollider2D col = m_collider = ClickPosition.AddComponent<CircleCollider2D>();
         col.radius = ColliderRadius;
         col.isTrigger = true;
         ManagerLocator.Overlay.Cursor.StationCursorDownEvent += OnClick;
@@ -19,12 +21,13 @@ public class ClickSequence : SequenceableAction
     public override void OnEndAction()
     {
         Singleton<StationController>.Instance.StationCursor.EnableCollider(true);
+        Destroy(m_collider);
     }
 
     protected virtual void OnClick(Vector2 mousePosition)
     {
         if (Singleton<StationController>.Instance.StationCursor.CurrentCursorType == RequiredCursor &&
-            null != Physics2D.OverlapPoint(Singleton<StationController>.Instance.Camera.ScreenToWorldPoint(mousePosition)))
+            m_collider.OverlapPoint(Singleton<StationController>.Instance.Camera.ScreenToWorldPoint(mousePosition)))
         {
             ManagerLocator.Overlay.Cursor.StationCursorDownEvent -= OnClick;
             ActionComplete();

@@ -40,6 +40,11 @@ public class EmailPreview : MonoBehaviour
         m_button.onClick.AddListener(OnClick);
     }
 
+    private void OnDisable()
+    {
+        m_button.onClick.RemoveListener(OnClick);
+    }
+
     private IEnumerator SetupEmail()
     {
         OnEmailClicked.AddListener(SoldeNix.Singleton<DesktopViewController>.Instance.SetupFullEmail);

@@ -64,11 +64,14 @@ public abstract class InteractiveDestination : MonoBehaviour, IInteractable
         {
             Singleton<RoomController>.Instance.Player.AgentController.AgentArrivalEvent += OnPlayerArrival;
 
-            Singleton<RoomController>.Instance.Player.AgentController.AgentDestinationChangedEvent += delegate
-            {
-                Singleton<RoomController>.Instance.Player.AgentController.AgentArrivalEvent -= OnPlayerArrival;
-            };
+            Singleton<RoomController>.Instance.Player.AgentController.AgentDestinationChangedEvent += OnDestinationChanged;
         }
+    }
+
+    private void OnDestinationChanged()
+    {
+        Singleton<RoomController>.Instance.Player.AgentController.AgentArrivalEvent -= OnPlayerArrival;
+        Singleton<RoomController>.Instance.Player.AgentController.AgentDestinationChangedEvent -= OnDestinationChanged;
     }
 
     public virtual void OnCursorEnterCollider()
@@ -131,7 +134,7 @@ public abstract class InteractiveDestination : MonoBehaviour, IInteractable
 
     private IEnumerator LerpToTargetColour()
     {
-        while (!m_currentHighlightColour.Equals(m_targetColour))
+        while (m_currentHighlightColour != m_targetColour)
         {
             m_currentHighlightColour = Color.Lerp(m_currentHighlightColour, m_targetColour, Time.deltaTime * TransitionFactor);
 

@@ -29,6 +29,10 @@ public class InteractiveDialogWithSound : InteractiveSpokenDialog
 
     private void StartPlayingAudio()
     {
+        if (m_audioInstance != null)
+        {
+            m_audioInstance.release();
+        }
         m_audioInstance = RuntimeManager.CreateInstance(SoundPath);
         FMOD.ATTRIBUTES_3D attributes = new FMOD.ATTRIBUTES_3D();
         attributes.position = RuntimeUtils.ToFMODVector(transform.position);

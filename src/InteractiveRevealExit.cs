@@ -14,7 +14,7 @@ public class InteractiveRevealExit : InteractiveDestination
 
     private IEnumerator EnableAndFadeIn(GameObject exitObject)
     {
-        Renderer renderer = exitObject.GetComponentInChildren<Renderer>();
+        Renderer renderer = exitObject.GetComponentInChildren<Renderer>(true);
         renderer.material.SetFloat("_Alpha", 0.0f);
 
         exitObject.SetActive(true);

@@ -149,10 +149,11 @@ public class MoveObjectAcrossLineSequence : SequenceableAction
 				RuntimeManager.PlayOneShot(AudioOnPickup, StationController.Instance.StationCursor.transform.position);
 			}
 
-			if (!string.IsNullOrEmpty(AudioLoop))
+			if (!string.IsNullOrEmpty(AudioLoop) && null == m_loopAudioEvent)
 			{
 				m_loopAudioEvent = RuntimeManager.CreateInstance(AudioLoop);
 				UpdateAudioPosition();
+				m_loopAudioEvent.start();
 			}
 		}
 	}

@@ -156,6 +156,7 @@ public class RoomCamera : MonoBehaviour
 
         // Write to disk and clear the current render target.
         System.IO.File.WriteAllBytes(System.IO.Path.Combine(filepathWithDir, fileName), screenshotTexture.EncodeToPNG());
+        Destroy(screenshotTexture);
         RenderTexture.active = null;
         Debug.Log("Screenshot " + fileName + " saved as " + filepathWithDir);
     }

@@ -43,6 +43,7 @@ public class RoomCursor : MonoBehaviour
             {
                 m_currentInteractor.OnCursorExitCollider();
                 m_isInteracting = false;
+                m_currentInteractor = null;
             }
             m_updatedLastFrame = false;
             return;

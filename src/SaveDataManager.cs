@@ -119,7 +119,7 @@ public class SaveDataManager : MonoBehaviour, SoldeNix.IManager
 						cloudSaveData = null;
 					}
 
-					var latestSave = CompareAndReturnLatestGameSavedata(cloudSaveData, localSaveData);
+					var latestSave = CompareAndReturnLatestGameSavedata(localSaveData, cloudSaveData);
 					MountGameSaveObject(latestSave);
 					HasSave = true;
 				}

@@ -57,12 +57,12 @@ public class SerializableSystemType
 
     public bool Equals(SerializableSystemType _Object)
     {
-        return _Object.SystemType.Equals(SystemType);
+        return _Object.SystemType == SystemType;
     }
 
     public override int GetHashCode()
     {
-        return SystemType.GetHashCode();
+        return SystemType == null ? 0 : SystemType.GetHashCode();
     }
     public static bool operator ==(SerializableSystemType a, SerializableSystemType b)
     {

@@ -70,6 +70,12 @@ public class StationCursor : MonoBehaviour
         ManagerLocator.Overlay.Cursor.StationCursorHoldEvent -= HandleClickHold;
         ManagerLocator.Overlay.Cursor.StationCursorDownEvent -= HandleClickDown;
         ManagerLocator.Overlay.Cursor.SetCursorImage(null, Vector2.zero);
+
+        if (m_hasUseSound)
+        {
+            m_lastAudioInstance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+            m_lastAudioInstance.release();
+        }
     }
 
     private void Update()

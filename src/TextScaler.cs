@@ -33,6 +33,10 @@ public class TextScaler : MonoBehaviour
 
     static private void ReinstantiateTextSettings()
     {
+        if (sm_scalerSettings != null)
+        {
+            Destroy(sm_scalerSettings);
+        }
         sm_scalerSettings = Instantiate(Resources.Load<TextScalerSettings>("TextSettings"));
     }
 
@@ -40,6 +44,9 @@ public class TextScaler : MonoBehaviour
     static public void RefreshAllTextScalers()
     {
         ReinstantiateTextSettings();
-        sm_refershTextFontSizeEvent();
+        if (sm_refershTextFontSizeEvent != null)
+        {
+            sm_refershTextFontSizeEvent();
+        }
     }
 }

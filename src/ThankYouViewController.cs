@@ -30,6 +30,7 @@ public class ThankYouViewController : Singleton<ThankYouViewController>, ISceneV
         if (Input.anyKeyDown)
         {
             StopAllCoroutines();
+            enabled = false;
             ManagerLocator.SceneManager.LoadSceneAdditiveAsync(
                 Scenes.GetSceneNameFromEnum(Scenes.Scene.Loading), LoadingViewController.CreateLoadingData(
                 Scenes.GetSceneNameFromEnum(Scenes.Scene.Splash), null, Color.white, Color.white, null), null);
@@ -46,6 +47,7 @@ public class ThankYouViewController : Singleton<ThankYouViewController>, ISceneV
             yield return null;
         }
 
+        enabled = false;
         ManagerLocator.SceneManager.LoadSceneAdditiveAsync(
                 Scenes.GetSceneNameFromEnum(Scenes.Scene.Loading), LoadingViewController.CreateLoadingData(
                 Scenes.GetSceneNameFromEnum(Scenes.Scene.Splash), null, Color.white, Color.white, null), null);

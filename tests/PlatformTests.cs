@@ -116,6 +116,8 @@ public class PlatformTests
 	[Fact]
 	public void TextScalersSizeTextsFromTheSettingsTimesTheFontOption()
 	{
+		TestGame.Reset();
+		TextScaler.RefreshAllTextScalers();
 		TestGame.Boot();
 		Assert.Equal(36, Menus.NewGame.GetComponentInChildren<Text>().fontSize);
 		Assert.True(Menus.Links.GetComponentInChildren<MobileStore>(true) == null);

@@ -148,6 +148,10 @@ public class RoomTests
 		Host.MousePosition = ScreenPoint(new Vector3(1f, 0f, -1f));
 		Host.Run(1f);
 		Assert.Equal(0f, computer.GetColor("_HighlightColour").r, 2);
+		Host.Run(15f);
+		computer.SetColor("_HighlightColour", Color.white);
+		Host.Step();
+		Assert.Equal(Color.white, computer.GetColor("_HighlightColour"));
 	}
 
 	[Fact]
@@ -335,6 +339,7 @@ public class RoomTests
 		NewGame();
 		Material sign = Find("ExitSign").GetComponent<Renderer>().material;
 		Use("Ledger", () => sign.GetFloat("_Alpha") > 0f, "the exit never began to show");
+		Assert.True(Find("ExitSign").activeSelf);
 		Assert.InRange(sign.GetFloat("_Alpha"), 0.01f, 0.1f);
 		Host.Run(1f);
 		Assert.Equal(1f, sign.GetFloat("_Alpha"));

@@ -69,11 +69,13 @@ public class SequenceTests
 		{
 			Stations.Click(sequence, Tool.Scalpel, At(1f, 1f));
 			next = Next(sequence);
+			new GameObject("Tray").AddComponent<BoxCollider2D>().transform.position = At(3f, 3f);
 		});
 		StationPlay.PressButton(Tool.Razor);
 		StationPlay.ClickAt(At(1f, 1f));
 		StationPlay.PressButton(Tool.Scalpel);
 		StationPlay.ClickAt(At(1.6f, 1f));
+		StationPlay.ClickAt(At(3f, 3f));
 		Assert.False(next.gameObject.activeSelf);
 		StationPlay.ClickAt(At(1.2f, 1.1f));
 		Assert.True(next.gameObject.activeSelf);
@@ -160,6 +162,7 @@ public class SequenceTests
 		StationPlay.Enter("Embalming_1", sequence =>
 		{
 			slide = Stations.Slide(sequence, Tool.Tubing, At(-3f, -2f), At(1f, -2f));
+			slide.AudioLoop = "event:/SFX/Station/TubeSlide";
 			next = Next(sequence);
 		});
 		Transform item = slide.MovedObject.transform;
@@ -174,10 +177,13 @@ public class SequenceTests
 		StationPlay.MoveTo(At(-1f, -1f), 3);
 		TestGame.Near(At(-1f, -2f), item.position);
 		Assert.False(next.gameObject.activeSelf);
+		FMOD.Studio.EventInstance loop = Assert.Single(TestGame.Played(slide.AudioLoop));
+		Assert.Equal(FMOD.Studio.PLAYBACK_STATE.PLAYING, loop.PlaybackState);
 		StationPlay.MoveTo(At(2f, -1.5f), 3);
 		StationPlay.Up();
 		TestGame.Near(At(1f, -2f), item.position);
 		Assert.True(next.gameObject.activeSelf);
+		Assert.True(loop.Released && loop.PlaybackState == FMOD.Studio.PLAYBACK_STATE.STOPPED);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
-// Stand-in for Unity's Color: an RGBA float struct with Unity's named colours, Lerp and exact Equals.
+// Stand-in for Unity's Color: an RGBA float struct with Unity's named colours, Lerp, exact Equals
+// and approximate ==.
 using System;
 using System.Globalization;
 
@@ -35,6 +36,15 @@ namespace UnityEngine
 		}
 
 		public static Color operator /(Color c, float d) { return new Color(c.r / d, c.g / d, c.b / d, c.a / d); }
+
+		/// <summary> As Unity's: equal when the squared distance of the two as 4-vectors is under 1e-10. </summary>
+		public static bool operator ==(Color lhs, Color rhs)
+		{
+			float r = lhs.r - rhs.r, g = lhs.g - rhs.g, b = lhs.b - rhs.b, a = lhs.a - rhs.a;
+			return r * r + g * g + b * b + a * a < 9.99999944E-11f;
+		}
+
+		public static bool operator !=(Color lhs, Color rhs) { return !(lhs == rhs); }
 
 		public bool Equals(Color other) { return r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a); }
 		public override bool Equals(object other) { return other is Color && Equals((Color)other); }
