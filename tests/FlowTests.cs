@@ -77,6 +77,22 @@ public class FlowTests
 	}
 
 	[Fact]
+	public void AFullSceneCacheUnloadsItsOldestSceneForTheNext()
+	{
+		TestGame.Boot();
+		string[] cached = Enumerable.Range(1, 7).Select(i => "Cached" + i).ToArray();
+		foreach (string scene in cached)
+		{
+			Assert.True(SharedScenes.LoadAdditive(scene, () => new GameObject(scene)));
+		}
+		Assert.Equal(cached.Skip(1), TestGame.LoadedScenes());
+
+		ManagerLocator.SceneManager.UnloadScene("Cached2");
+		Assert.True(SharedScenes.LoadAdditive("Cached2", () => new GameObject("Cached2")));
+		Assert.Equal(cached.Skip(2).Append("Cached2"), TestGame.LoadedScenes());
+	}
+
+	[Fact]
 	public void CancelPausesOutsideSplashAndLoadingAndExitGoesBackToTheMenu()
 	{
 		TestGame.Boot();

@@ -19,6 +19,8 @@ public class SharedPiecesTests
 		}));
 		Vector3[] points = { Vector3.zero, new Vector3(3f, 0f, 0f), new Vector3(3f, 4f, 0f) };
 		line.SetSegments(points);
+		Host.Step();
+		Assert.Equal(2, line.transform.childCount);
 
 		Assert.Equal(7f, line.GetLength());
 		Assert.Equal(points, line.GetVertices(Space.Self));
@@ -113,13 +115,16 @@ public class SharedPiecesTests
 	{
 		TestGame.Boot();
 		Mesh box = null;
-		MeshDistortion distortion = null;
+		MeshDistortion distortion = null, flat = null;
 		Assert.True(SharedScenes.LoadAdditive("Distortion", () =>
 		{
 			box = new Mesh { vertices = new[] { new Vector3(-1f, 0f, 0f), new Vector3(3f, 2f, 2f), new Vector3(1f, 1f, 1f), new Vector3(3f, 0f, 0f) } };
 			GameObject body = new GameObject("Body");
 			body.AddComponent<MeshFilter>().sharedMesh = box;
 			distortion = body.AddComponent<MeshDistortion>();
+			GameObject sheet = new GameObject("Sheet");
+			sheet.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { Vector3.zero, new Vector3(2f, 2f, 0f) } };
+			flat = sheet.AddComponent<MeshDistortion>();
 		}));
 		distortion.ControlPoint7.Position += new Vector3(0f, 2f, 0f);
 		distortion.ControlPoint4.Position += new Vector3(1f, 0f, 0f);
@@ -131,6 +136,15 @@ public class SharedPiecesTests
 		TestGame.Near(new Vector3(1.125f, 1.25f, 1f), moved[2]);
 		TestGame.Near(new Vector3(4f, 0f, 0f), moved[3]);
 		Assert.Equal(new Vector3(3f, 2f, 2f), box.vertices[1]);
+
+		MeshDistortion copy = Object.Instantiate(distortion);
+		Host.Step();
+		copy.UpdateMesh(copy.OriginalMesh);
+		Assert.Equal(moved, copy.GetComponent<MeshFilter>().sharedMesh.vertices);
+
+		flat.ControlPoint8.Position += new Vector3(0f, 1f, 0f);
+		flat.UpdateMesh(flat.OriginalMesh);
+		Assert.Equal(new Vector3(2f, 3f, 0f), flat.GetComponent<MeshFilter>().sharedMesh.vertices[1]);
 	}
 
 	[Fact]

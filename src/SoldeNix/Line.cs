@@ -256,7 +256,7 @@ namespace SoldeNix
             // than waiting for the objects to go.
             for (int i = 0; i < Segments.Count; i++)
             {
-                Destroy(Segments[i]);
+                Destroy(Segments[i].gameObject);
             }
             Segments.Clear();
         }

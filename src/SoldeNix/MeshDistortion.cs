@@ -20,6 +20,7 @@ namespace SoldeNix
         /// <summary>
         /// Rest position fixed at construction; displacement is always measured from it.
         /// </summary>
+        [SerializeField]
         private Vector3 m_startPoint;
         public Vector3 Position;
 
@@ -131,7 +132,11 @@ namespace SoldeNix
             // that UpdateMesh adds offsets to.
             m_originalVertices = mesh.vertices;
             // The copy is what gets edited and assigned, so the source mesh asset keeps its
-            // vertices.
+            // vertices. An earlier copy is destroyed, as CopyMesh does.
+            if (m_distortedMesh != null)
+            {
+                DestroyImmediate(m_distortedMesh);
+            }
             m_distortedMesh = Instantiate(mesh);
             Vector3[] vertices = mesh.vertices;
             m_newDisplacementValues = new float[mesh.vertexCount * 8];
@@ -153,11 +158,12 @@ namespace SoldeNix
                 Vector3 v = vertices[i];
                 positions[i] = v;
                 // Each coordinate maps into 0..1 within the box. For example, with the box
-                // spanning x from -1 to 3 and v.x = 0, the result is (0 - -1) / 4 = 0.25.
+                // spanning x from -1 to 3 and v.x = 0, the result is (0 - -1) / 4 = 0.25. A flat
+                // axis, such as a quad's, maps to 0.
                 positions[i] -= m_min;
-                positions[i].x /= size.x;
-                positions[i].y /= size.y;
-                positions[i].z /= size.z;
+                positions[i].x /= size.x > 0 ? size.x : 1;
+                positions[i].y /= size.y > 0 ? size.y : 1;
+                positions[i].z /= size.z > 0 ? size.z : 1;
 
                 // Each weight is the product of the vertex's nearness to one corner on each axis,
                 // and the eight weights sum to 1. For example, at (0.25, 0, 1), slot 1 (min x, min

@@ -28,6 +28,7 @@ namespace SoldeNix
         /// </summary>
         private AudioSource[] m_sources = new AudioSource[2];
         private int m_currentSource;
+        private Coroutine m_crossFade;
 
         public void Initialize(System.Action onComplete)
         {
@@ -59,7 +60,11 @@ namespace SoldeNix
             m_sources[m_currentSource].clip = newMusic;
             m_sources[m_currentSource].Play();
 
-            StartCoroutine(CrossFadeCoroutine(time));
+            if (null != m_crossFade)
+            {
+                StopCoroutine(m_crossFade);
+            }
+            m_crossFade = StartCoroutine(CrossFadeCoroutine(time));
         }
 
         /// <summary>

@@ -111,7 +111,7 @@ namespace SoldeNix
 				}
 			}
 
-			return CanControl;
+			return CanControl && !ManagerLocator.Overlay.IsOnLoadingScene();
 		}
 
 		public bool SetAgentDestination(Vector3 position, Vector3 forward)
@@ -128,7 +128,7 @@ namespace SoldeNix
 				}
 			}
 
-			return CanControl;
+			return CanControl && !ManagerLocator.Overlay.IsOnLoadingScene();
 		}
 
 		/// <summary>

@@ -213,11 +213,11 @@ Debug.Log("    Scene is chached");
 				yield return null;
 			}
 
-			// After a single load the earlier scenes are gone, so the list restarts from this one.
+			// After a single load the earlier scenes are gone, so the list restarts with this one,
+			// appended below.
 			if (loadMode == LoadSceneMode.Single)
 			{
 				m_cachedScenes.Clear();
-				m_cachedScenes.Add(loadData.SceneData);
 			}
 
 			loadData.SceneData.Initialize();
@@ -228,9 +228,10 @@ Debug.Log("    Scene is chached");
 			// entry pushes out the oldest.
 			if(m_cachedScenes.Count == SceneCacheCount)
 			{
-				UnloadScene(m_cachedScenes[0].name);
-				m_cachedScenes[0].UpdateLoadProgress(0.0f);
-				m_cachedScenes.RemoveAt(0);
+				SceneData oldest = m_cachedScenes[0];
+				UnloadScene(oldest.SceneName);
+				oldest.UpdateLoadProgress(0.0f);
+				m_cachedScenes.Remove(oldest);
 			}
 
 			m_cachedScenes.Add(loadData.SceneData);
@@ -313,7 +314,7 @@ Debug.Log("    Scene is chached");
 				{
 					Debug.Log("Unloading scene " + sceneName);
 					UnityEngine.SceneManagement.SceneManager.UnloadSceneAsync(scene.SceneName);
-					m_cachedScenes.Remove(scene);
+					m_cachedScenes.RemoveAll(cached => cached.SceneName == sceneName);
 					return;
 				}
 			}
