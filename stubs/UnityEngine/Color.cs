@@ -37,11 +37,11 @@ namespace UnityEngine
 
 		public static Color operator /(Color c, float d) { return new Color(c.r / d, c.g / d, c.b / d, c.a / d); }
 
-		/// <summary> As Unity's: equal when the squared distance of the two as 4-vectors is under 1e-10. </summary>
+		/// <summary> As Unity's, and as Vector3's == here: equal when the two as 4-vectors lie within 1e-5. </summary>
 		public static bool operator ==(Color lhs, Color rhs)
 		{
 			float r = lhs.r - rhs.r, g = lhs.g - rhs.g, b = lhs.b - rhs.b, a = lhs.a - rhs.a;
-			return r * r + g * g + b * b + a * a < 9.99999944E-11f;
+			return r * r + g * g + b * b + a * a < 1e-5f * 1e-5f;
 		}
 
 		public static bool operator !=(Color lhs, Color rhs) { return !(lhs == rhs); }
