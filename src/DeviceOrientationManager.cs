@@ -29,9 +29,9 @@ public class DeviceOrientationManager : MonoBehaviour, IManager
 
     private DeviceRotation m_lastOrientation;
 
-    public void Initialize(Action onCompelte)
+    public void Initialize(Action onComplete)
     {
-        InitializeInternal(onCompelte);
+        InitializeInternal(onComplete);
     }
 
     public DeviceAspect GetDeviceAspect()
@@ -87,7 +87,7 @@ public class DeviceOrientationManager : MonoBehaviour, IManager
         }
     }
 
-    private void InitializeInternal(Action onCompelte)
+    private void InitializeInternal(Action onComplete)
     {
         m_lastOrientation = DeviceRotation.LandscapeLeft;
         if (DeviceOrientationChangeEvent != null)
@@ -96,7 +96,7 @@ public class DeviceOrientationManager : MonoBehaviour, IManager
         }
 
         IsInitialized = true;
-        onCompelte();
+        onComplete();
     }
 }
 

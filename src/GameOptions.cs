@@ -100,7 +100,7 @@ public static class GameOptions
         ManagerLocator.Save.Options.Fullscreen = setting;
     }
 
-    public static Vector2I[] GetSupportedResoltuions()
+    public static Vector2I[] GetSupportedResolutions()
     {
         List<Vector2I> resolutions = new List<Vector2I>();
 

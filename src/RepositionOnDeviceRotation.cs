@@ -12,13 +12,13 @@ public class RepositionOnDeviceRotation : MonoBehaviour
             case DeviceRotation.PortraitUpsideUp:
             case DeviceRotation.PortraitUpsideDown:
             case DeviceRotation.Portrait:
-                TranformExtensions.CopyTo(Portrait, transform);
+                TransformExtensions.CopyTo(Portrait, transform);
                 break;
 
             case DeviceRotation.LandscapeLeft:
             case DeviceRotation.LandscapeRight:
             case DeviceRotation.Landscape:
-                TranformExtensions.CopyTo(Landscape, transform);
+                TransformExtensions.CopyTo(Landscape, transform);
                 break;
             default:
                 break;

@@ -26,7 +26,7 @@ public class ResolutionDropdown : MonoBehaviour
 
     private void SetupDropdown()
     {
-        m_cachedResolutions = GameOptions.GetSupportedResoltuions();
+        m_cachedResolutions = GameOptions.GetSupportedResolutions();
         ResolutionOption[] options = new ResolutionOption[m_cachedResolutions.Length];
 
         int currentResIndex = 0;

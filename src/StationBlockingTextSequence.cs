@@ -50,10 +50,10 @@ public class StationBlockingTextSequence : SequenceableAction
     private void ShowNextPrompt()
     {
         Singleton<StationController>.Instance.SetDefaultText(RuntimePlatformHelper.IsMobile ? TextPromptsMobile[m_textIndex++] : TextPromptsDesktop[m_textIndex++]);
-        StartCoroutine(WaitForTextPrmopt(1f));
+        StartCoroutine(WaitForTextPrompt(1f));
     }
 
-    private IEnumerator WaitForTextPrmopt(float time)
+    private IEnumerator WaitForTextPrompt(float time)
     {
         m_canContinue = false;
         float timer = 0;

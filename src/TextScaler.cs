@@ -15,13 +15,13 @@ public class TextScaler : MonoBehaviour
             ReinstantiateTextSettings();
         }
 
-        sm_refershTextFontSizeEvent += refreshSize;
+        sm_refreshTextFontSizeEvent += refreshSize;
         refreshSize();
     }
 
     void OnDisable()
     {
-        sm_refershTextFontSizeEvent -= refreshSize;
+        sm_refreshTextFontSizeEvent -= refreshSize;
     }
 
     private void refreshSize()
@@ -40,13 +40,13 @@ public class TextScaler : MonoBehaviour
         sm_scalerSettings = Instantiate(Resources.Load<TextScalerSettings>("TextSettings"));
     }
 
-    static private event System.Action sm_refershTextFontSizeEvent;
+    static private event System.Action sm_refreshTextFontSizeEvent;
     static public void RefreshAllTextScalers()
     {
         ReinstantiateTextSettings();
-        if (sm_refershTextFontSizeEvent != null)
+        if (sm_refreshTextFontSizeEvent != null)
         {
-            sm_refershTextFontSizeEvent();
+            sm_refreshTextFontSizeEvent();
         }
     }
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public static class TranformExtensions
+public static class TransformExtensions
 {
     /// <summary>
     /// Puts a transform where another one is: same position, rotation and scale.
