@@ -29,7 +29,7 @@ public class ClickAndHoldSequence : SequenceableAction
     public override void OnStartAction()
     {
         ManagerLocator.Overlay.Cursor.StationCursorDownEvent += OnClick;
-        ManagerLocator.Overlay.Cursor.StationCursorHoldEvent += OnSubscribableTriggerStay;
+        ManagerLocator.Overlay.Cursor.StationCursorHoldEvent += OnHold;
         ManagerLocator.Overlay.Cursor.StationCursorUpEvent += OnRelease;
     }
 
@@ -49,7 +49,7 @@ public class ClickAndHoldSequence : SequenceableAction
         OnHoldCancelled.Invoke();
     }
 
-    private void OnSubscribableTriggerStay(Vector2 mousePosition)
+    private void OnHold(Vector2 mousePosition)
     {
         if (Singleton<StationController>.Instance.StationCursor.CurrentCursorType == RequiredCursor &&
             PhysicsUtils.IsPointInCircle(ClickPosition.transform.position, ColliderRadius, Singleton<StationController>.Instance.Camera.ScreenToWorldPoint(mousePosition)))
@@ -62,7 +62,7 @@ public class ClickAndHoldSequence : SequenceableAction
                 OnHoldComplete.Invoke();
 
                 ManagerLocator.Overlay.Cursor.StationCursorDownEvent -= OnClick;
-                ManagerLocator.Overlay.Cursor.StationCursorHoldEvent -= OnSubscribableTriggerStay;
+                ManagerLocator.Overlay.Cursor.StationCursorHoldEvent -= OnHold;
                 ManagerLocator.Overlay.Cursor.StationCursorUpEvent -= OnRelease;
                 ActionComplete();
             }

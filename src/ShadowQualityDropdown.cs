@@ -14,7 +14,7 @@ public class ShadowQualityDropdown : MonoBehaviour
         public GameOptions.ShadowLevel Level { get; private set; }
     }
 
-    private ShadowLevelDropdown[] m_antiAliasingOptions;
+    private ShadowLevelDropdown[] m_shadowOptions;
     private Dropdown m_dropdown;
 
     private void OnEnable()
@@ -31,21 +31,21 @@ public class ShadowQualityDropdown : MonoBehaviour
 
     public void SetShadows(int index)
     {
-        GameOptions.SetShadows(m_antiAliasingOptions[index].Level);
+        GameOptions.SetShadows(m_shadowOptions[index].Level);
     }
 
     private void SetupDropdown()
     {
-        m_antiAliasingOptions = new ShadowLevelDropdown[6];
-        m_antiAliasingOptions[0] = new ShadowLevelDropdown("Off", GameOptions.ShadowLevel.Off);
-        m_antiAliasingOptions[1] = new ShadowLevelDropdown("Low, Hard", GameOptions.ShadowLevel.Low);
-        m_antiAliasingOptions[2] = new ShadowLevelDropdown("Medium, Hard", GameOptions.ShadowLevel.MediumHard);
-        m_antiAliasingOptions[3] = new ShadowLevelDropdown("Medium, Soft", GameOptions.ShadowLevel.MediumSoft);
-        m_antiAliasingOptions[4] = new ShadowLevelDropdown("High, Soft", GameOptions.ShadowLevel.High);
-        m_antiAliasingOptions[5] = new ShadowLevelDropdown("Very High, Soft", GameOptions.ShadowLevel.VeryHigh);
+        m_shadowOptions = new ShadowLevelDropdown[6];
+        m_shadowOptions[0] = new ShadowLevelDropdown("Off", GameOptions.ShadowLevel.Off);
+        m_shadowOptions[1] = new ShadowLevelDropdown("Low, Hard", GameOptions.ShadowLevel.Low);
+        m_shadowOptions[2] = new ShadowLevelDropdown("Medium, Hard", GameOptions.ShadowLevel.MediumHard);
+        m_shadowOptions[3] = new ShadowLevelDropdown("Medium, Soft", GameOptions.ShadowLevel.MediumSoft);
+        m_shadowOptions[4] = new ShadowLevelDropdown("High, Soft", GameOptions.ShadowLevel.High);
+        m_shadowOptions[5] = new ShadowLevelDropdown("Very High, Soft", GameOptions.ShadowLevel.VeryHigh);
 
         m_dropdown.ClearOptions();
-        m_dropdown.options.AddRange(m_antiAliasingOptions);
+        m_dropdown.options.AddRange(m_shadowOptions);
 
         int level = 0;
         switch (GameOptions.GetShadows())

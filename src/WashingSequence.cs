@@ -49,12 +49,12 @@ public class WashingSequence : SequenceableAction
         spriteRenderer.sprite = DirtSprites[UnityEngine.Random.Range(0, DirtSprites.Length)];
     }
 
-    private void OnTouchPointTriggered(Transform hairTransform)
+    private void OnTouchPointTriggered(Transform dirtTransform)
     {
         if (StationController.Instance.StationCursor.CurrentCursorType == RequiredCursor)
         {
-            hairTransform.GetComponent<Collider2D>().enabled = false;
-            StartCoroutine(FadeOutToTarget(hairTransform, 1.0f));
+            dirtTransform.GetComponent<Collider2D>().enabled = false;
+            StartCoroutine(FadeOutToTarget(dirtTransform, 1.0f));
         }
     }
 
