@@ -36,7 +36,7 @@ public class DeviceOrientationManager : MonoBehaviour, IManager
 
     public DeviceAspect GetDeviceAspect()
     {
-        float aspect = (float)Screen.width / (float)Screen.height;
+        float aspect = (float)Screen.width / Screen.height;
         if(Screen.width > Screen.height)
         {
             if (aspect < 1.3433334f)
@@ -104,11 +104,11 @@ public static class DeviceRotationExtensions
 {
     public static bool IsLandscape(this DeviceRotation rotation)
     {
-        return ((int)rotation & ((int)(DeviceRotation.LandscapeLeft | DeviceRotation.LandscapeRight))) > 0;
+        return (rotation & DeviceRotation.Landscape) > 0;
     }
 
     public static bool IsPortrait(this DeviceRotation rotation)
     {
-        return ((int)rotation & ((int)(DeviceRotation.Portrait | DeviceRotation.PortraitUpsideDown))) > 0;
+        return (rotation & DeviceRotation.Portrait) > 0;
     }
 }

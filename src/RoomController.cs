@@ -67,13 +67,13 @@ public class RoomController : Singleton<RoomController>, ISceneViewController
         m_cameraContainer.name = "Camera Container";
         m_cameraContainer.transform.SetParent(this.transform, false);
 
-        m_player = (PlayerManager)GameObject.Instantiate(m_player);
+        m_player = GameObject.Instantiate(m_player);
         m_player.transform.SetParent(this.transform, false);
 
-        m_prepRoomCamera = (RoomCamera)GameObject.Instantiate(m_prepRoomCamera);
+        m_prepRoomCamera = GameObject.Instantiate(m_prepRoomCamera);
         m_prepRoomCamera.transform.SetParent(m_cameraContainer.transform, false);
 
-        m_viewingRoomCamera = (RoomCamera)GameObject.Instantiate(m_viewingRoomCamera);
+        m_viewingRoomCamera = GameObject.Instantiate(m_viewingRoomCamera);
         m_viewingRoomCamera.transform.SetParent(m_cameraContainer.transform, false);
 
         // Listener
@@ -146,7 +146,7 @@ public class RoomController : Singleton<RoomController>, ISceneViewController
 
         Cursor.CanControlCharacter = false;
 
-        m_cursor = (RoomCursor)GameObject.Instantiate(m_cursor);
+        m_cursor = GameObject.Instantiate(m_cursor);
         m_cursor.transform.SetParent(this.transform, false);
         m_cursor.Initialize();
 

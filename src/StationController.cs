@@ -71,7 +71,7 @@ public class StationController : Singleton<StationController>, ISceneViewControl
             button.OnButtonOff.AddListener(HideMobileToolbox);
         }
 
-        m_stationCursor = (StationCursor)GameObject.Instantiate(m_stationCursor);
+        m_stationCursor = GameObject.Instantiate(m_stationCursor);
         m_stationCursor.Initialize(MoveCursorOnRelease);
         m_stationCursor.transform.SetParent(this.transform);
 

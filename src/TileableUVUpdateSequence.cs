@@ -9,7 +9,7 @@ public class TileableUVUpdateSequence : SequenceableAction
 
     public override void OnStartAction()
     {
-        MeshToModify.material.mainTextureOffset = new Vector2((float)(NewIndex % Columns) / (float)Columns, (float)(-NewIndex / Columns) / (float)Rows);
+        MeshToModify.material.mainTextureOffset = new Vector2((float)(NewIndex % Columns) / Columns, (float)(-NewIndex / Columns) / Rows);
         ActionComplete();
     }
 }
