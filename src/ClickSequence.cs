@@ -12,9 +12,9 @@ public class ClickSequence : SequenceableAction
     public override void OnStartAction()
     {
         Singleton<StationController>.Instance.StationCursor.EnableCollider(false);
-        CircleCollider2D col = m_collider = ClickPosition.AddComponent<CircleCollider2D>();
-        col.radius = ColliderRadius;
-        col.isTrigger = true;
+        m_collider = ClickPosition.AddComponent<CircleCollider2D>();
+        m_collider.radius = ColliderRadius;
+        m_collider.isTrigger = true;
         ManagerLocator.Overlay.Cursor.StationCursorDownEvent += OnClick;
     }
 

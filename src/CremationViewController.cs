@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using SoldeNix;
 
 public class CremationViewController : StationController
@@ -15,7 +14,7 @@ public class CremationViewController : StationController
 	{
 		base.Initialize( LoadData );
 		
-		LoadSequenceScene( Scenes.GetSceneNameFromEnum( Scenes.Scene.Cremation ) + "_" + GameState.Day, new UnityAction( EndCremation ) );
+		LoadSequenceScene( Scenes.GetSceneNameFromEnum( Scenes.Scene.Cremation ) + "_" + GameState.Day, EndCremation );
 	}
 	
 	public void EndCremation()

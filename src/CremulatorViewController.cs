@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using SoldeNix;
 
 public class CremulatorViewController : StationController
@@ -15,7 +14,7 @@ public class CremulatorViewController : StationController
 	{
 		base.Initialize( LoadData );
 		
-		LoadSequenceScene( Scenes.GetSceneNameFromEnum( Scenes.Scene.Cremulator ) + "_" + GameState.Day, new UnityAction( EndCremation ) );
+		LoadSequenceScene( Scenes.GetSceneNameFromEnum( Scenes.Scene.Cremulator ) + "_" + GameState.Day, EndCremation );
 	}
 	
 	public void EndCremation()

@@ -30,8 +30,7 @@ public class DemoManager : MonoBehaviour, IManager
 
     public void Initialize(Action onComplete)
     {
-        ManagerLocator.ManagersInitializedEvent +=
-            new ManagerLocator.OnManagersInitialized(ManagersLoaded);
+        ManagerLocator.ManagersInitializedEvent += ManagersLoaded;
         IsInitialized = true;
         m_resetTimer = 0.0f;
         onComplete();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using SoldeNix;
 
 public class EmbalmingController : StationController
@@ -19,7 +18,7 @@ public class EmbalmingController : StationController
 		if (GameState.IsSuicideCadaver())
 			sceneName += "b";
 		
-		LoadSequenceScene( sceneName, new UnityAction( EndEmbalming ) );
+		LoadSequenceScene( sceneName, EndEmbalming );
 	}
 	
 	public void EndEmbalming()

@@ -41,7 +41,6 @@ public class EmbalmingFluidPumpSequence : SequenceableAction {
 	{
 		float timer = 0.0f;
 		float startHeight = (StationController.Instance.GetStationButton(StationCursor.StationButtonType.EmbalmingMachine) as EmbalmingButton).Liquid.rect.height;
-		Material mat = TubeRenderer.material;
 		while (timer < PumpTime)
 		{
 			timer = Mathf.Clamp(timer + Time.deltaTime, 0.0f, PumpTime);

@@ -162,8 +162,7 @@ public class MoveObjectAcrossLineSequence : SequenceableAction
 	{
 		if (null != m_loopAudioEvent)
 		{
-			FMOD.VECTOR tempPosition = RuntimeUtils.ToFMODVector(StationController.Instance.StationCursor.transform.position);
-			m_loopAudioEvent.set3DAttributes(new FMOD.ATTRIBUTES_3D { position = tempPosition });
+			m_loopAudioEvent.set3DAttributes(new FMOD.ATTRIBUTES_3D { position = RuntimeUtils.ToFMODVector(StationController.Instance.StationCursor.transform.position) });
 		}
 	}
 

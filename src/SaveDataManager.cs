@@ -165,9 +165,7 @@ public class SaveDataManager : MonoBehaviour, SoldeNix.IManager
 
 
 					writeFile.Write(json);
-					var updatedOptions = Options;
-					updatedOptions.SaveSlot = m_currentSaveSlot;
-					Options = updatedOptions;
+					Options.SaveSlot = m_currentSaveSlot;
 					SaveOptionsData().Join();
 					CloudSave.StoreStringToCloud(CLOUDSAVE_TYPE, CLOUDSAVE_KEY, json);
 
