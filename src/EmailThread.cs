@@ -26,7 +26,7 @@ public class EmailThread : ScriptableObject
                 {
                     GameState.SetSuicide(true);
                     ManagerLocator.Analytics.SuicideSelected(true);
-                    Singleton<DesktopViewController>.Instance.SetDayAndPartAndExitToScene(this, GameState.GetRoomSceneForCurrentDay(), 6);
+                    Singleton<DesktopViewController>.Instance.SetDayAndPartAndExitToScene(this, GameState.GetRoomSceneForCurrentDay(), GameState.SuicidePart);
                 }
                 else
                 {
