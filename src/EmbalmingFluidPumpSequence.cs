@@ -20,12 +20,12 @@ public class EmbalmingFluidPumpSequence : SequenceableAction {
 	public float PumpTime = 2.0f;
 
 	/// <summary>
-	/// The m_tube renderer.
+	/// The tube renderer.
 	/// </summary>
 	public MeshRenderer TubeRenderer;
 
 	/// <summary>
-	/// The m_draining renderer.
+	/// The draining renderer.
 	/// </summary>
 	public MeshRenderer DrainingRenderer;
 

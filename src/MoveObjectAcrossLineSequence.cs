@@ -72,7 +72,7 @@ public class MoveObjectAcrossLineSequence : SequenceableAction
 	private float m_touchRadius = RuntimePlatformHelper.IsPhone ? 0.5f : 0.2f;
 
 	/// <summary>
-	/// Default array size 12 for use in results contceten
+	/// Holds up to 12 colliders found by the touch overlap query.
 	/// </summary>
 	private Collider2D[] m_colliderResults = new Collider2D[12];
 
