@@ -89,7 +89,7 @@ public class PlayerManager : MonoBehaviour
     //The player might have been moved using animation, so just set the NavMeshAgent position to ignore current velocity.
     public void SetNavPosition()
     {
-        AgentController.SetAgentoCurrentPosition();
+        AgentController.SetAgentToCurrentPosition();
     }
 
     /// <summary>

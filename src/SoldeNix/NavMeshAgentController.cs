@@ -135,7 +135,7 @@ namespace SoldeNix
 		/// Points both the destination and the simulated position at the transform, so the agent
 		/// stops where it stands with no leftover offset.
 		/// </summary>
-		public void SetAgentoCurrentPosition()
+		public void SetAgentToCurrentPosition()
 		{
 			Agent.destination = transform.position;
 			Agent.nextPosition = transform.position;
