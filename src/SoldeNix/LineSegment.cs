@@ -72,10 +72,10 @@ namespace SoldeNix
         public bool GetClosestPointPerpendicularOnLine(Vector3 point, out Vector3 result, Space space = Space.World)
         {
             // Move our point to be relative to our transform
-            Vector3 worldPoint = transform.worldToLocalMatrix.MultiplyPoint3x4(point);
+            Vector3 localPoint = transform.worldToLocalMatrix.MultiplyPoint3x4(point);
 
             // Project prior to computing the point since point may not be on the line
-            float d = Vector3.Dot(EndPoint - StartPoint, worldPoint - StartPoint);
+            float d = Vector3.Dot(EndPoint - StartPoint, localPoint - StartPoint);
             // d lies in [0, |AB|²] exactly when the projection falls between the ends. For
             // example, with A = (0,0,0), B = (2,0,0) and point (3,1,0), d = 6 > 4, so the method
             // returns false.
@@ -87,7 +87,7 @@ namespace SoldeNix
             }
 
             // line = line.start + d(line.end - line.start)
-            result = Vector3.Project(worldPoint - StartPoint, EndPoint - StartPoint) + StartPoint;
+            result = Vector3.Project(localPoint - StartPoint, EndPoint - StartPoint) + StartPoint;
 
             // Move our point back to world space
             if (space == Space.World)
@@ -108,10 +108,10 @@ namespace SoldeNix
             Vector3 result = Vector2.zero;
 
             // Move our point to be relative to our transform
-            Vector3 worldPoint = transform.worldToLocalMatrix.MultiplyPoint3x4(point);
+            Vector3 localPoint = transform.worldToLocalMatrix.MultiplyPoint3x4(point);
 
             // Project and clamp to the line segment
-            float d = Vector3.Dot(EndPoint - StartPoint, worldPoint - StartPoint);
+            float d = Vector3.Dot(EndPoint - StartPoint, localPoint - StartPoint);
             // A point before the start clamps to StartPoint and one past the end clamps to
             // EndPoint. For example, with A = (0,0,0), B = (2,0,0) and point (-1,5,0), d = -2, so
             // the result is StartPoint.
@@ -130,7 +130,7 @@ namespace SoldeNix
                 // (0,0,0), B = (2,0,0) gives (1,0,0). A zero-length segment gives d = 0, which
                 // reaches this branch, and Unity projects onto a zero vector as zero, so the
                 // result is StartPoint.
-                result = Vector3.Project(worldPoint - StartPoint, EndPoint - StartPoint) + StartPoint;
+                result = Vector3.Project(localPoint - StartPoint, EndPoint - StartPoint) + StartPoint;
             }
 
             // Any space other than Self is treated as World.
@@ -148,10 +148,10 @@ namespace SoldeNix
             bool clamped = false;
 
             // Move our point to be relative to our transform
-            Vector3 worldPoint = transform.worldToLocalMatrix.MultiplyPoint3x4(point);
+            Vector3 localPoint = transform.worldToLocalMatrix.MultiplyPoint3x4(point);
 
             // Project and clamp to the line segment
-            float d = Vector3.Dot(EndPoint - StartPoint, worldPoint - StartPoint);
+            float d = Vector3.Dot(EndPoint - StartPoint, localPoint - StartPoint);
             if (d < 0)
             {
                 result = StartPoint;
@@ -165,7 +165,7 @@ namespace SoldeNix
             else
             // line = line.start + d(line.end - line.start)
             {
-                result = Vector3.Project(worldPoint - StartPoint, EndPoint - StartPoint) + StartPoint;
+                result = Vector3.Project(localPoint - StartPoint, EndPoint - StartPoint) + StartPoint;
             }
 
             // The clamped flag is computed in local space, so it does not depend on the requested
@@ -185,10 +185,10 @@ namespace SoldeNix
             bool perpendicular = true;
 
             // Move our point to be relative to our transform
-            Vector3 worldPoint = transform.worldToLocalMatrix.MultiplyPoint3x4(point);
+            Vector3 localPoint = transform.worldToLocalMatrix.MultiplyPoint3x4(point);
 
             // Project and clamp to the line segment
-            float d = Vector3.Dot(EndPoint - StartPoint, worldPoint - StartPoint);
+            float d = Vector3.Dot(EndPoint - StartPoint, localPoint - StartPoint);
             if (d < 0)
             {
                 perpendicular = false;
