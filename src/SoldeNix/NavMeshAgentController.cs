@@ -99,7 +99,8 @@ namespace SoldeNix
 
 		public bool SetAgentDestination(Vector3 position)
 		{
-			if (CanControl && !ManagerLocator.Overlay.IsOnLoadingScene())
+			bool isAccepted = CanControl && !ManagerLocator.Overlay.IsOnLoadingScene();
+			if (isAccepted)
 			{
 				m_targetRotation = null;
 
@@ -111,12 +112,13 @@ namespace SoldeNix
 				}
 			}
 
-			return CanControl && !ManagerLocator.Overlay.IsOnLoadingScene();
+			return isAccepted;
 		}
 
 		public bool SetAgentDestination(Vector3 position, Vector3 forward)
 		{
-			if (CanControl && !ManagerLocator.Overlay.IsOnLoadingScene())
+			bool isAccepted = CanControl && !ManagerLocator.Overlay.IsOnLoadingScene();
+			if (isAccepted)
 			{
 				m_targetRotation = Quaternion.LookRotation(forward);
 
@@ -128,7 +130,7 @@ namespace SoldeNix
 				}
 			}
 
-			return CanControl && !ManagerLocator.Overlay.IsOnLoadingScene();
+			return isAccepted;
 		}
 
 		/// <summary>
